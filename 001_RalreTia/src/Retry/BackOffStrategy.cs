@@ -1,0 +1,12 @@
+namespace RalreTia.Retry
+{
+    /// <summary>
+    /// How the wait between retries grows.
+    /// </summary>
+    public enum BackOffStrategy
+    {
+        Linear,
+        Exponential,
+        ExponentialWithRandomness
+    }
+}

@@ -1,0 +1,32 @@
+using System.Linq.Expressions;
+using RalreTia.Services.Resource.Core.Annotations;
+using RalreTia.Services.Resource.Core;
+using RalreTia.Services.Resource.Model;
+
+namespace RalreTia.Services.Resource.Request
+{
+    /// <summary>
+    /// The interface ISupplierRequestBuilder.
+    /// </summary>
+    public partial interface ISupplierRequestBuilder
+    {
+        /// <summary>
+        /// The request.
+        /// </summary>
+        /// <returns>The request.</returns>
+        ISupplierRequest Request();
+
+        /// <summary>
+        /// The request with options.
+        /// </summary>
+        /// <param name="options">The request options.</param>
+        /// <returns>The request with options.</returns>
+        ISupplierRequest Request(QueryOptions options);
+        
+        /// <summary>
+        /// Gets the artefact of the entity.
+        /// </summary>
+        ISupplierArtefactRequestBuilder Artefacts { get; }
+
+    }
+}

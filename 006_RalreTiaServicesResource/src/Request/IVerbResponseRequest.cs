@@ -1,0 +1,43 @@
+using Newtonsoft.Json;
+using System.Collections.Generic;
+using System.Linq.Expressions;
+using RalreTia.Services.Resource.Model;
+using RalreTia.Services.Resource.Core.Annotations;
+using RalreTia.Services.Resource.Core;
+
+namespace RalreTia.Services.Resource.Request
+{
+    /// <summary>
+    /// The interface IVerbResponseRequest.
+    /// </summary>
+    public partial interface IVerbResponseRequest : IQueryableEntityRequest<VerbResponse>
+    {
+        /// <summary>
+        /// The Select expression.
+        /// </summary>
+        /// <param name="selectExpression">The select expression.</param>
+        /// <returns>The request.</returns>
+        IVerbResponseRequest Select(Expression<System.Func<VerbResponse, VerbResponse>> selectExpression);
+
+        /// <summary>
+        /// Uses the select clause to restrict the properties returned on the extracted entity.
+        /// </summary>
+        /// <param name="field">The String to use as the lookup.</param>
+        /// <returns>The request.</returns>
+		IVerbResponseRequest Select(params string[] field);
+
+        /// <summary>
+        /// Uses the select clause to restrict the properties returned on the extracted entity.
+        /// </summary>
+        /// <param name="fields">The enumerable used to find items in the collection.</param>
+        /// <returns>The request.</returns>
+		IVerbResponseRequest Select(IEnumerable<string> fields);
+        
+        /// <summary>
+        /// Uses the select clause to restrict the properties returned on the extracted entity.
+        /// </summary>
+        /// <param name="fields">The fields to select.</param>
+        /// <returns>The request.</returns>
+		IVerbResponseRequest Select(string fields);
+    }
+}

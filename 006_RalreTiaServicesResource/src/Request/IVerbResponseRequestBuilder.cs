@@ -1,0 +1,32 @@
+using System.Linq.Expressions;
+using RalreTia.Services.Resource.Core.Annotations;
+using RalreTia.Services.Resource.Core;
+using RalreTia.Services.Resource.Model;
+
+namespace RalreTia.Services.Resource.Request
+{
+    /// <summary>
+    /// The interface IVerbResponseRequestBuilder.
+    /// </summary>
+    public partial interface IVerbResponseRequestBuilder
+    {
+        /// <summary>
+        /// The request.
+        /// </summary>
+        /// <returns>The request.</returns>
+        IVerbResponseRequest Request();
+
+        /// <summary>
+        /// The request with options.
+        /// </summary>
+        /// <param name="options">The request options.</param>
+        /// <returns>The request with options.</returns>
+        IVerbResponseRequest Request(QueryOptions options);
+        
+        /// <summary>
+        /// Gets the artefact of the entity.
+        /// </summary>
+        IVerbResponseArtefactRequestBuilder Artefacts { get; }
+
+    }
+}

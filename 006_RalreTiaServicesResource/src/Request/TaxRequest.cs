@@ -1,0 +1,71 @@
+using RalreTia.Services.Resource.Core;
+using RalreTia.Services.Resource.Model;
+using System;
+using System.Collections.Generic;
+using System.Linq.Expressions;
+
+namespace RalreTia.Services.Resource.Request
+{
+    /// <summary>
+    /// The type TaxRequest.
+    /// </summary>
+    public class TaxRequest : QueryableEntityRequest<Tax>, ITaxRequest
+    {
+        /// <summary>
+        /// Initialises a new instance of the <see cref="TaxRequest"/> class.
+        /// </summary>
+        /// <param name="identifier"> Identifier for the request.</param>
+        /// <param name="client">The <see cref="IEntityClient"/> for handling requests.</param>
+        /// <param name="options">Define pagination, query and sorting options.</param>
+        public TaxRequest(string identifier, IEntityClient client, QueryOptions options)
+          : base(identifier, client, options)
+        {
+        }
+
+        /// <summary>
+        /// Sets the Select value for the request.
+        /// </summary>
+        /// <param name="selectExpression">A selector expression.</param>
+        /// <returns>The request.</returns>
+        public new ITaxRequest Select(Expression<Func<Tax, Tax>> selectExpression)
+        {
+            // The base Select result is cast with "as", so it comes back null if the base returns
+            // something other than an ITaxRequest. This hiding overload exists so that fluent
+            // calls keep the Tax-specific type.
+            return base.Select(selectExpression) as ITaxRequest;
+        }
+
+        /// <summary>
+        /// Sets the Select value for the request.
+        /// </summary>
+        /// <param name="field">The field.</param>
+        /// <returns>The request.</returns>
+        public new ITaxRequest Select(params string[] field)
+        {
+            // A params array gathers any number of field names, including none.
+            return base.Select(field) as ITaxRequest;
+        }
+
+        /// <summary>
+        /// Sets the Select value for the request.
+        /// </summary>
+        /// <param name="fields">The fields.</param>
+        /// <returns>The request.</returns>
+        public new ITaxRequest Select(string fields)
+        {
+            // The whole string goes to the base unchanged, with no splitting done here.
+            return base.Select(fields) as ITaxRequest;
+        }
+
+        /// <summary>
+        /// Sets the Select value for the request.
+        /// </summary>
+        /// <param name="fields">An enumerable fields to Select.</param>
+        /// <returns>The reqeust.</returns>
+        public new ITaxRequest Select(IEnumerable<string> fields)
+        {
+            // The enumerable goes to the base as given, with no copying or de-duplication here.
+            return base.Select(fields) as ITaxRequest;
+        }
+    }
+}

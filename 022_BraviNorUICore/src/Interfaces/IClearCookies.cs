@@ -1,0 +1,10 @@
+namespace BraviNor.UI.Core.Interfaces
+{
+    public interface IClearCookies
+    {
+        /// <summary>
+        /// Takes no site argument, unlike IPlatformCookieStore.DeleteAllCookiesForSite.
+        /// </summary>
+        void Clear();
+    }
+}
