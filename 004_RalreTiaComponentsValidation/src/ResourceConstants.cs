@@ -21,6 +21,7 @@ namespace RalreTia.Components.Validation
         public static readonly string ErrorValidationFieldIsRequired = "The supplied property is a required field: {0}";
         public static readonly string ErrorValidationFieldPatternMismatch = "The supplied property does not match the required regex pattern: {0}";
         public static readonly string ErrorValidationFieldTypeIncorrect = "The supplied property does not match the schema type requirements: {0}";
+        public static readonly string ErrorValidationFieldUnknown = "The supplied property is not defined in the schema: {0}";
         public static readonly string FormatDoesNotMatchMessage = "{1}: Invalid string entered, the format does not match the required format.";
         /// <summary>
         /// InvalidEmailAddress, InvalidString and SchemaIsRequired have no placeholders, so format

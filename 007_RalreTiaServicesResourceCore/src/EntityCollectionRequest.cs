@@ -74,7 +74,7 @@ namespace RalreTia.Services.Resource.Core
         /// </summary>
         public virtual Task DeleteAsync(IEnumerable<T> entities, CancellationToken cancellationToken)
         {
-            throw new NotSupportedException(string.Format(Constants.ErrorMethodNotSupported, nameof(DeleteAsync), nameof(T)));
+            throw new NotSupportedException(string.Format(Constants.ErrorMethodNotSupported, nameof(DeleteAsync), typeof(T).Name));
         }
 
         public async Task<bool> IsAccessibleAsync()

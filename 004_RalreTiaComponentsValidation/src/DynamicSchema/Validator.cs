@@ -23,10 +23,10 @@ namespace RalreTia.Components.Validation.DynamicSchema
         {
         }
 
-        public Validator(IDictionary<string, JToken> schema, IEnumerable<string> ignoreList)
+        public Validator(IDictionary<string, JToken> schema, IEnumerable<string> excludedFields)
         {
             _schema = schema ?? throw new ArgumentNullException("schema");
-            _ignoreList = ignoreList ?? throw new ArgumentNullException("ignoreList");
+            _ignoreList = excludedFields ?? throw new ArgumentNullException("excludedFields");
         }
 
         /// <summary>
@@ -36,8 +36,9 @@ namespace RalreTia.Components.Validation.DynamicSchema
         /// <param name="model">The contract object being validated.</param>
         /// <param name="result">A <see cref="ValidationResult"/> which contains the validity of the contract and a list of FieldValidationResults.</param>
         /// <param name="throwOnValidationError">Whether to throw a <see cref="ValidationException"/> when the contract is invalid.</param>
+        /// <param name="includeUnknownProperties">Whether a set property that the schema does not define is reported as invalid.</param>
         /// <returns>True if the contract is valid.</returns>
-        public bool ValidateContract<T>(T model, out ValidationResult result, bool throwOnValidationError = false) where T : ModelBase
+        public bool ValidateContract<T>(T model, out ValidationResult result, bool throwOnValidationError = false, bool includeUnknownProperties = false) where T : ModelBase
         {
             // Determine the Type name and defined Schema name.
             var validationAttribute = model.GetType().GetCustomAttribute<ValidationKeyAttribute>();
@@ -50,7 +51,7 @@ namespace RalreTia.Components.Validation.DynamicSchema
             // A fresh result is created on each call, so results never carry over between
             // validations.
             result = new ValidationResult(model);
-            InternalValidateContract(model, rootTypeName, result);
+            InternalValidateContract(model, rootTypeName, result, includeUnknownProperties);
 
             if (throwOnValidationError && !result.IsValid)
             {
@@ -74,7 +75,8 @@ namespace RalreTia.Components.Validation.DynamicSchema
         /// <param name="model">The POCO object being validated.</param>
         /// <param name="rootName">The root name of the passed in model.</param>
         /// <param name="result">The <see cref="ValidationResult"/> instance to record validation results within.</param>
-        private void InternalValidateContract<T>(T model, string rootName, ValidationResult result) where T : class
+        /// <param name="includeUnknownProperties">Whether a set property that the schema does not define is reported as invalid.</param>
+        private void InternalValidateContract<T>(T model, string rootName, ValidationResult result, bool includeUnknownProperties) where T : class
         {
             var properties = model.GetType().GetProperties(BindingFlags.Instance | BindingFlags.Public);
 
@@ -107,6 +109,12 @@ namespace RalreTia.Components.Validation.DynamicSchema
                     continue;
                 }
 
+                if (includeUnknownProperties && !IsInSchema(details.SchemaName))
+                {
+                    result.AddResult(new FieldValidationResult(string.Format(ResourceConstants.ErrorValidationFieldUnknown, details.PocoPropertyName), value, details.PocoPropertyName));
+                    continue;
+                }
+
                 // Strings and other primitives implement IConvertible, so they are validated here
                 // and never treated as collections, even though a string is enumerable.
                 if (value is IConvertible)
@@ -132,7 +140,7 @@ namespace RalreTia.Components.Validation.DynamicSchema
                             // Collection items share the collection's schema name, so every item
                             // is checked against the same entry, and nested members of item
                             // objects are looked up under that same prefix.
-                            InternalValidateContract(item, details.SchemaName, result);
+                            InternalValidateContract(item, details.SchemaName, result, includeUnknownProperties);
                         }
                     }
                 }
@@ -140,7 +148,7 @@ namespace RalreTia.Components.Validation.DynamicSchema
                 {
                     // Non-collection, non-primitive values recurse with their schema name as the
                     // new root, so nested keys take the form "parent.child.grandchild".
-                    InternalValidateContract(Convert.ChangeType(value, property.PropertyType), details.SchemaName, result);
+                    InternalValidateContract(value, details.SchemaName, result, includeUnknownProperties);
                 }
             }
         }
@@ -366,6 +374,14 @@ namespace RalreTia.Components.Validation.DynamicSchema
             DateTime dateTime;
             if (!DateTime.TryParse(value, out dateTime))
                 result.AddResult(new FieldValidationResult(string.Format(ResourceConstants.ErrorValidationFieldTypeIncorrect, propertyName), value, propertyName));
+        }
+
+        /// <summary>
+        /// A name is in the schema when it has an entry of its own or is the parent of one.
+        /// </summary>
+        private bool IsInSchema(string schemaName)
+        {
+            return _schema.ContainsKey(schemaName) || _schema.Keys.Any(k => k.StartsWith(schemaName + ".", StringComparison.Ordinal));
         }
 
         private bool IsOnIgnoreList(string schemaName)

@@ -28,7 +28,8 @@ namespace RalreTia.Services.Resource.Core.Model.MetaData
 
         /// <summary>
         /// T must have a model class of the same name in the ".Model" namespace of T's own
-        /// assembly, otherwise modelType is null and GetProperties throws.
+        /// assembly or among the core models (Setting, VerbRequest), otherwise modelType is null and
+        /// GetProperties throws.
         /// </summary>
         public static async Task<T> FromSchema<T>(string schemaId, IDictionary<string, JToken> schema, DateTime? lastModified) where T : BaseMetaData, new()
         {
@@ -86,7 +87,8 @@ namespace RalreTia.Services.Resource.Core.Model.MetaData
 
         private static Type LoadModelType(Type type)
         {
-            return type.Assembly.GetType(type.Assembly.GetName().Name + ".Model." + type.Name);
+            return type.Assembly.GetType(type.Assembly.GetName().Name + ".Model." + type.Name)
+                ?? typeof(ModelBase).Assembly.GetType(typeof(ModelBase).Namespace + "." + type.Name);
         }
 
         /// <summary>
