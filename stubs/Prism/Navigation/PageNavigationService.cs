@@ -4,6 +4,8 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
 using System.Threading.Tasks;
 using Prism.Ioc;
 using Prism.Mvvm;
@@ -183,7 +185,9 @@ namespace Prism.Navigation
         {
             var pageType = PageType(segment);
             var navigationService = new PageNavigationService(_container);
-            var page = (Page)_container.Resolve(pageType, (typeof(INavigationService), navigationService));
+            var page = pageType.GetConstructor(Type.EmptyTypes) is ConstructorInfo constructor
+                ? (Page)Create(constructor)
+                : (Page)_container.Resolve(pageType, (typeof(INavigationService), navigationService));
             navigationService.Page = page;
 
             var viewModelType = ViewModelLocationProvider.GetViewModelType(pageType);
@@ -194,6 +198,23 @@ namespace Prism.Navigation
             Notify(page, aware => aware.OnNavigatingTo(pageParameters));
             built.Add((page, pageParameters));
             return page;
+        }
+
+        /// <summary>
+        /// Runs a page's parameterless constructor (the container would take the longest one, such as
+        /// NavigationPage(Page root)), throwing what the constructor throws.
+        /// </summary>
+        private static object Create(ConstructorInfo constructor)
+        {
+            try
+            {
+                return constructor.Invoke(null);
+            }
+            catch (TargetInvocationException ex) when (ex.InnerException != null)
+            {
+                ExceptionDispatchInfo.Capture(ex.InnerException).Throw();
+                throw;
+            }
         }
 
         private static Type PageType(string segment)
@@ -241,7 +262,9 @@ namespace Prism.Navigation
         {
             if (page is INavigationAware pageAware)
                 call(pageAware);
-            if (page?.BindingContext is INavigationAware viewModelAware && !ReferenceEquals(viewModelAware, page))
+            // A BindingContext inherited from the parent page is the parent's view model, not this page's.
+            if (page?.BindingContext is INavigationAware viewModelAware && !ReferenceEquals(viewModelAware, page)
+                && !(page.Parent is Page parent && ReferenceEquals(parent.BindingContext, viewModelAware)))
                 call(viewModelAware);
         }
 
