@@ -17,8 +17,6 @@ namespace Prism.Navigation
 
         IEnumerable<string> Keys { get; }
 
-        int Count { get; }
-
         void Add(string key, object value);
 
         bool ContainsKey(string key);
@@ -60,8 +58,6 @@ namespace Prism.Navigation
         public object this[string key] => _entries.FirstOrDefault(e => e.Key == key).Value;
 
         public IEnumerable<string> Keys => _entries.Select(e => e.Key).ToList();
-
-        public int Count => _entries.Count;
 
         public void Add(string key, object value) => _entries.Add(new KeyValuePair<string, object>(key, value));
 
@@ -105,9 +101,6 @@ namespace Prism.Navigation
         public IEnumerator<KeyValuePair<string, object>> GetEnumerator() => _entries.GetEnumerator();
 
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
-
-        public override string ToString() =>
-            "?" + string.Join("&", _entries.Select(e => Uri.EscapeDataString(e.Key) + "=" + Uri.EscapeDataString(e.Value?.ToString() ?? string.Empty)));
 
         private static string Unescape(string text) => Uri.UnescapeDataString(text.Replace('+', ' '));
     }
