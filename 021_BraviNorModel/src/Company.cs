@@ -91,7 +91,7 @@ namespace BraviNor.Model
 							var companyExtensions = JsonConvert.DeserializeObject<CompanyExtensions>(Resource.ExtensionPropertiesRaw);
 							_resourceExtensionData = companyExtensions;
 						}
-						catch (Exception)
+						catch (System.Exception)
 						{
 						}
 					}

@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace BraviNor.Model
 {
-	public class ValidationException : Exception
+	public class ValidationException : System.Exception
 	{
 		public ValidationException(IValidationResult validationResult)
 		{
@@ -19,6 +19,6 @@ namespace BraviNor.Model
 			}
 			this.FailureReasons = validationResult.FailureReasons;
 		}
-		public IEnumerable<FailureReason.IFailureReason> FailureReasons { get; private set; }
+		public IEnumerable<Transaction.Validation.FailureReason.IFailureReason> FailureReasons { get; private set; }
 	}
 }

@@ -67,7 +67,7 @@ namespace BraviNor.Model.Resource
                     return !string.IsNullOrWhiteSpace(schemaName);
                 }
             }
-            catch (Exception)
+            catch (System.Exception)
             {
                 //Don't do anything.
             }

@@ -1,4 +1,4 @@
-using BraviNor.Model.Schema.RegionalSchema;
+using static BraviNor.Model.Schema.RegionalSchema;
 using BraviNor.Model.Transaction;
 
 namespace BraviNor.Model.Schema

@@ -371,7 +371,7 @@ namespace BraviNor.Model.Schema
                 this.ValidateAndAssignMenuItems(menuitems);
                 this.ValidateAndAssignCurrencyFilters(filterbydefaultcurrency);
             }
-            catch (Exception ex) 
+            catch (System.Exception ex) 
             {
                 throw new ApplicationException($"Failed to instantiate {nameof(RegionalSchema)}", ex);
             }

@@ -1,5 +1,5 @@
 using Newtonsoft.Json;
-using BraviNor.Model.Resource.VerbResponse;
+using static BraviNor.Model.Resource.VerbResponse;
 using System;
 using System.Collections.Generic;
 

@@ -1,6 +1,6 @@
 using Newtonsoft.Json;
 using BraviNor.Common.Localization;
-using BraviNor.Model.Resource.VerbResponse;
+using static BraviNor.Model.Resource.VerbResponse;
 using System;
 using System.Collections.Generic;
 

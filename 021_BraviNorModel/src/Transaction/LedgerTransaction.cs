@@ -1,7 +1,7 @@
 using Newtonsoft.Json;
 using BraviNor.Model.Resource;
 using BraviNor.Model.Resource.Metadata;
-using BraviNor.Model.Resource.VerbResponse;
+using static BraviNor.Model.Resource.VerbResponse;
 using BraviNor.Model.Schema;
 using BraviNor.Model.Transaction.Validation;
 using BraviNor.Model.Transaction.Validation.Validator;

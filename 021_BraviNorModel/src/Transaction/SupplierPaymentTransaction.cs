@@ -1,6 +1,6 @@
 using Newtonsoft.Json;
 using BraviNor.Model.Resource;
-using BraviNor.Model.Resource.VerbResponse;
+using static BraviNor.Model.Resource.VerbResponse;
 using System;
 using System.Collections.Generic;
 

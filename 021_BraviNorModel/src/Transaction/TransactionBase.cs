@@ -206,7 +206,7 @@ namespace BraviNor.Model.Transaction
                 _schema = captureSchema;
                 _globalSchema = globalSchema;  // Wait to assign this, as clients use it to gauge readiness
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 throw new ApplicationException("Initialize failed", ex);
             }
@@ -240,7 +240,7 @@ namespace BraviNor.Model.Transaction
             {
                 return Validator.Validate();
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 throw new ApplicationException($"{GetType().Name} : Validation failure", ex);
             }
@@ -287,7 +287,7 @@ namespace BraviNor.Model.Transaction
                 return ImageBytes;
 
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 throw new ApplicationException($"Could not get image for transaction '{Id}'", ex);
             }
@@ -315,7 +315,7 @@ namespace BraviNor.Model.Transaction
 
                 return true;
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 throw new ApplicationException("Failed to save image", ex);
             }

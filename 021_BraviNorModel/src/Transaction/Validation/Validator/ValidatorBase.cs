@@ -67,7 +67,7 @@ namespace BraviNor.Model.Transaction.Validation.Validator
 			{
 				return PerformValidation( transaction );
 			}
-			catch ( Exception e )
+			catch ( System.Exception e )
 			{
 				throw new ApplicationException( GetType().Name + " : Failed to validate : '" + typeof( TTransaction ).Name + "'", e );
 			}
@@ -83,7 +83,7 @@ namespace BraviNor.Model.Transaction.Validation.Validator
 			{
 				return (TValue)GetTransactionProperty( transaction, fieldName ).GetValue( transaction );
 			}
-			catch ( Exception e )
+			catch ( System.Exception e )
 			{
 				throw new ApplicationException( string.Format( "Failed to cast field value to '{0}' : Fieldname '{1}'", typeof( TValue ).Name, fieldName ), e );
 			}
