@@ -3,7 +3,7 @@ using BraviNor.Localization;
 using BraviNor.Localization.Interfaces;
 using BraviNor.Model;
 using BraviNor.Model.Exception;
-using BraviNor.Model.Schema.RegionalSchema;
+using static BraviNor.Model.Schema.RegionalSchema;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;

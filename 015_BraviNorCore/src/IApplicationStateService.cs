@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using BraviNor.Model;
-using BraviNor.Model.Schema.RegionalSchema;
+using static BraviNor.Model.Schema.RegionalSchema;
 
 namespace BraviNor.Core
 {

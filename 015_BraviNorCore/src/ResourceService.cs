@@ -16,6 +16,7 @@ using BraviNor.Model.DomainEvent;
 using BraviNor.Model.DomainEvent.Event;
 using BraviNor.Model.Exception;
 using BraviNor.Model.Resource;
+using Company = BraviNor.Model.Company;
 using BraviNor.Model.Schema;
 using BraviNor.Model.State;
 using BraviNor.Model.Transaction;

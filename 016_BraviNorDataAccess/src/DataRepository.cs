@@ -5,6 +5,7 @@ using Newtonsoft.Json;
 using BraviNor.DataAccess.Interfaces;
 using BraviNor.Model;
 using BraviNor.Model.Resource;
+using Company = BraviNor.Model.Company;
 using BraviNor.Model.Resource.Metadata;
 using BraviNor.Model.State;
 using BraviNor.Model.Transaction;

@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using BraviNor.DataAccess.Remote.Resource.Interfaces;
 using BraviNor.Model;
 using BraviNor.Model.Resource;
+using Company = BraviNor.Model.Resource.Company;
 using BraviNor.Model.Resource.Metadata;
 using BraviNor.Common.ExtensionMethods;
 

@@ -4,7 +4,7 @@ using BraviNor.Core;
 using BraviNor.Core.Interfaces;
 using BraviNor.Model.Language;
 using BraviNor.Model.Resource;
-using BraviNor.Model.Schema.RegionalSchema;
+using static BraviNor.Model.Schema.RegionalSchema;
 using BraviNor.Model.Transaction;
 using BraviNor.UI.Core.Interfaces;
 using System;

@@ -8,6 +8,7 @@ using BraviNor.Model;
 using BraviNor.Model.Authentication;
 using BraviNor.Model.Exception;
 using BraviNor.Model.Resource;
+using Company = BraviNor.Model.Company;
 using BraviNor.Model.Resource.Metadata;
 using BraviNor.Model.Transaction;
 using System;

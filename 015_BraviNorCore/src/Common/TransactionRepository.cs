@@ -10,7 +10,7 @@ using BraviNor.Localization.Interfaces;
 using BraviNor.Model;
 using BraviNor.Model.DataAccess.Interfaces;
 using BraviNor.Model.Exception;
-using BraviNor.Model.Schema.RegionalSchema;
+using static BraviNor.Model.Schema.RegionalSchema;
 using BraviNor.Model.Transaction;
 using Transaction = BraviNor.Model.Schema.RegionalSchema.Transaction;
 

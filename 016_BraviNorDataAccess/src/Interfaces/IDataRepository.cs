@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using BraviNor.Model;
 using BraviNor.Model.Resource;
+using Company = BraviNor.Model.Company;
 using BraviNor.Model.Resource.Metadata;
 using BraviNor.Model.State;
 using BraviNor.Model.Transaction;

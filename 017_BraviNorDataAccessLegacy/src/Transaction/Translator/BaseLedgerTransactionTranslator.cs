@@ -4,7 +4,7 @@ using System.Linq;
 using BraviNor.DataAccess.Legacy.LegacyModel;
 using BraviNor.Model.Transaction;
 using BraviNor.Model.Resource;
-using BraviNor.Model.Resource.VerbResponse;
+using static BraviNor.Model.Resource.VerbResponse;
 
 namespace BraviNor.DataAccess.Legacy.Transaction.Translator
 {

@@ -2,7 +2,7 @@ using System;
 using BraviNor.Model.Transaction;
 using BraviNor.Model.Resource;
 using BraviNor.DataAccess.Legacy.LegacyModel;
-using BraviNor.Model.Company;
+using static BraviNor.Model.Company;
 
 namespace BraviNor.DataAccess.Legacy.Transaction.Translator
 {
