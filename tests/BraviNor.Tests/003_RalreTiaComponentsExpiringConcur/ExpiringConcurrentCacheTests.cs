@@ -42,11 +42,11 @@ namespace BraviNor.Tests.Part003
         public void Cache_EntriesExpireAfterTheirTtl_TheSweepRemovesThem_AddOrUpdateRenewsThem()
         {
             using var cache = new ExpiringConcurrentCache(TimeSpan.FromMinutes(5), 100);
-            cache.Add("short", "x", TimeSpan.FromMilliseconds(30));
+            cache.Add("short", "x", TimeSpan.FromMilliseconds(250));
             cache.Add("long", "y");
             Assert.True(cache.ContainsKey("short"));
 
-            Thread.Sleep(400);
+            Thread.Sleep(1000);
 
             Assert.False(cache.ContainsKey("short"));
             Assert.False(cache.TryGet<string>("short", out _));
