@@ -19,16 +19,16 @@ namespace Microsoft.Graph
 	/// <summary>Authenticates each request by calling the delegate it was given.</summary>
 	public class DelegateAuthenticationProvider : IAuthenticationProvider
 	{
+		private readonly AuthenticateRequestAsyncDelegate _authenticateRequestAsyncDelegate;
+
 		public DelegateAuthenticationProvider(AuthenticateRequestAsyncDelegate authenticateRequestAsyncDelegate)
 		{
-			AuthenticateRequestAsyncDelegate = authenticateRequestAsyncDelegate;
+			_authenticateRequestAsyncDelegate = authenticateRequestAsyncDelegate;
 		}
-
-		public AuthenticateRequestAsyncDelegate AuthenticateRequestAsyncDelegate { get; set; }
 
 		public Task AuthenticateRequestAsync(HttpRequestMessage request)
 		{
-			return AuthenticateRequestAsyncDelegate?.Invoke(request) ?? Task.CompletedTask;
+			return _authenticateRequestAsyncDelegate?.Invoke(request) ?? Task.CompletedTask;
 		}
 	}
 
@@ -39,7 +39,7 @@ namespace Microsoft.Graph
 	}
 
 	/// <summary>JSON as the service writes it: camelCase names, nulls left out, dates kept as text.</summary>
-	public class Serializer : ISerializer
+	internal class Serializer : ISerializer
 	{
 		private static readonly JsonSerializerSettings _settings = new JsonSerializerSettings
 		{
@@ -139,7 +139,6 @@ namespace Microsoft.Graph
 	public interface IBaseClient
 	{
 		IAuthenticationProvider AuthenticationProvider { get; }
-		string BaseUrl { get; }
 		IHttpProvider HttpProvider { get; }
 	}
 

@@ -14,7 +14,7 @@ namespace Microsoft.Graph
 		public IList<T> CurrentPage => this;
 
 		/// <summary>Called with the service's next link; only pages that callers follow keep it.</summary>
-		public virtual void InitializeNextPageRequest(IBaseClient client, string nextPageLinkString)
+		internal virtual void InitializeNextPageRequest(IBaseClient client, string nextPageLinkString)
 		{
 		}
 	}
@@ -46,7 +46,7 @@ namespace Microsoft.Graph
 	{
 		public IListItemsCollectionRequest NextPageRequest { get; private set; }
 
-		public override void InitializeNextPageRequest(IBaseClient client, string nextPageLinkString)
+		internal override void InitializeNextPageRequest(IBaseClient client, string nextPageLinkString)
 		{
 			NextPageRequest = new ListItemsCollectionRequest(nextPageLinkString, client, null);
 		}

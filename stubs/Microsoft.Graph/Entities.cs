@@ -16,10 +16,8 @@ namespace Microsoft.Graph
 
 	public class Group : Entity
 	{
-		public DateTimeOffset? CreatedDateTime { get; set; }
 		public string Description { get; set; }
 		public string DisplayName { get; set; }
-		public IEnumerable<string> GroupTypes { get; set; }
 	}
 
 	public class BaseItem : Entity
@@ -63,7 +61,6 @@ namespace Microsoft.Graph
 
 	public class WorkbookTable : Entity
 	{
-		public string Name { get; set; }
 	}
 
 	public class WorkbookTableColumn : Entity
@@ -82,6 +79,5 @@ namespace Microsoft.Graph
 	public class WorkbookSessionInfo
 	{
 		public string Id { get; set; }
-		public bool? PersistChanges { get; set; }
 	}
 }

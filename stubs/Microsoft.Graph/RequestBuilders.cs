@@ -66,7 +66,6 @@ namespace Microsoft.Graph
 
 	public interface IDriveItemRequestBuilder
 	{
-		string RequestUrl { get; }
 		DriveItemChildrenCollectionRequestBuilder Children { get; }
 		DriveItemContentRequestBuilder Content { get; }
 		WorkbookRequestBuilder Workbook { get; }
@@ -93,14 +92,12 @@ namespace Microsoft.Graph
 
 	public interface IDriveItemRequest : IBaseRequest
 	{
-		Task<DriveItem> GetAsync();
 		Task<DriveItem> GetAsync(CancellationToken cancellationToken);
 	}
 
 	public class DriveItemRequest : BaseRequest, IDriveItemRequest
 	{
 		public DriveItemRequest(string requestUrl, IBaseClient client, IEnumerable<Option> options) : base(requestUrl, client, options) { }
-		public Task<DriveItem> GetAsync() => GetAsync(CancellationToken.None);
 		public Task<DriveItem> GetAsync(CancellationToken cancellationToken) => SendAsync<DriveItem>(null, cancellationToken);
 	}
 
@@ -244,7 +241,6 @@ namespace Microsoft.Graph
 
 	public interface IWorkbookCreateSessionRequest : IBaseRequest
 	{
-		Task<WorkbookSessionInfo> PostAsync();
 		Task<WorkbookSessionInfo> PostAsync(CancellationToken cancellationToken);
 	}
 
@@ -258,7 +254,6 @@ namespace Microsoft.Graph
 			Method = "POST";
 		}
 
-		public Task<WorkbookSessionInfo> PostAsync() => PostAsync(CancellationToken.None);
 		public Task<WorkbookSessionInfo> PostAsync(CancellationToken cancellationToken) => SendAsync<WorkbookSessionInfo>(new { persistChanges = _persistChanges }, cancellationToken);
 	}
 
@@ -271,7 +266,6 @@ namespace Microsoft.Graph
 	public interface IWorkbookCloseSessionRequest : IBaseRequest
 	{
 		Task PostAsync();
-		Task PostAsync(CancellationToken cancellationToken);
 	}
 
 	public class WorkbookCloseSessionRequest : BaseRequest, IWorkbookCloseSessionRequest
@@ -281,8 +275,7 @@ namespace Microsoft.Graph
 			Method = "POST";
 		}
 
-		public Task PostAsync() => PostAsync(CancellationToken.None);
-		public Task PostAsync(CancellationToken cancellationToken) => SendAsync(null, cancellationToken);
+		public Task PostAsync() => SendAsync(null, CancellationToken.None);
 	}
 
 	// Sites and lists
@@ -322,14 +315,12 @@ namespace Microsoft.Graph
 
 	public interface IListRequest : IBaseRequest
 	{
-		Task<List> GetAsync();
 		Task<List> GetAsync(CancellationToken cancellationToken);
 	}
 
 	public class ListRequest : BaseRequest, IListRequest
 	{
 		public ListRequest(string requestUrl, IBaseClient client, IEnumerable<Option> options) : base(requestUrl, client, options) { }
-		public Task<List> GetAsync() => GetAsync(CancellationToken.None);
 		public Task<List> GetAsync(CancellationToken cancellationToken) => SendAsync<List>(null, cancellationToken);
 	}
 
@@ -355,14 +346,12 @@ namespace Microsoft.Graph
 
 	public interface IListItemRequest : IBaseRequest
 	{
-		Task DeleteAsync();
 		Task DeleteAsync(CancellationToken cancellationToken);
 	}
 
 	public class ListItemRequest : BaseRequest, IListItemRequest
 	{
 		public ListItemRequest(string requestUrl, IBaseClient client, IEnumerable<Option> options) : base(requestUrl, client, options) { }
-		public Task DeleteAsync() => DeleteAsync(CancellationToken.None);
 
 		public Task DeleteAsync(CancellationToken cancellationToken)
 		{

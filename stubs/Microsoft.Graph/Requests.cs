@@ -44,10 +44,8 @@ namespace Microsoft.Graph
 	{
 		IBaseClient Client { get; }
 		IList<HeaderOption> Headers { get; }
-		string Method { get; }
 		IList<QueryOption> QueryOptions { get; }
 		string RequestUrl { get; }
-		HttpRequestMessage GetHttpRequestMessage();
 	}
 
 	/// <summary>
@@ -91,7 +89,7 @@ namespace Microsoft.Graph
 		public IList<QueryOption> QueryOptions { get; }
 		public string RequestUrl { get; }
 
-		public HttpRequestMessage GetHttpRequestMessage()
+		private HttpRequestMessage GetHttpRequestMessage()
 		{
 			var query = string.Join("&", QueryOptions.Select(q => q.Name + "=" + Uri.EscapeDataString(q.Value ?? string.Empty)));
 			var message = new HttpRequestMessage(new HttpMethod(Method), query.Length == 0 ? RequestUrl : RequestUrl + "?" + query);
@@ -109,7 +107,7 @@ namespace Microsoft.Graph
 			}
 		}
 
-		public async Task<T> SendAsync<T>(object serializableObject, CancellationToken cancellationToken, HttpCompletionOption completionOption = HttpCompletionOption.ResponseContentRead)
+		protected async Task<T> SendAsync<T>(object serializableObject, CancellationToken cancellationToken, HttpCompletionOption completionOption = HttpCompletionOption.ResponseContentRead)
 		{
 			using (var response = await SendRequestAsync(serializableObject, cancellationToken, completionOption))
 			{
@@ -118,13 +116,13 @@ namespace Microsoft.Graph
 			}
 		}
 
-		public async Task<Stream> SendStreamRequestAsync(object serializableObject, CancellationToken cancellationToken, HttpCompletionOption completionOption = HttpCompletionOption.ResponseContentRead)
+		protected async Task<Stream> SendStreamRequestAsync(object serializableObject, CancellationToken cancellationToken, HttpCompletionOption completionOption = HttpCompletionOption.ResponseContentRead)
 		{
 			var response = await SendRequestAsync(serializableObject, cancellationToken, completionOption);
 			return await response.Content.ReadAsStreamAsync();
 		}
 
-		public async Task<HttpResponseMessage> SendRequestAsync(object serializableObject, CancellationToken cancellationToken, HttpCompletionOption completionOption = HttpCompletionOption.ResponseContentRead)
+		private async Task<HttpResponseMessage> SendRequestAsync(object serializableObject, CancellationToken cancellationToken, HttpCompletionOption completionOption = HttpCompletionOption.ResponseContentRead)
 		{
 			if (Client.AuthenticationProvider == null)
 			{
@@ -154,7 +152,6 @@ namespace Microsoft.Graph
 	{
 		public string Code { get; set; }
 		public string Message { get; set; }
-		[JsonExtensionData] public IDictionary<string, object> AdditionalData { get; set; }
 
 		public override string ToString() => $"Code: {Code}{Environment.NewLine}Message: {Message}";
 	}
@@ -162,7 +159,6 @@ namespace Microsoft.Graph
 	public class ErrorResponse
 	{
 		public Error Error { get; set; }
-		[JsonExtensionData] public IDictionary<string, object> AdditionalData { get; set; }
 	}
 
 	public class ServiceException : Exception
@@ -188,11 +184,7 @@ namespace Microsoft.Graph
 
 	public enum GraphErrorCode
 	{
-		GeneralException,
-		InvalidAuthenticationToken,
-		InvalidRequest,
-		ItemNotFound,
-		NameAlreadyExists
+		ItemNotFound
 	}
 
 	public interface ICollectionRequest<T, TPage, TRequest> : IBaseRequest
