@@ -32,6 +32,7 @@ namespace RalreTia.Services.Resource.Request
         /// <param name="options">Query options to apply.</param>
         public override void InitializeNextPageRequest(IEntityClient client, QueryOptions options)
         {
+            base.InitializeNextPageRequest(client, options);
             // Without more results the property keeps its previous value, null for a fresh page,
             // which marks the end of paging.
             if (AreMoreAvailable(options))

@@ -32,6 +32,7 @@ namespace RalreTia.Services.Resource.Request
         /// <param name="options">Query options to apply.</param>
         public override void InitializeNextPageRequest(IEntityClient client, QueryOptions options)
         {
+            base.InitializeNextPageRequest(client, options);
             // NextPageRequest is only assigned when more results are available, so on the last
             // page it stays null and callers must check it before paging on.
             if (AreMoreAvailable(options))

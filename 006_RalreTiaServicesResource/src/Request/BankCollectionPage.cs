@@ -32,6 +32,7 @@ namespace RalreTia.Services.Resource.Request
         /// <param name="options">Query options to apply.</param>
         public override void InitializeNextPageRequest(IEntityClient client, QueryOptions options)
         {
+            base.InitializeNextPageRequest(client, options);
             // NextPageRequest is left unset when no more results exist, so null signals the last
             // page.
             if (AreMoreAvailable(options))

@@ -26,6 +26,7 @@ namespace RalreTia.Services.Resource.Request
         /// </summary>
         public override void InitializeNextPageRequest(IEntityClient client, QueryOptions options)
         {
+            base.InitializeNextPageRequest(client, options);
             if (AreMoreAvailable(options))
                 NextPageRequest = new CompanyCollectionRequest(client, options);
         }

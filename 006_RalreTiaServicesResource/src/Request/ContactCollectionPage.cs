@@ -29,6 +29,7 @@ namespace RalreTia.Services.Resource.Request
         /// </summary>
         public override void InitializeNextPageRequest(IEntityClient client, QueryOptions options)
         {
+            base.InitializeNextPageRequest(client, options);
             if (AreMoreAvailable(options))
                 NextPageRequest = new ContactCollectionRequest(client, options);
         }

@@ -28,6 +28,7 @@ namespace RalreTia.Services.Resource.Request
         /// </summary>
         public override void InitializeNextPageRequest(IEntityClient client, QueryOptions options)
         {
+            base.InitializeNextPageRequest(client, options);
             if (this.AreMoreAvailable(options))
             {
                 this.NextPageRequest = new CostCollectionRequest(client, options);

@@ -24,6 +24,7 @@ namespace RalreTia.Services.Resource.Request
 
 		public override void InitializeNextPageRequest(IEntityClient client, QueryOptions options)
 		{
+			base.InitializeNextPageRequest(client, options);
 			// The next-page request is created only when AreMoreAvailable returns true for these
 			// options.
 			if (this.AreMoreAvailable(options))

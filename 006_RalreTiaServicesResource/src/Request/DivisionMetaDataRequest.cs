@@ -10,7 +10,7 @@ namespace RalreTia.Services.Resource.Request
     /// <summary>
     /// The type DivisionMetaDataRequest.
     /// </summary>
-    public class DivisionMetaDataRequest : EntityMetaDataRequest<MetaData.Division>, IDivisionMetaDataRequest
+    public class DivisionMetaDataRequest : EntityMetaDataRequest<Model.MetaData.Division>, IDivisionMetaDataRequest
     {
         #region Constructors
 

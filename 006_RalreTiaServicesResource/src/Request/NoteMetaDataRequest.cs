@@ -10,7 +10,7 @@ namespace RalreTia.Services.Resource.Request
     /// <summary>
     /// The type NoteMetaDataRequest.
     /// </summary>
-    public class NoteMetaDataRequest : EntityMetaDataRequest<MetaData.Note>, INoteMetaDataRequest
+    public class NoteMetaDataRequest : EntityMetaDataRequest<Model.MetaData.Note>, INoteMetaDataRequest
     {
         #region Constructors
 

@@ -38,6 +38,7 @@ namespace RalreTia.Services.Resource.Request
         /// <param name="options">Option name value pairs for query and/or header options from the current request.</param>
         public override void InitializeNextPageRequest(IEntityClient client, QueryOptions options)
         {
+            base.InitializeNextPageRequest(client, options);
             // Without more results, NextPageRequest keeps its current value, which is null on a
             // new page; its setter here is protected, not private.
             if (AreMoreAvailable(options))

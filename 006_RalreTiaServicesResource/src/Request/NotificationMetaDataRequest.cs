@@ -10,7 +10,7 @@ namespace RalreTia.Services.Resource.Request
     /// <summary>
     /// The type NotificationMetaDataRequest.
     /// </summary>
-    public class NotificationMetaDataRequest : EntityMetaDataRequest<MetaData.Notification>, INotificationMetaDataRequest
+    public class NotificationMetaDataRequest : EntityMetaDataRequest<Model.MetaData.Notification>, INotificationMetaDataRequest
     {
         #region Constructors
 

@@ -38,6 +38,7 @@ namespace RalreTia.Services.Resource.Request
         /// <param name="options">Option name value pairs for query and/or header options from the current request.</param>
         public override void InitializeNextPageRequest(IEntityClient client, QueryOptions options)
         {
+            base.InitializeNextPageRequest(client, options);
             // NextPageRequest stays null if no more results are available, and callers treat that
             // as the end of paging.
             if (AreMoreAvailable(options))

@@ -10,7 +10,7 @@ namespace RalreTia.Services.Resource.Request
     /// <summary>
     /// The type ProjectMetaDataRequest.
     /// </summary>
-    public class ProjectMetaDataRequest : EntityMetaDataRequest<MetaData.Project>, IProjectMetaDataRequest
+    public class ProjectMetaDataRequest : EntityMetaDataRequest<Model.MetaData.Project>, IProjectMetaDataRequest
     {
         #region Constructors
 

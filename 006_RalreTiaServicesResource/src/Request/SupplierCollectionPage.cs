@@ -37,6 +37,7 @@ namespace RalreTia.Services.Resource.Request
         /// <param name="options">Defines pagination, query and sorting options.</param>
         public override void InitializeNextPageRequest(IEntityClient client, QueryOptions options)
         {
+            base.InitializeNextPageRequest(client, options);
             // Only when the base class reports more results for these options is a follow-on
             // request built. Otherwise NextPageRequest stays null, so callers should treat null as
             // the end of the list.

@@ -30,6 +30,7 @@ namespace RalreTia.Services.Resource.Request
 		/// <param name="options">The query options for the request.</param>
 		public override void InitializeNextPageRequest(IEntityClient client, QueryOptions options)
         {
+            base.InitializeNextPageRequest(client, options);
             // The comparison with true means a null result from AreMoreAvailable is treated as no
             // more pages.
             if (AreMoreAvailable(options) == true)
