@@ -46,7 +46,8 @@ namespace BraviNor.Tests.Part003
             cache.Add("long", "y");
             Assert.True(cache.ContainsKey("short"));
 
-            Thread.Sleep(1000);
+            // The sweep runs on a timer; a busy thread pool can hold it back.
+            SpinWait.SpinUntil(() => cache.Cast<KeyValuePair<string, object>>().Count() == 1, TimeSpan.FromSeconds(10));
 
             Assert.False(cache.ContainsKey("short"));
             Assert.False(cache.TryGet<string>("short", out _));
