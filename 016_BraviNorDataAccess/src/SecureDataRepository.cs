@@ -1,5 +1,6 @@
 using BraviNor.DataAccess.Interfaces;
 using System;
+using System.Globalization;
 
 namespace BraviNor.DataAccess
 {
@@ -67,6 +68,20 @@ namespace BraviNor.DataAccess
                 _storageHandler.SaveSecureValue(GlobalConstants.APP_NAME, key.ToString(), value);
             },
             "Failed to upsert value");
+        }
+
+        /// <summary>
+        /// Kept as text under <see cref="SecureDataKey.passcode_attempts"/>; nothing stored counts
+        /// as no attempts.
+        /// </summary>
+        public int RetrievePasscodeAttemptCount()
+        {
+            return int.TryParse(RetrieveValue(SecureDataKey.passcode_attempts), NumberStyles.Integer, CultureInfo.InvariantCulture, out var count) ? count : 0;
+        }
+
+        public void SetPasscodeAttemptCount(int count)
+        {
+            UpsertValue(SecureDataKey.passcode_attempts, count.ToString(CultureInfo.InvariantCulture));
         }
 
         private void PerformStorageOperationAndRethrowException(Action performStorageOperation, string exceptionMessage)

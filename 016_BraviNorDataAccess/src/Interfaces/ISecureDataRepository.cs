@@ -11,5 +11,7 @@ namespace BraviNor.DataAccess.Interfaces
 		string RetrieveValue(SecureDataKey key);
 		void UpsertValue(SecureDataKey key, string value);
 		byte[] RetrieveSalt();
+		int RetrievePasscodeAttemptCount();
+		void SetPasscodeAttemptCount(int count);
 	}
 }

@@ -55,7 +55,7 @@ namespace BraviNor.DataAccess.Legacy.Transaction.Translator
         protected IEnumerable<VerbResponseMessage> ResolveErrorMessages(ActivityItem<TActivityItemPayload> activity)
         {
             // Parse current state of the Activity
-            if (ResolveTransactionState(activity) != TransactionState.Failed || String.IsNullOrWhiteSpace(activity.ErrorMessage))
+            if (ResolveTransactionState(activity) != TransactionState.Rejected || String.IsNullOrWhiteSpace(activity.ErrorMessage))
             {
                 return null;
             }

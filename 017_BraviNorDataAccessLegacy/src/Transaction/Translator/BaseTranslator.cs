@@ -79,18 +79,18 @@ namespace BraviNor.DataAccess.Legacy.Transaction.Translator
                 switch (activityState)
                 {
                     case ActivityState.Failed:
-                        return TransactionState.Failed;
+                        return TransactionState.Rejected;
                     case ActivityState.PendingNotSent:
-                        return TransactionState.PendingNotSent;
+                        return TransactionState.PendingUpload;
                     case ActivityState.PendingSent:
-                        return TransactionState.PendingSent;
+                        return TransactionState.Uploaded;
                     case ActivityState.Posted:
-                        return TransactionState.Posted;
+                        return TransactionState.Completed;
                 }
             }
 
             // Default render state to posted if we cannot be more specific
-            return TransactionState.Posted;
+            return TransactionState.Completed;
         }
 
         protected MicrosoftGroupIdentifier ResolveGroupIdentifier(ActivityItem<TActivityItemPayload> activity)
@@ -122,7 +122,7 @@ namespace BraviNor.DataAccess.Legacy.Transaction.Translator
 
         protected DateTime? ResolvePostedDate(ActivityItem<TActivityItemPayload> activity)
         {
-            if (ResolveTransactionState(activity) != TransactionState.Posted)
+            if (ResolveTransactionState(activity) != TransactionState.Completed)
             {
                 return null;
             }
@@ -158,10 +158,10 @@ namespace BraviNor.DataAccess.Legacy.Transaction.Translator
                 return null;
             }
 
-            // parse BankAccount type and deliver first class (as we do not allow null for response object)
+            // parse BankAccount type; an unknown type is left null
             resource.Type = Enum.TryParse<BankAccount.BankAccountType>(legacyResource.Type, out var bankAccountType)
                     ? bankAccountType
-                    : BankAccount.BankAccountType.Unknown;
+                    : (BankAccount.BankAccountType?)null;
 
             return resource;
         }

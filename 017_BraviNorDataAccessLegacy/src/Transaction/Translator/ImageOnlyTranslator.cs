@@ -18,8 +18,8 @@ namespace BraviNor.DataAccess.Legacy.Transaction.Translator
                 new ImageOnlyTransaction(id: Guid.NewGuid().ToString(),
                     created: ResolveCreatedDate(activityItem),
                     state: ResolveTransactionState(activityItem),
-                    companyIdentifier: ResolveGroupIdentifier(activityItem),
-                    image: ResolveImageFileName(activityItem),
+                    groupIdentifier: ResolveGroupIdentifier(activityItem),
+                    imageFileName: ResolveImageFileName(activityItem),
                     posted: ResolvePostedDate(activityItem));
 
             // in theory should only ever be this or the customer or the supplier property that should be established
@@ -31,11 +31,11 @@ namespace BraviNor.DataAccess.Legacy.Transaction.Translator
             }
             else if (activityItem.Payload.Customer != null)
             {
-                result.Customer = ResolveCodedResource<Model.Resource.Customer>(activityItem.Payload.Customer);
+                result.Customer = ResolveCodedResource<BraviNor.Model.Resource.Customer>(activityItem.Payload.Customer);
             }
             else if (activityItem.Payload.Supplier != null)
             {
-                result.Supplier = ResolveCodedResource<Model.Resource.Supplier>(activityItem.Payload.Supplier);
+                result.Supplier = ResolveCodedResource<BraviNor.Model.Resource.Supplier>(activityItem.Payload.Supplier);
             }
 
             // return the mapped transaction

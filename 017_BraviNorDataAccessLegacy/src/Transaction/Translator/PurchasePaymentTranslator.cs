@@ -20,10 +20,10 @@ namespace BraviNor.DataAccess.Legacy.Transaction.Translator
                     correlationId: ResolveCorrellationId(activityItem),
                     created: ResolveCreatedDate(activityItem),
                     state: ResolveTransactionState(activityItem),
-                    companyIdentifier: ResolveGroupIdentifier(activityItem),
-                    image: ResolveImageFileName(activityItem),
+                    groupIdentifier: ResolveGroupIdentifier(activityItem),
+                    imageFileName: ResolveImageFileName(activityItem),
                     posted: ResolvePostedDate(activityItem),
-                    errorMessages: ResolveErrorMessages(activityItem));
+                    messages: ResolveErrorMessages(activityItem));
 
             // assign of resources and properties
             result.BankAccount = ResolveBankAccountResource(activityItem?.Payload?.BankAccount);
