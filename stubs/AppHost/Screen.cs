@@ -351,6 +351,9 @@ namespace AppHost
                 case Image image:
                     Add(text, indent, image, "Image", Source(image.Source), enabled);
                     break;
+                case WebView web:
+                    Add(text, indent, web, "WebView", web.Source is UrlWebViewSource url ? url.Url : web.Source is HtmlWebViewSource ? "(html)" : "", enabled);
+                    break;
                 case ActivityIndicator busy:
                     if (busy.IsRunning)
                         Add(text, indent, busy, "Busy", "", enabled);
