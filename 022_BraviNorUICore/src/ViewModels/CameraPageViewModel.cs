@@ -10,7 +10,7 @@ using BraviNor.Model.Language;
 using BraviNor.UI.Core.Constants;
 using BraviNor.UI.Core.Interfaces;
 using BraviNor.UI.Core.Services;
-using BraviNor.UI.Core.Views.MasterDetail;
+using static BraviNor.UI.Core.Views.MasterDetail;
 using Xamarin.Forms;
 using Application = Xamarin.Forms.Application;
 

@@ -11,6 +11,7 @@ using BraviNor.Model.Resource;
 using static BraviNor.Model.Resource.VerbResponse;
 using BraviNor.Model.Schema;
 using static BraviNor.Model.Schema.RegionalSchema;
+using TransactionFieldName = BraviNor.Model.Transaction.TransactionFieldName;
 using BraviNor.UI.Core.Constants;
 using BraviNor.UI.Core.Exceptions;
 using BraviNor.UI.Core.ExtensionMethods;

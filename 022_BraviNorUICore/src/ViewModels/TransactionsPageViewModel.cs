@@ -24,7 +24,7 @@ namespace BraviNor.UI.Core.ViewModels
 
         public class TransactionsPageModel : IInputModel
         {
-            [InputModel(isMandatory: true, name: "Transaction type")]
+            [InputModel(isMandatory: true, displayName: "Transaction type")]
             public string TransactionType { get; set; }
         }
 

@@ -1,5 +1,6 @@
 using System;
 using BraviNor.UI.Core.Services;
+using BraviNor.UI.Core.Extensions.Controls;
 using Xamarin.Forms.Xaml;
 
 namespace BraviNor.UI.Core.Views

@@ -1,0 +1,11 @@
+using Xamarin.Forms;
+
+namespace BraviNor.UI.Core.Extensions.Controls
+{
+    /// <summary>
+    /// A text entry drawn in the app's style by the platform renderers.
+    /// </summary>
+    public class ThemedEntry : Entry
+    {
+    }
+}
