@@ -4,7 +4,7 @@ namespace BraviNor.UI.Core
     /// Members take implicit sequential values from zero, so inserting or reordering them changes
     /// the numbers stored for existing transactions.
     /// </summary>
-    public enum TransactionType
+    public enum LegacyTransactionType
     {
         ImageOnly = 0,
 

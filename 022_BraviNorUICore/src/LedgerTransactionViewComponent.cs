@@ -389,7 +389,7 @@ namespace BraviNor.UI.Core
                 // A label appears only for a taxable code that has a display value, for example
                 // "<translated TaxPercentage> (code)".
                 if (string.IsNullOrWhiteSpace(code) == false && taxCode.IsTaxable() == true)
-                    return $"{_translationService.ToCurrentLanguage(TranslationKey.TaxPercentage).TrimEnd()} ({code})";
+                    return $"{_translationService.ToCurrentLanguage(TranslationKey.VAT).TrimEnd()} ({code})";
             }
             return string.Empty;
         }

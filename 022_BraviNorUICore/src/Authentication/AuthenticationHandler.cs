@@ -143,7 +143,7 @@ namespace BraviNor.UI.Core.Authentication
             // Needs a cached token, so a user who has not signed in gets an exception instead of a
             // prompt.
             var adalAuthResult = await this.GetToken();
-            var endPoint = secureRepo.RetrieveValue(SecureDataKey.SelectedEndPoints);
+            var endPoint = secureRepo.RetrieveValue(SecureDataKey.emailaddress);
             AuthenticationContext authContext = new AuthenticationContext(adalAuthResult.AccessToken, endPoint);
             return authContext;
         }

@@ -11,5 +11,6 @@ namespace BraviNor.UI.Core.Constants
         public static readonly string CameraPage = MasterDetailUriPrefix + nameof(CameraPage);
         public static readonly string CompanySelectPage = "http://myapp.com/SCNavigationPage/" + nameof(CompanySelectPage);
         public static readonly string ActivityPage = MasterDetailUriPrefix + nameof(ActivityPage);
+        public static readonly string SignInPage = "http://myapp.com/" + nameof(SignInPage);
     }
 }

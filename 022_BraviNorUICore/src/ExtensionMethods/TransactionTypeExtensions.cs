@@ -15,20 +15,20 @@ namespace BraviNor.UI.Core.ExtensionMethods
         {
             switch (transactionType)
             {
-                case TransactionType.ExchangeRate:
-                    return TranslationKey.TransactionTypeExchangeRate;
-                case TransactionType.Invoice:
-                    return TranslationKey.TransactionTypeInvoice;
-                case TransactionType.SalesOrder:
-                    return TranslationKey.TransactionTypeSalesOrder;
+                case TransactionType.ImageOnly:
+                    return TranslationKey.ActivityTransactionImageOnly;
                 case TransactionType.Expense:
-                    return TranslationKey.TransactionTypeExpense;
-                case TransactionType.PurchaseOrder:
-                    return TranslationKey.TransactionTypePurchaseOrder;
-                case TransactionType.WIPLog:
-                    return TranslationKey.TransactionTypeWIPLog;
-                case TransactionType.TimeAndExpense:
-                    return TranslationKey.TransactionTypeTimeAndExpense;
+                    return TranslationKey.ActivityTransactionPayment;
+                case TransactionType.Income:
+                    return TranslationKey.ActivityTransactionReceipt;
+                case TransactionType.CustomerInvoice:
+                    return TranslationKey.ActivityTransactionSalesInvoice;
+                case TransactionType.CustomerReceipt:
+                    return TranslationKey.ActivityTransactionSalesReceipt;
+                case TransactionType.SupplierInvoice:
+                    return TranslationKey.ActivityTransactionPurchaseInvoice;
+                case TransactionType.SupplierPayment:
+                    return TranslationKey.ActivityTransactionPurchasePayment;
                 default:
                     throw new ApplicationException($"Type not supported : {transactionType}");
             }

@@ -5,6 +5,6 @@ namespace BraviNor.UI.Core.Interfaces
     /// </summary>
     public interface IBaseTransaction : IInputModel
     {
-        TransactionType TransactionType { get; }
+        LegacyTransactionType TransactionType { get; }
     }
 }

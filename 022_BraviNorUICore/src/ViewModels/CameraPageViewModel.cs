@@ -69,10 +69,10 @@ namespace BraviNor.UI.Core.ViewModels
                 EnsureNavigationActionIsInvokedOnlyOnce(async () =>
                 {
                     var settingsRequired =
-                        await _pageDialogService.DisplayAlertAsync(_translationService.ToCurrentLanguage(TranslationKey.CameraBlockedTitle),
-                            _translationService.ToCurrentLanguage(TranslationKey.CameraBlockedNotification),
-                            _translationService.ToCurrentLanguage(TranslationKey.CameraBlockedSettings),
-                            _translationService.ToCurrentLanguage(TranslationKey.Cancel));
+                        await _pageDialogService.DisplayAlertAsync(_translationService.ToCurrentLanguage(TranslationKey.NoCameraAccessTitle),
+                            _translationService.ToCurrentLanguage(TranslationKey.NoCameraAccessMessage),
+                            _translationService.ToCurrentLanguage(TranslationKey.NoCameraAccessSettings),
+                            _translationService.ToCurrentLanguage(TranslationKey.NoCameraAccessCancel));
 
                     // Only the settings choice opens the device settings. Cancelling leaves the
                     // page with the camera disabled.

@@ -122,7 +122,7 @@ namespace BraviNor.UI.Core.ViewModels
             EnsureNavigationActionIsInvokedOnlyOnce(async () =>
             {
                 IsSynchingCompany = true;
-                DownloadText = _translationService.ToCurrentLanguage(TranslationKey.DownloadingSettings);
+                DownloadText = _translationService.ToCurrentLanguage(TranslationKey.DownloadingCompanyData);
 
                 try
                 {
@@ -140,7 +140,7 @@ namespace BraviNor.UI.Core.ViewModels
                 catch (Exception exception)
                 {
                     // Any other failure shows the settings download alert and stays on this page.
-                    Device.BeginInvokeOnMainThread(async () => { await _pageDialogService.DisplayAlertAsync(_translationService.ToCurrentLanguage(TranslationKey.Settings), _translationService.ToCurrentLanguage(TranslationKey.SettingsUnableToDownloadMessage), _translationService.ToCurrentLanguage(TranslationKey.Close)); });
+                    Device.BeginInvokeOnMainThread(async () => { await _pageDialogService.DisplayAlertAsync(_translationService.ToCurrentLanguage(TranslationKey.Error), _translationService.ToCurrentLanguage(TranslationKey.Failed_to_set_company), _translationService.ToCurrentLanguage(TranslationKey.OK)); });
                     return;
                 }
                 finally
@@ -196,9 +196,9 @@ namespace BraviNor.UI.Core.ViewModels
                 // page.
                 Device.BeginInvokeOnMainThread(async () =>
                 {
-                    await _pageDialogService.DisplayAlertAsync(_translationService.ToCurrentLanguage(TranslationKey.NoSageRennebexCompaniesTitle),
-                        _translationService.ToCurrentLanguage(TranslationKey.NoSageRennebexCompaniesMessage),
-                        _translationService.ToCurrentLanguage(TranslationKey.Close));
+                    await _pageDialogService.DisplayAlertAsync(_translationService.ToCurrentLanguage(TranslationKey.NoCompaniesTitle),
+                        _translationService.ToCurrentLanguage(TranslationKey.NoCompaniesMessage),
+                        _translationService.ToCurrentLanguage(TranslationKey.OK));
 
                     await _navigationService.NavigateAsync("http://myapp.com/SignInPage");
                 });
@@ -207,18 +207,18 @@ namespace BraviNor.UI.Core.ViewModels
             {
                 Device.BeginInvokeOnMainThread(async () =>
                 {
-                    await _pageDialogService.DisplayAlertAsync(_translationService.ToCurrentLanguage(TranslationKey.Settings),
-                        _translationService.ToCurrentLanguage(TranslationKey.GeneralDeviceError),
-                        _translationService.ToCurrentLanguage(TranslationKey.Close));
+                    await _pageDialogService.DisplayAlertAsync(_translationService.ToCurrentLanguage(TranslationKey.Error),
+                        _translationService.ToCurrentLanguage(TranslationKey.ProblemDownloadingDataError),
+                        _translationService.ToCurrentLanguage(TranslationKey.OK));
                 });
             }
             catch (Exception)
             {
                 Device.BeginInvokeOnMainThread(async () =>
                 {
-                    await _pageDialogService.DisplayAlertAsync(_translationService.ToCurrentLanguage(TranslationKey.Settings),
-                        _translationService.ToCurrentLanguage(TranslationKey.GeneralDeviceError),
-                        _translationService.ToCurrentLanguage(TranslationKey.Close));
+                    await _pageDialogService.DisplayAlertAsync(_translationService.ToCurrentLanguage(TranslationKey.Error),
+                        _translationService.ToCurrentLanguage(TranslationKey.ProblemDownloadingDataError),
+                        _translationService.ToCurrentLanguage(TranslationKey.OK));
                 });
             }
             finally

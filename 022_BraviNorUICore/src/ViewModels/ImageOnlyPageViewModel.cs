@@ -76,7 +76,7 @@ namespace BraviNor.UI.Core.ViewModels
 
         protected override string GetDescription()
         {
-            return _translationService.ToCurrentLanguage(Model.Language.TranslationKey.None);
+            return _translationService.ToCurrentLanguage(Model.Language.TranslationKey.No_Selection);
         }
 
         protected override string GetRef()

@@ -110,7 +110,7 @@ namespace BraviNor.UI.Core.ViewModels
             SetVisibleLinks();
 
             // Shows placeholder text when no email address has been stored.
-            EmailAddress = _secureDataRepo.RetrieveValue(BraviNor.DataAccess.SecureDataKey.ADALEmailAddress) ?? "emailadress";
+            EmailAddress = _secureDataRepo.RetrieveValue(BraviNor.DataAccess.SecureDataKey.emailaddress) ?? "emailadress";
 
 			if(parameters.ContainsKey("select"))
 			{

@@ -107,7 +107,7 @@ namespace BraviNor.UI.Core.ViewModels
                     // force over-write of passcode at next run
                     if (!string.IsNullOrWhiteSpace(_expectedPasscodeHash))
                     {
-                        _secureDataRepo.DeleteValue(SecureDataKey.PasscodeHash);
+                        _secureDataRepo.DeleteValue(SecureDataKey.passcodehash);
                     }
 
                     // sign out of Active Directory
@@ -138,18 +138,18 @@ namespace BraviNor.UI.Core.ViewModels
             base.OnNavigatedTo(parameters);
 
             // Read again on every visit, so the screen sees a passcode changed elsewhere.
-            _expectedPasscodeHash = _secureDataRepo.RetrieveValue(SecureDataKey.PasscodeHash); // reset in case user changed it in settings
+            _expectedPasscodeHash = _secureDataRepo.RetrieveValue(SecureDataKey.passcodehash); // reset in case user changed it in settings
 
             if (!string.IsNullOrEmpty(_expectedPasscodeHash))
             {
                 // expect existing passcode
                 _phase = Phase.entry;
-                OperationText = _translationService.ToCurrentLanguage(TranslationKey.POLICY_ENTER_PASSCODE);
+                OperationText = _translationService.ToCurrentLanguage(TranslationKey.Enter4DigitPasscode);
             }
             else
             {
                 // first time heere; need to create new passcode
-                OperationText = _translationService.ToCurrentLanguage(TranslationKey.POLICY_ENTER_NEW_PASSCODE);
+                OperationText = _translationService.ToCurrentLanguage(TranslationKey.Set4DigitPasscode);
             }
         }
 
@@ -200,25 +200,25 @@ namespace BraviNor.UI.Core.ViewModels
                     _expectedText = attempt;
                     InputText = string.Empty;
                     _phase = Phase.confirm;
-                    OperationText =_translationService.ToCurrentLanguage(TranslationKey.POLICY_CONFIRM_PASSCODE);
+                    OperationText =_translationService.ToCurrentLanguage(TranslationKey.Confirm4DigitPasscode);
                     break;
 
                 case Phase.confirm:
 
                     if (attempt != _expectedText) // anomaly; try again
                     {
-                        await _pageDialogService.DisplayAlertAsync(_translationService.ToCurrentLanguage(TranslationKey.ERROR),_translationService.ToCurrentLanguage(TranslationKey.POLICY_ERROR_PASSCODE_MISMATCH),_translationService.ToCurrentLanguage(TranslationKey.BUTTON_OK));
+                        await _pageDialogService.DisplayAlertAsync(_translationService.ToCurrentLanguage(TranslationKey.Error),_translationService.ToCurrentLanguage(TranslationKey.PasscodesDoNotMatchError),_translationService.ToCurrentLanguage(TranslationKey.OK));
                         _expectedText = string.Empty;
                         InputText = string.Empty;
                         // On mismatch, the flow starts over from create and the first entry is
                         // discarded.
                         _phase = Phase.create;
-                        OperationText = _translationService.ToCurrentLanguage(TranslationKey.POLICY_ENTER_NEW_PASSCODE);
+                        OperationText = _translationService.ToCurrentLanguage(TranslationKey.Set4DigitPasscode);
                     }
                     else
                     {
                         var hash = GeneratePasscodeHash(attempt);
-                        _secureDataRepo.UpsertValue(SecureDataKey.PasscodeHash, hash);
+                        _secureDataRepo.UpsertValue(SecureDataKey.passcodehash, hash);
                         InputText = attempt;
                         NavigateToCompanySelectionScreen();
                     }
@@ -243,12 +243,12 @@ namespace BraviNor.UI.Core.ViewModels
                         // failure.
                         if (currentCount == MAX_ATTEMPTS)
                         {
-                            await _pageDialogService.DisplayAlertAsync(_translationService.ToCurrentLanguage(TranslationKey.ERROR),_translationService.ToCurrentLanguage(TranslationKey.POLICY_ERROR_PASSCODE_LOCKOUT), _translationService.ToCurrentLanguage(TranslationKey.BUTTON_OK));
+                            await _pageDialogService.DisplayAlertAsync(_translationService.ToCurrentLanguage(TranslationKey.Error),_translationService.ToCurrentLanguage(TranslationKey.MaximumPasscodeAttemptsReachedError), _translationService.ToCurrentLanguage(TranslationKey.OK));
                             ForgetCommand.Execute(null);
                         }
                         else
                         {
-                            await _pageDialogService.DisplayAlertAsync(_translationService.ToCurrentLanguage(TranslationKey.ERROR),_translationService.ToCurrentLanguage(TranslationKey.POLICY_ERROR_INVALID_PASSCODE),_translationService.ToCurrentLanguage(TranslationKey.BUTTON_OK));
+                            await _pageDialogService.DisplayAlertAsync(_translationService.ToCurrentLanguage(TranslationKey.Error),_translationService.ToCurrentLanguage(TranslationKey.IncorrectPasscodeEntered),_translationService.ToCurrentLanguage(TranslationKey.OK));
                             InputText = string.Empty;
                         }
                     }
@@ -263,7 +263,7 @@ namespace BraviNor.UI.Core.ViewModels
         private string GeneratePasscodeHash(string passcode)
         {
             // retrieve user's email address
-            var emailaddress = _secureDataRepo.RetrieveValue(SecureDataKey.Email);
+            var emailaddress = _secureDataRepo.RetrieveValue(SecureDataKey.emailaddress);
 
             if (string.IsNullOrWhiteSpace(emailaddress))
             {

@@ -31,7 +31,7 @@ namespace BraviNor.UI.Core.ViewModels
 
         protected override string GetDescription()
         {
-            return _translationService.ToCurrentLanguage(TranslationKey.TRANSACTION_NAME_EXPENSE);
+            return _translationService.ToCurrentLanguage(TranslationKey.Expense);
         }
 
         protected override string GetRef()

@@ -30,7 +30,7 @@ namespace BraviNor.UI.Core.ViewModels
 
         protected override string GetDescription()
         {
-            return _translationService.ToCurrentLanguage(TranslationKey.TRANSACTION_NAME_SUPPLIER_PAYMENT);
+            return _translationService.ToCurrentLanguage(TranslationKey.Supplier_Payment);
         }
 
         protected override string GetRef()

@@ -30,7 +30,7 @@ namespace BraviNor.UI.Core.ViewModels
 
         protected override string GetDescription()
         {
-            return _translationService.ToCurrentLanguage(TranslationKey.TRANSACTION_NAME_INCOME);
+            return _translationService.ToCurrentLanguage(TranslationKey.Income);
         }
 
         protected override string GetRef()

@@ -72,7 +72,7 @@ namespace BraviNor.UI.Core.ViewModels
                 {
                     // The progress text and flag are set before the download. The finally block
                     // clears both on success and on failure.
-                    DownloadText = _translationService.ToCurrentLanguage(BraviNor.Model.Language.TranslationKey.DOWNLOADING);
+                    DownloadText = _translationService.ToCurrentLanguage(BraviNor.Model.Language.TranslationKey.DownloadingCompanyData);
                     Downloading = true;
 
                     var authenticationContext = await DependencyService.Get<IAuthenticationHandler>().PrepareCaptureAuthenticationContextAsync();
@@ -85,8 +85,8 @@ namespace BraviNor.UI.Core.ViewModels
 					Device.BeginInvokeOnMainThread(async () =>
 					{
 						await _pageDialogService.DisplayAlertAsync(
-							_translationService.ToCurrentLanguage(BraviNor.Model.Language.TranslationKey.ERROR),
-							_translationService.ToCurrentLanguage(BraviNor.Model.Language.TranslationKey.REFRESH_FAILED_MESSAGE),
+							_translationService.ToCurrentLanguage(BraviNor.Model.Language.TranslationKey.Error),
+							_translationService.ToCurrentLanguage(BraviNor.Model.Language.TranslationKey.Failed_to_refresh_data),
 							_translationService.ToCurrentLanguage(BraviNor.Model.Language.TranslationKey.OK));
 					});
 				}

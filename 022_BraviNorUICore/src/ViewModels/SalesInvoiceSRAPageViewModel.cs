@@ -34,7 +34,7 @@ namespace BraviNor.UI.Core.ViewModels
 
         protected override string GetDescription()
         {
-            return _translationService.ToCurrentLanguage(TranslationKey.TRANSACTION_NAME_CUSTOMER_INVOICE);
+            return _translationService.ToCurrentLanguage(TranslationKey.Customer_Invoice);
         }
 
         protected override string GetRef()

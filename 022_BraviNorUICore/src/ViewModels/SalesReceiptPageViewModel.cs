@@ -30,7 +30,7 @@ namespace BraviNor.UI.Core.ViewModels
 
         protected override string GetDescription()
         {
-            return _translationService.ToCurrentLanguage(TranslationKey.TRANSACTION_NAME_CUSTOMER_RECEIPT);
+            return _translationService.ToCurrentLanguage(TranslationKey.Customer_Receipt);
         }
 
         protected override string GetRef()

@@ -163,7 +163,7 @@ namespace BraviNor.UI.Core.ViewModels
             try
             {
                 var currentVersion = DependencyService.Get<IApplicationPropertyHandler>().VersionNumber();
-                _secureDataRepo.UpsertValue(SecureDataKey.TermsAgreedVersion, currentVersion);
+                _secureDataRepo.UpsertValue(SecureDataKey.termsagreedversion, currentVersion);
             }
             catch (Exception ex)
             {

@@ -500,17 +500,17 @@ namespace BraviNor.UI.Core.ViewModels
         {
             switch (fieldName)
             {
-                case TransactionFieldName.Bank:
+                case TransactionFieldName.BankAccount:
                     return await _resourceService.GetBankAccountsAsync(TransactionViewModel.Type);
                 case TransactionFieldName.Customer:
                     return await _resourceService.GetCustomersAsync();
                 case TransactionFieldName.Supplier:
                     return await _resourceService.GetSuppliersAsync();
-                case TransactionFieldName.NominalCode:
+                case TransactionFieldName.Account:
                     return await _resourceService.GetAccountsAsync(TransactionViewModel.Type);
-                case TransactionFieldName.Division:
+                case TransactionFieldName.Department:
                     return await _resourceService.GetDivisionsAsync();
-                case TransactionFieldName.TaxRate:
+                case TransactionFieldName.TaxCode:
                     // Child tax codes are removed so that only top-level codes are offered.
                     var taxCodes = await _resourceService.GetTaxCodesAsync();
                     return taxCodes.RemoveChildCodes();

@@ -89,35 +89,35 @@ namespace BraviNor.UI.Core.ViewModels
                 // Supported types without a case here are skipped and never offered.
                 switch (transactionType)
                 {
-                    case TransactionType.InvoiceCustomer:
+                    case TransactionType.CustomerInvoice:
                         _transactionTypes.Add(
                             NavigationHelper.GetNavigationPathForTransaction<CustomerInvoiceTransaction>(),
-                            _translationService.ToCurrentLanguage(TranslationKey.TitleInvoice));
+                            _translationService.ToCurrentLanguage(TranslationKey.CustomerInvoiceTitle));
                         continue;
-                    case TransactionType.ReceiptCustomer:
+                    case TransactionType.CustomerReceipt:
                         _transactionTypes.Add(
                             NavigationHelper.GetNavigationPathForTransaction<CustomerReceiptTransaction>(),
-                            _translationService.ToCurrentLanguage(TranslationKey.TitleCustomerReceipt));
+                            _translationService.ToCurrentLanguage(TranslationKey.CustomerReceiptTitle));
                         continue;
                     case TransactionType.Expense:
                         _transactionTypes.Add(
                             NavigationHelper.GetNavigationPathForTransaction<ExpenseTransaction>(),
-                            _translationService.ToCurrentLanguage(TranslationKey.TitleExpenses));
+                            _translationService.ToCurrentLanguage(TranslationKey.ExpenseTitle));
                         continue;
                     case TransactionType.Income:
                         _transactionTypes.Add(
                             NavigationHelper.GetNavigationPathForTransaction<IncomeTransaction>(),
-                            _translationService.ToCurrentLanguage(TranslationKey.TitleIncome));
+                            _translationService.ToCurrentLanguage(TranslationKey.IncomeTitle));
                         continue;
-                    case TransactionType.InvoiceSupplier:
+                    case TransactionType.SupplierInvoice:
                         _transactionTypes.Add(
                             NavigationHelper.GetNavigationPathForTransaction<SupplierInvoiceTransaction>(),
-                            _translationService.ToCurrentLanguage(TranslationKey.TitleSupplierInvoice));
+                            _translationService.ToCurrentLanguage(TranslationKey.SupplierInvoiceTitle));
                         continue;
-                    case TransactionType.ReceiptSupplier:
+                    case TransactionType.SupplierPayment:
                         _transactionTypes.Add(
                             NavigationHelper.GetNavigationPathForTransaction<SupplierPaymentTransaction>(),
-                            _translationService.ToCurrentLanguage(TranslationKey.TitleSupplierPayment));
+                            _translationService.ToCurrentLanguage(TranslationKey.SupplierPaymentTitle));
                         continue;
                 }
             }
@@ -139,7 +139,7 @@ namespace BraviNor.UI.Core.ViewModels
 
         protected override string GetDescription()
         {
-            return _translationService.ToCurrentLanguage(TranslationKey.ImageOnly);
+            return _translationService.ToCurrentLanguage(TranslationKey.ImageOnlyTitle);
         }
 
         protected override string GetRef()
@@ -169,13 +169,13 @@ namespace BraviNor.UI.Core.ViewModels
 
         public string NavigationText
             => _imageOnlySelected
-            ? _translationService.ToCurrentLanguage(TranslationKey.PointImageCycleNav)
-            : _translationService.ToCurrentLanguage(TranslationKey.PointTransType);
+            ? _translationService.ToCurrentLanguage(TranslationKey.Post)
+            : _translationService.ToCurrentLanguage(TranslationKey.Next);
 
         public string ImageAndTransactionTitle
             => _imageOnlySelected
-            ? _translationService.ToCurrentLanguage(TranslationKey.BodyImageCycleNav)
-            : _translationService.ToCurrentLanguage(TranslationKey.BodyTransactCycle);
+            ? _translationService.ToCurrentLanguage(TranslationKey.ImageOnlyTitle)
+            : _translationService.ToCurrentLanguage(TranslationKey.ImageandTransactionTitle);
 
         public bool IsITMandatoryValid
         {

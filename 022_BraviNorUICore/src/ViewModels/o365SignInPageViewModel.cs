@@ -57,7 +57,7 @@ namespace BraviNor.UI.Core.ViewModels
             {
                 var authenticationResult = await _authenticationHandler.Authenticate(PlatformParameters);
 
-                _secureRepo.UpsertValue(BraviNor.DataAccess.SecureDataKey.ADALEmailAddress, authenticationResult.EmailAddress);
+                _secureRepo.UpsertValue(BraviNor.DataAccess.SecureDataKey.emailaddress, authenticationResult.EmailAddress);
                 
                 return true;                
             }

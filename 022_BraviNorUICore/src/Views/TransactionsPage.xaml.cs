@@ -24,7 +24,7 @@ namespace BraviNor.UI.Core.Views
                 // This sets the back button title shown on pages pushed on top of this one, not
                 // the title of this page.
                 NavigationPage.SetBackButtonTitle(this, _translationService.ToCurrentLanguage(
-                    TranslationKey.TransactionsPage_BackNavigationTitle));
+                    TranslationKey.Back));
             }
             catch(Exception ex) 
             {

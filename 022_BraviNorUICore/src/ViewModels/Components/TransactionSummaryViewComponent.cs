@@ -83,7 +83,7 @@ namespace BraviNor.UI.Core.ViewModels.Components
         {
             get
             {
-                bool result = _summary.Type != TransactionType.Unknown;
+                bool result = _summary.Type != TransactionType.ImageOnly;
                 // An Unknown type gives a null description, so it is left out of search. Example:
                 // a gross of 12.5 shows as "<type> - <symbol>12.50".
                 return result ? $"{LocalisedTransactionType} - {LocalisedCurrencySymbol}{LocalisedGrossDisplayValue}" : null;
@@ -101,16 +101,16 @@ namespace BraviNor.UI.Core.ViewModels.Components
             {
                 switch (_summary.State)
                 {
-                    case TransactionState.PendingIntegration:
-                        return _translationService.ToCurrentLanguage(Model.Language.TranslationKey.SummaryStatusPendingIntegration);
-                    case TransactionState.PendingPost:
-                        return _translationService.ToCurrentLanguage(Model.Language.TranslationKey.SummaryStatusPendingPost);
-                    case TransactionState.PendingApproval:
-                        return _translationService.ToCurrentLanguage(Model.Language.TranslationKey.SummaryStatusPendingApproval);
-                    case TransactionState.PostedOrConverted:
+                    case TransactionState.Uploaded:
+                        return _translationService.ToCurrentLanguage(Model.Language.TranslationKey.UploadedPendingProcessing);
+                    case TransactionState.Rejected:
+                        return _translationService.ToCurrentLanguage(Model.Language.TranslationKey.UploadedProcessingFailed);
+                    case TransactionState.PendingUpload:
+                        return _translationService.ToCurrentLanguage(Model.Language.TranslationKey.Pending);
+                    case TransactionState.Completed:
                         // The translated text is trimmed, then exactly one space and the posted
                         // date are appended. With no posted date, the result ends in that space.
-                        return _translationService.ToCurrentLanguage(Model.Language.TranslationKey.SummaryStatusPostedOnText).TrimEnd() + $" {LocalisedPostedDate}";
+                        return _translationService.ToCurrentLanguage(Model.Language.TranslationKey.PostedOn).TrimEnd() + $" {LocalisedPostedDate}";
                     default:
                         return null;
                 }
@@ -126,9 +126,9 @@ namespace BraviNor.UI.Core.ViewModels.Components
             return !state.HasValue || state.Value switch
             {
                 ActivityStateFilter.All => true,
-                ActivityStateFilter.Failed => _summary.State == TransactionState.PendingPost,
-                ActivityStateFilter.Pending => _summary.State == TransactionState.PendingIntegration || _summary.State == TransactionState.PendingApproval,
-                ActivityStateFilter.Posted => _summary.State == TransactionState.PostedOrConverted,
+                ActivityStateFilter.Failed => _summary.State == TransactionState.Rejected,
+                ActivityStateFilter.Pending => _summary.State == TransactionState.Uploaded || _summary.State == TransactionState.PendingUpload,
+                ActivityStateFilter.Posted => _summary.State == TransactionState.Completed,
                 _ => true,
             };
         }
