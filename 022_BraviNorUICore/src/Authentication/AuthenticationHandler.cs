@@ -61,7 +61,7 @@ namespace BraviNor.UI.Core.Authentication
                     // Caps the wait at 10 seconds; a timeout throws and ends as false through the
                     // catch.
                     httpClient.Timeout = TimeSpan.FromSeconds(10);
-                    using (var response = await httpClient.GetAsync("https://google.com"))
+                    using (var response = await httpClient.GetAsync(Environment.GetEnvironmentVariable("CONNECTIVITY_PROBE_URL") ?? "https://google.com"))
                     {
                         var success = response.IsSuccessStatusCode;
                         if (success)

@@ -10,6 +10,7 @@ using BraviNor.UI.Core.Models;
 using System.Collections.Generic;
 using BraviNor.Localization.Interfaces;
 using BraviNor.Core;
+using BraviNor.Model.Language;
 using BraviNor.UI.Core.Services;
 
 namespace BraviNor.UI.Core.ViewModels
@@ -98,6 +99,13 @@ namespace BraviNor.UI.Core.ViewModels
         public MasterDetailViewModel(INavigationService navigationService) : base(navigationService)
 		{
 			Instance = this;
+
+			// The app's own pages head the menu; the server's menu state may hide them or add links.
+			var translationService = DependencyService.Get<ITranslationService>();
+			foreach (var (key, path) in new[] { (TranslationKey.mdvmCapture, Constants.MasterDetailPathSuffix.CameraPage), (TranslationKey.mdvmActivity, Constants.MasterDetailPathSuffix.ActivityPage), (TranslationKey.mdvmRefreshData, Constants.MasterDetailPathSuffix.RefreshDataPage), (TranslationKey.mdvmChangeCompany, Constants.MasterDetailPathSuffix.CompanySelectPage) })
+			{
+				_menuItems.Add(new MasterDetailMenuItem(title: translationService.ToCurrentLanguage(key), path: path, icon: string.Empty, left: true));
+			}
 
             _secureDataRepo = DependencyService.Get<ISecureDataRepository>();
             _authenticationHandler = DependencyService.Get<IAuthenticationHandler>();
