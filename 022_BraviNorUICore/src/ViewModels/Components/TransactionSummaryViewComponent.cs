@@ -84,8 +84,8 @@ namespace BraviNor.UI.Core.ViewModels.Components
             get
             {
                 bool result = _summary.Type != TransactionType.ImageOnly;
-                // An Unknown type gives a null description, so it is left out of search. Example:
-                // a gross of 12.5 shows as "<type> - <symbol>12.50".
+                // An image-only entry, which has no gross value, gives a null description, so it
+                // is left out of search. Example: a gross of 12.5 shows as "<type> - <symbol>12.50".
                 return result ? $"{LocalisedTransactionType} - {LocalisedCurrencySymbol}{LocalisedGrossDisplayValue}" : null;
             }
         }
@@ -121,7 +121,7 @@ namespace BraviNor.UI.Core.ViewModels.Components
 
         public bool MatchesFilterState(ActivityStateFilter? state)
         {
-            // A null filter matches everything. Failed corresponds to PendingPost, and values not
+            // A null filter matches everything. Failed corresponds to Rejected, and values not
             // listed also match.
             return !state.HasValue || state.Value switch
             {
