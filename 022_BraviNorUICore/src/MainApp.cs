@@ -41,18 +41,28 @@ namespace BraviNor.UI.Core
             DependencyService.Register<IAuthenticationHandler, AuthenticationHandler>();
             DependencyService.Register<INavigationStateService, NavigationStateService>();
 
+            containerRegistry.RegisterForNavigation<MasterDetail, MasterDetailViewModel>();
             containerRegistry.RegisterForNavigation<SCNavigationPage, SCNavigationPageViewModel>();
             containerRegistry.RegisterForNavigation<PreReqPage, PreReqPageViewModel>();
             containerRegistry.RegisterForNavigation<SignInPage, SignInPageViewModel>();
             containerRegistry.RegisterForNavigation<o365SignInPage, o365SignInPageViewModel>();
             containerRegistry.RegisterForNavigation<WebPageUnavailable, WebPageUnavailableViewModel>();
             containerRegistry.RegisterForNavigation<PasscodePage, PasscodePageViewModel>();
+            containerRegistry.RegisterForNavigation<CompanySelectPage, CompanySelectPageViewModel>();
             containerRegistry.RegisterForNavigation<CameraPage, CameraPageViewModel>();
             containerRegistry.RegisterForNavigation<CameraConfirmationPage, CameraConfirmationPageViewModel>();
             containerRegistry.RegisterForNavigation<ActivityPage, ActivityPageViewModel>();
             containerRegistry.RegisterForNavigation<ActivityFilterPage, ActivityFilterPageViewModel>();
             containerRegistry.RegisterForNavigation<RefreshDataPage, RefreshDataPageViewModel>();
             containerRegistry.RegisterForNavigation<TransactionsPage, TransactionsPageViewModel>();
+            containerRegistry.RegisterForNavigation<ListViewPage, ListViewPageViewModel>();
+            containerRegistry.RegisterForNavigation<ImageOnlyPage, ImageOnlyPageViewModel>();
+            containerRegistry.RegisterForNavigation<PaymentPage, PaymentPageViewModel>();
+            containerRegistry.RegisterForNavigation<ReceiptPage, ReceiptPageViewModel>();
+            containerRegistry.RegisterForNavigation<SalesReceiptPage, SalesReceiptPageViewModel>();
+            containerRegistry.RegisterForNavigation<PurchasePaymentPage, PurchasePaymentPageViewModel>();
+            containerRegistry.RegisterForNavigation<SalesInvoiceSRAPage, SalesInvoiceSRAPageViewModel>();
+            containerRegistry.RegisterForNavigation<PurchaseInvoicePPAPage, PurchaseInvoicePPAPageViewModel>();
         }
 
         /// <summary>

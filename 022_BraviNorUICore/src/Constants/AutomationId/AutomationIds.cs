@@ -44,6 +44,7 @@ namespace BraviNor.UI.Core.Constants.AutomationId
         public const string ActivityListDescription = "ActivityDescription";
         public const string ActivityListReference = "ActivityReference";
         public const string ActivityListState = "ActivityState";
+        public const string ActivityList = "ActivityList";
     }
 
     public static class CameraConfirmationPage
@@ -61,6 +62,7 @@ namespace BraviNor.UI.Core.Constants.AutomationId
         /// This is the only camera id without a Camera prefix; its value equals the constant name.
         /// </summary>
         public const string BurgerMenuButton = "BurgerMenuButton";
+        public const string GalleryButton = "CameraGallery";
     }
 
     public static class CompanySelectPage
@@ -85,6 +87,14 @@ namespace BraviNor.UI.Core.Constants.AutomationId
         /// Signs the user out of the application
         /// </summary>
         public const string SignOutButton = "SignOutButton";
+        public const string MenuList = "MenuList";
+    }
+
+    public static class ListViewPage
+    {
+        public const string SearchBar = "ListViewSearch";
+        public const string List = "ListViewItems";
+        public const string ClearButton = "ListViewClear";
     }
 
     /// <summary>
@@ -402,6 +412,10 @@ namespace BraviNor.UI.Core.Constants.AutomationId
         public const string TaxAmountAdd3 = "TaxAmountAdd3";
         public const string TaxAmountAdd4 = "TaxAmountAdd4";
         public const string TaxAmountAdd5 = "TaxAmountAdd5";
+
+        public const string PostButton = "Post";
+        public const string EditButton = "Edit";
+        public const string DeleteButton = "Delete";
 
         /// <summary>
         /// nameof yields Prefix, so renaming the constant changes the id.

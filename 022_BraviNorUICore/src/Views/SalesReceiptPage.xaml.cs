@@ -1,0 +1,14 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace BraviNor.UI.Core.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class SalesReceiptPage : ContentPage
+    {
+        public SalesReceiptPage()
+        {
+            InitializeComponent();
+        }
+    }
+}
