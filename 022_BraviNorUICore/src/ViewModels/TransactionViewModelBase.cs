@@ -222,16 +222,32 @@ namespace BraviNor.UI.Core.ViewModels
             set => SetProperty(ref _isEnabled, value);
         }
 
+        /// <summary>
+        /// Set once the transaction is loaded, after the view has bound DeleteCommand, so the command's
+        /// CanExecute is re-evaluated here.
+        /// </summary>
         public bool CanDelete
         {
             get => _canDelete;
-            set => SetProperty(ref _canDelete, value);
+            set
+            {
+                SetProperty(ref _canDelete, value);
+                ((DelegateCommandBase)DeleteCommand).RaiseCanExecuteChanged();
+            }
         }
 
+        /// <summary>
+        /// Set once the transaction is loaded, after the view has bound EditCommand, so the command's
+        /// CanExecute is re-evaluated here.
+        /// </summary>
         public bool CanEdit
         {
             get => _canEdit;
-            set => SetProperty(ref _canEdit, value);
+            set
+            {
+                SetProperty(ref _canEdit, value);
+                ((DelegateCommandBase)EditCommand).RaiseCanExecuteChanged();
+            }
         }
 
         public bool HasErrors
