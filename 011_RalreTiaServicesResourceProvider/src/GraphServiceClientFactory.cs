@@ -3,6 +3,7 @@ using RalreTia.Services.Resource.Core;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Threading.Tasks;
+using DelegateAuthenticationProvider = Microsoft.Graph.DelegateAuthenticationProvider;
 
 namespace RalreTia.Services.Resource.Provider.Graph
 {

@@ -8,6 +8,8 @@ namespace RalreTia.Services.Resource.Provider.Graph
 
     using global::Microsoft.Graph;
 
+    using DelegatingHandler = RalreTia.Retry.DelegatingHandler;
+
     using RalreTia.Retry;
     using RalreTia.Services.Resource.Provider.Graph.Extensions;
     using RalreTia.Services.Telemetry;

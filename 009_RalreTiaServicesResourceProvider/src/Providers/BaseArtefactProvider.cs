@@ -11,6 +11,7 @@ using System.Net.Http;
 using System.Threading;
 using System.Threading.Tasks;
 using IAuthenticationProvider = RalreTia.Services.Resource.Core.IAuthenticationProvider;
+using IBaseRequest = Microsoft.Graph.IBaseRequest;
 
 namespace RalreTia.Services.Resource.Provider.Artefacts.Providers
 {
