@@ -27,6 +27,10 @@ namespace BraviNor.Tests.Part011
             {
                 folder = Path.Combine(Path.GetTempPath(), "tenant-" + Guid.NewGuid().ToString("N"));
                 Environment.SetEnvironmentVariable("GRAPH_TENANT_DIR", folder);
+                AppDomain.CurrentDomain.ProcessExit += (s, e) =>
+                {
+                    try { System.IO.Directory.Delete(folder, true); } catch (IOException) { }
+                };
             }
             return folder;
         });
