@@ -1,0 +1,9 @@
+namespace RalreTia.Retry.Exceptions
+{
+    /// <summary>
+    /// Holds the place of a namespace that other parts import.
+    /// </summary>
+    internal static class NamespaceDoc
+    {
+    }
+}
