@@ -18,6 +18,7 @@ using RalreTia.Services.Resource.Provider.Excel.Extensions;
 using RalreTia.Services.Resource.Provider.Graph;
 using RalreTia.Services.Resource.Provider.Graph.Extensions;
 using RalreTia.Services.Schema;
+using IAuthenticationProvider = RalreTia.Services.Resource.Core.IAuthenticationProvider;
 
 namespace RalreTia.Services.Resource.Provider.Excel
 {
@@ -158,7 +159,7 @@ namespace RalreTia.Services.Resource.Provider.Excel
                 await Task.WhenAll(tasks);
 
                 var row = _graphServiceClientFactory.Transformer.Transform(verbs, verbHeaders);
-                var req = await BuildRequestObject<VerbRequest>(graph, details.GroupId, queryOptions, cancellationToken);
+                var req = await BuildRequestObject<VerbRequest>(graph, details.GroupId, queryOptions, cancellationToken, session.Id);
                 await req.AddAsync(row, cancellationToken);
                 return entities;
             }
@@ -180,7 +181,7 @@ namespace RalreTia.Services.Resource.Provider.Excel
         /// </summary>
         private async Task DeleteAsync<T>(IGraphServiceClient client, RequestDetails details, IEnumerable<T> entities, string id, QueryOptions queryOptions, CancellationToken cancellationToken) where T : ModelBase, new()
         {
-            queryOptions = _graphServiceClientFactory.Transformer.ParseQueryOptions(queryOptions, cacheKey: null, ignoreAdditionalQueries: true);
+            queryOptions = _graphServiceClientFactory.Transformer.ParseQueryOptions(queryOptions);
             var req = await BuildRequestObject<T>(client, details.GroupId, queryOptions, cancellationToken);
             var tableId = await GetTableId<T>(client, details.GroupId, cancellationToken);
             IWorkbookTableRowsCollectionPage rows = null;
@@ -241,7 +242,7 @@ namespace RalreTia.Services.Resource.Provider.Excel
 
         private async Task<IEnumerable<T>> GetAsync<T>(IGraphServiceClient client, RequestDetails details, string id, QueryOptions queryOptions, CancellationToken cancellationToken) where T : ModelBase, new()
         {
-            var queries = _graphServiceClientFactory.Transformer.ParseQueryOptions(queryOptions, cacheKey: null, ignoreAdditionalQueries: true);
+            var queries = _graphServiceClientFactory.Transformer.ParseQueryOptions(queryOptions);
             var req = await BuildRequestObject<T>(client, details.GroupId, queries, cancellationToken);
             var rows = await req.GetAsync(cancellationToken);
             var headers = await GetColumnHeaders<T>(client, details.GroupId, cancellationToken);
@@ -249,7 +250,7 @@ namespace RalreTia.Services.Resource.Provider.Excel
 
             // Blank rows are skipped, and each remaining row is transformed on its own task.
             // Task.WhenAll keeps the results in row order.
-            IEnumerable<Task<T>> listEntities = rows.Where(r => r.IsNotEmpty()).Select(r => Task.Run(() => _graphServiceClientFactory.Transformer.Transform<T>(headers?.CurrentPage, r.Values[0])));
+            IEnumerable<Task<T>> listEntities = rows.Where(r => r.IsNotEmpty()).Select(r => Task.Run(() => _graphServiceClientFactory.Transformer.Transform<T>(r, headers)));
             var data = (await Task.WhenAll(listEntities)).AsEnumerable();
 
             // handle getById
@@ -305,14 +306,14 @@ namespace RalreTia.Services.Resource.Provider.Excel
             })).Select(el => el != null && el.Index.HasValue ? el.Index.Value : -1).Where(i => i > -1).OrderByDescending(i => i);
         }
 
-        private async Task<IWorkbookTableRowsCollectionRequest> BuildRequestObject<T>(IGraphServiceClient graph, string groupId, QueryOptions queryOptions, CancellationToken token)
+        private async Task<IWorkbookTableRowsCollectionRequest> BuildRequestObject<T>(IGraphServiceClient graph, string groupId, QueryOptions queryOptions, CancellationToken token, string sessionId = null)
         {
             // Construct table request.
             // Needs name instead of ID due to support of multiple tables.
             var tableId = await GetTableId<T>(graph, groupId, token);
 
             // Construct request.
-            var req = _graphServiceClientFactory.GetWorkbookTableRowsCollectionRequest<T>(graph, groupId, tableId, queryString: null);
+            var req = _graphServiceClientFactory.GetWorkbookTableRowsCollectionRequest<T>(graph, groupId, tableId, sessionId: sessionId);
             return AddQueryOptions(queryOptions,  req);
         }
 

@@ -35,8 +35,8 @@ namespace RalreTia.Services.Resource.Provider.Excel
             // the camel-cased type name, for example Invoice becomes invoice plus the configured
             // extension.
             var type = typeof(T);
-            var dataFolder = ConfigurationValueResolver.ResolveConfigurationValue<string>(Common.Resource.Constants.DATA_FOLDER, Common.Resource.Constants.EXCEL_PATH);
-            var endpoint = type.IsVerbType() ? Path.Combine(dataFolder, Common.Resource.Constants.VERB_SHEET) : Path.Combine(dataFolder, type.Name.ToCamelCase() + $".{Common.Resource.Constants.EXCEL_FILE_EXTENSION}");
+            var dataFolder = ConfigurationValueResolver.ResolveConfigurationValue<string>(Constants.DATA_FOLDER, Constants.EXCEL_PATH);
+            var endpoint = type.IsVerbType() ? Path.Combine(dataFolder, Constants.VERB_SHEET) : Path.Combine(dataFolder, type.Name.ToCamelCase() + $".{Constants.EXCEL_FILE_EXTENSION}");
 
             return endpoint;
         }
@@ -53,10 +53,10 @@ namespace RalreTia.Services.Resource.Provider.Excel
             // Works on a clone so the caller's options keep the entries removed here for this
             // provider.
             var clone = QueryOptions.Clone(options);
-            clone.Remove(QueryType.OrderyBy);
-            clone.Remove(QueryType.QuerySel);
-            clone.Remove(QueryType.QuerySort);
-            clone.Remove(QueryType.QueryTop);
+            clone.Remove(QueryType.OrderBy);
+            clone.Remove(QueryType.Select);
+            clone.Remove(QueryType.Filter);
+            clone.Remove(QueryType.Top);
             return clone;
         }
 
@@ -176,7 +176,7 @@ namespace RalreTia.Services.Resource.Provider.Excel
                 var propType = o.PropertyType.GetNonNullableType();
                 // Nested columns are named prefix, delimiter, camel-cased property, and recursion
                 // stacks prefixes for deeper levels.
-                var propName = $"{propNamePrefix}{Common.Resource.Constants.DELIMINATOR}{o.Name.ToCamelCase()}";
+                var propName = $"{propNamePrefix}{Constants.DELIMINATOR}{o.Name.ToCamelCase()}";
 
                 if (typeof(IConvertible).IsAssignableFrom(propType) || typeof(IEnumerable).IsAssignableFrom(propType)
                     || type == typeof(User))

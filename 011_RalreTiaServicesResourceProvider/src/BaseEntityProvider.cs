@@ -29,7 +29,7 @@ namespace RalreTia.Services.Resource.Provider.Graph
     /// Template for Graph-backed entity providers: public entry points validate input and build a
     /// client, then hand off to the abstract On* hooks.
     /// </summary>
-    public abstract class BaseEntityProvider<TFactory> : BaseProvider<TFactory>, IEntityProvider
+    public abstract class BaseEntityProvider<TFactory> : BaseProvider<TFactory>, IResourceProvider
                                                          where TFactory : IGraphServiceClientFactory
     {
         private readonly ISchemaService _schemaService;

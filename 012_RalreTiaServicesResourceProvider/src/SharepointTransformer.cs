@@ -10,6 +10,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Threading.Tasks;
 using User = RalreTia.Services.Resource.Core.Model.User;
 
 namespace RalreTia.Services.Resource.Provider.Sharepoint
@@ -53,7 +54,11 @@ namespace RalreTia.Services.Resource.Provider.Sharepoint
             return string.Format(isSensitive ? Constants.LISTNAME_SENSITIVE_FORMAT : Constants.LISTNAME_FORMAT, listName);
         }
 
-        public T Transform<T>(ListItem entity) where T : ModelBase, new()
+        /// <summary>
+        /// Reads a list item into a model. An item of the sensitive list (isSensitive) holds only
+        /// the sensitive fields; it is read the same way, and Merge lays it over the main record.
+        /// </summary>
+        public T Transform<T>(ListItem entity, bool isSensitive = false) where T : ModelBase, new()
         {
             // A row without fields yields null, not an empty model.
             if (entity.Fields == null || entity.Fields.AdditionalData == null)
@@ -110,6 +115,27 @@ namespace RalreTia.Services.Resource.Provider.Sharepoint
             return result;
         }
 
+        /// <summary>
+        /// Lays each sensitive record over the main record with the same Id: every field the
+        /// sensitive record holds (not null, not its type's default) replaces the main one, and
+        /// nested objects are merged field by field. Sensitive records without a main record are
+        /// dropped, so the result holds the main records only, in their order.
+        /// </summary>
+        public Task<IEnumerable<T>> Merge<T>(IEnumerable<T> main, IEnumerable<T> sensitive) where T : ModelBase
+        {
+            var byId = sensitive.Where(s => s?.Id != null).GroupBy(s => s.Id).ToDictionary(g => g.Key, g => g.First());
+            var merged = main.ToList();
+            foreach (var entity in merged)
+            {
+                if (entity?.Id != null && byId.TryGetValue(entity.Id, out T fields))
+                {
+                    MergeProperties(entity, fields, entity.GetType());
+                }
+            }
+
+            return Task.FromResult(merged.AsEnumerable());
+        }
+
         public override QueryOptions ParseQueryOptions(QueryOptions options, string id, bool isGetMethod = true)
         {
             // Works on a clone so the caller's options are not changed.
@@ -159,6 +185,26 @@ namespace RalreTia.Services.Resource.Provider.Sharepoint
             }
         }
 
+
+        private void MergeProperties(object target, object source, Type type)
+        {
+            foreach (PropertyInfo prop in GetProperties(type).Where(p => p.CanWrite))
+            {
+                object value = prop.GetValue(source);
+                Type propType = prop.PropertyType.GetNonNullableType();
+                if (value == null || value.Equals(GetDefault(prop.PropertyType)))
+                    continue;
+
+                object current = prop.GetValue(target);
+                // Nested objects are read as a whole even when the item holds none of their
+                // fields, so they are merged rather than replaced.
+                if (current != null && !typeof(IConvertible).IsAssignableFrom(propType)
+                    && !typeof(System.Collections.IEnumerable).IsAssignableFrom(propType) && propType != typeof(User))
+                    MergeProperties(current, value, propType);
+                else
+                    prop.SetValue(target, value);
+            }
+        }
 
         private object GetPropertyValue(ListItem entity, PropertyInfo prop, string key)
         {

@@ -39,7 +39,7 @@ namespace RalreTia.Services.Resource.Provider.Excel.Extensions
                 }
                 // A fresh request with the same URL, client and options, sent with the DELETE
                 // method.
-                var message = new WorkbookTableRowItemAtRequest(reqItemAt.RequestUrl, client, options) { Method = Common.Resource.Constants.DELETE };
+                var message = new WorkbookTableRowItemAtRequest(reqItemAt.RequestUrl, client, options) { Method = Constants.DELETE };
                 // No body is sent; the call waits until the response content has been read.
                 await message.SendAsync(null, cancellationToken, System.Net.Http.HttpCompletionOption.ResponseContentRead);
             }
