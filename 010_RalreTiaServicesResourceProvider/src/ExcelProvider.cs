@@ -250,7 +250,7 @@ namespace RalreTia.Services.Resource.Provider.Excel
 
             // Blank rows are skipped, and each remaining row is transformed on its own task.
             // Task.WhenAll keeps the results in row order.
-            IEnumerable<Task<T>> listEntities = rows.Where(r => r.IsNotEmpty()).Select(r => Task.Run(() => _graphServiceClientFactory.Transformer.Transform<T>(r, headers)));
+            IEnumerable<Task<T>> listEntities = rows.Where(r => r.IsNotEmpty()).Select(r => Task.Run(() => TransformRecord(() => _graphServiceClientFactory.Transformer.Transform<T>(r, headers), parseErrors)));
             var data = (await Task.WhenAll(listEntities)).AsEnumerable();
 
             // handle getById

@@ -13,6 +13,7 @@ using RalreTia.Services.Resource.Core.Model.MetaData;
 using RalreTia.Services.Schema;
 using RalreTia.TelemetryClient;
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
@@ -170,7 +171,7 @@ namespace RalreTia.Services.Resource.Provider.Graph
                 return entities;
             }
 
-            // Order is filter, then order, then select, so sorting and filtering see the
+            // Order is filter, then order, then top, then select, so sorting and filtering see the
             // unprojected entities.
             if (options.TryGetValue<Expression<Func<T, bool>>>(QueryType.Filter, out var filter))
             {
@@ -182,12 +183,34 @@ namespace RalreTia.Services.Resource.Provider.Graph
                 entities = RunOrderByQuery(entities, orderbies);
             }
 
+            if (options.TryGetValue<int>(QueryType.Top, out var top))
+            {
+                entities = entities.Take(top);
+            }
+
             if (options.TryGetValue<Expression<Func<T, T>>>(QueryType.Select, out var select))
             {
                 entities = RunSelectQuery(entities, select);
             }
 
             return entities;
+        }
+
+        /// <summary>
+        /// Reads one record. A record that can't be read is noted in parseErrors and its partly
+        /// read entity is kept, so the caller can report valid and invalid entities together.
+        /// </summary>
+        protected T TransformRecord<T>(Func<T> transform, ConcurrentBag<EntityTransformationException> parseErrors) where T : ModelBase
+        {
+            try
+            {
+                return transform();
+            }
+            catch (EntityTransformationException e)
+            {
+                parseErrors.Add(e);
+                return (T)e.Entity;
+            }
         }
 
         protected IEnumerable<T> RunFilterQuery<T>(IEnumerable<T> entities, Expression<Func<T, bool>> filter)

@@ -211,11 +211,10 @@ namespace RalreTia.Services.Resource.Provider.Sharepoint
         {
             var items = await GetListItems<T>(client, details, id, queryOptions, false, cancellationToken);
 
-            // parseErrors is handed to the sensitive fetch but nothing in these calls adds to it,
-            // so as shown the throw below never fires.
+            // Each record that can't be read is noted in parseErrors, for the throw below.
             var parseErrors = new ConcurrentBag<EntityTransformationException>();
             Task<T>[] tasks = items
-                .Select(li => Task.Run(() => _graphServiceClientFactory.Transformer.Transform<T>(li))).ToArray();
+                .Select(li => Task.Run(() => TransformRecord(() => _graphServiceClientFactory.Transformer.Transform<T>(li), parseErrors))).ToArray();
             T[] transformedItems = await Task.WhenAll(tasks);
 
             // This line fixes an already enumerated transfrom issue
@@ -246,7 +245,7 @@ namespace RalreTia.Services.Resource.Provider.Sharepoint
 
         private async Task<IEnumerable<T>> FetchAndTransformSensitiveEntities<T>(IGraphServiceClient client, RequestDetails details, string id, QueryOptions options, CancellationToken cancellationToken, ConcurrentBag<EntityTransformationException> parseErrors) where T : ModelBase, new()
         {
-            IEnumerable<Task<T>> resultsCollection = (await GetListItems<T>(client, details, id, options, isSensitive: true, cancellationToken)).Select(li => Task.Run(() => _graphServiceClientFactory.Transformer.Transform<T>(li, isSensitive: true)));
+            IEnumerable<Task<T>> resultsCollection = (await GetListItems<T>(client, details, id, options, isSensitive: true, cancellationToken)).Select(li => Task.Run(() => TransformRecord(() => _graphServiceClientFactory.Transformer.Transform<T>(li, isSensitive: true), parseErrors)));
 
             T[] results = await Task.WhenAll(resultsCollection);
             return results;
