@@ -59,10 +59,15 @@ namespace BraviNor.Tests.Part008
         /// "_verbs.xlsx") whose table has the given columns, or a list of items with "od_" fields
         /// (nested "a.b" columns become "od_a_b"). A null cell is left out of a list item.
         /// </summary>
-        public TestCompany Records(string type, string[] columns, params object[][] rows)
+        public TestCompany Records(string type, string[] columns, params object[][] rows) => Records(type, "default", columns, rows);
+
+        /// <summary>Stores the sensitive fields of records of a type in the type's sensitive list.</summary>
+        public TestCompany Sensitive(string type, string[] columns, params object[][] rows) => Records(type, "sensitive", columns, rows);
+
+        private TestCompany Records(string type, string list, string[] columns, object[][] rows)
         {
             var verbs = type.StartsWith("verb", StringComparison.Ordinal);
-            if (InLists)
+            if (InLists || list != "default")
             {
                 var items = rows.Select((r, n) => new JObject
                 {
@@ -70,7 +75,7 @@ namespace BraviNor.Tests.Part008
                     ["fields"] = new JObject(columns.Zip(r, (c, v) => (c, v)).Where(p => p.v != null)
                         .Select(p => new JProperty("od_" + p.c.Replace('.', '_'), p.v)))
                 });
-                var name = $"sage.overdrive.{(verbs ? "_verbs-" : "")}{type}.default";
+                var name = $"sage.overdrive.{(verbs ? "_verbs-" : "")}{type}.{list}";
                 Write(Path.Combine(TestTenant.Folder, "groups", Group, "lists", name + ".json"), new JObject { ["items"] = new JArray(items) });
                 return this;
             }
@@ -93,14 +98,14 @@ namespace BraviNor.Tests.Part008
         /// <summary>An empty verbs store.</summary>
         public TestCompany Verbs() => Records("verbRequest", VerbColumns);
 
-        /// <summary>The stored records of a type, each as its fields by column name.</summary>
-        public List<Dictionary<string, string>> Stored(string type)
+        /// <summary>The stored records of a type (from its default or sensitive list), each as its fields by column name.</summary>
+        public List<Dictionary<string, string>> Stored(string type, string list = "default")
         {
-            if (InLists)
+            if (InLists || list != "default")
             {
-                var name = $"sage.overdrive.{(type.StartsWith("verb", StringComparison.Ordinal) ? "_verbs-" : "")}{type}.default.json";
-                var list = JObject.Parse(System.IO.File.ReadAllText(Path.Combine(TestTenant.Folder, "groups", Group, "lists", name)));
-                return list["items"].Select(i => ((JObject)i["fields"]).Properties()
+                var name = $"sage.overdrive.{(type.StartsWith("verb", StringComparison.Ordinal) ? "_verbs-" : "")}{type}.{list}.json";
+                var json = JObject.Parse(System.IO.File.ReadAllText(Path.Combine(TestTenant.Folder, "groups", Group, "lists", name)));
+                return json["items"].Select(i => ((JObject)i["fields"]).Properties()
                     .ToDictionary(p => p.Name.Substring(3), p => (string)p.Value)).ToList();
             }
 
