@@ -17,6 +17,18 @@ namespace RalreTia.Services.Resource.Provider.Graph
         public Version Version { get; set; }
 
         /// <summary>
+        /// Gets or sets a value indicating whether roles are applied to the dataset.
+        /// </summary>
+        [JsonProperty("AreRolesApplied")]
+        public bool AreRolesApplied { get; set; }
+
+        /// <summary>
+        /// Gets or sets a value indicating whether roles are enabled for the dataset.
+        /// </summary>
+        [JsonProperty("IsRolesEnabled")]
+        public bool IsRolesEnabled { get; set; }
+
+        /// <summary>
         /// Gets or sets any unmapped properties.
         /// </summary>
         [JsonExtensionData]

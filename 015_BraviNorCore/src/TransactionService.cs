@@ -202,7 +202,7 @@ namespace BraviNor.Core
                 if (transaction.GroupIdentifier.Id != selectedCompany.Id)
                     throw new InvalidOperationException($"Transaction is Not associated with the currently selected company");
 
-                // Only PendingUpload or CommittedRemotely transactions may be upserted.
+                // Only New, PendingUpload or Uploaded transactions may be upserted.
                 if (!IsStateValidForUpsert(transaction))
                     throw new InvalidOperationException($"Transaction state is invalid for upsert : '{transaction.State}'");
 
@@ -245,9 +245,9 @@ namespace BraviNor.Core
         {
             bool uploaded = await _datasetSynchronizer.TryUploadTransactionAsync(authContext, company, transaction);
 
-            // A transaction already CommittedRemotely keeps that state after a failed re-upload
-            // instead of being moved back to pending.
-            if (!uploaded && transaction.State != TransactionState.CommittedRemotely)
+            // Only a new capture is moved to pending after a failed upload; a resubmitted
+            // (PendingUpload) or already Uploaded transaction keeps its state.
+            if (!uploaded && transaction.State == TransactionState.New)
             {
                 transaction.SetStateAsPendingUpload();
             }
@@ -265,7 +265,7 @@ namespace BraviNor.Core
         /// </summary>
         private static readonly Lazy<IEnumerable<TransactionState>> _ValidUpsertStates =
             new Lazy<IEnumerable<TransactionState>>(() => new List<TransactionState>
-            { TransactionState.PendingUpload, TransactionState.CommittedRemotely }
+            { TransactionState.New, TransactionState.PendingUpload, TransactionState.Uploaded }
             );
 
         private readonly IApplicationStateProvider _stateProvider;

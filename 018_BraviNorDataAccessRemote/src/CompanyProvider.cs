@@ -132,7 +132,7 @@ namespace BraviNor.DataAccess.Remote
                         Dataset = new Company.DatasetMetadata()
                         {
                             Id = datasetMetadata.DatasetIdentifier,
-                            Version = datasetMetadata.ApplicationData?.Version,
+                            Version = datasetMetadata.ApplicationData?.Version?.ToString(),
                             AreRolesApplied = datasetMetadata.ApplicationData?.AreRolesApplied ?? false,
                             IsRolesEnabled = datasetMetadata.ApplicationData?.IsRolesEnabled ?? false,
                         },

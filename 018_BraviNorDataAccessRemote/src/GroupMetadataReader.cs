@@ -2,6 +2,7 @@ using Microsoft.Graph;
 using Newtonsoft.Json.Linq;
 using BraviNor.DataAccess.Remote.Interfaces;
 using BraviNor.DataAccess.Remote.Model;
+using RalreTia.Services.Resource.Provider.Graph;
 using System;
 
 namespace BraviNor.DataAccess.Remote

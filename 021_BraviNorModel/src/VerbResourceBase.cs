@@ -45,7 +45,7 @@ namespace BraviNor.Model
 		#region Private
 		private bool HasCaptureClientId()
 		{
-			return (!string.IsNullOrWhiteSpace(ClientId) && (ClientId.Equals("YOUR_CAPTURE_CLIENT_ID_1", StringComparison.InvariantCulture) || ClientId.Equals("YOUR_CAPTURE_CLIENT_ID_2", StringComparison.InvariantCulture)));
+			return (!string.IsNullOrWhiteSpace(ClientId) && (ClientId.Equals(BraviNor.Common.Constants.Authentication.CaptureClientId, StringComparison.InvariantCulture) || ClientId.Equals(BraviNor.Common.Constants.Authentication.CaptureLegacyVerbClientId, StringComparison.InvariantCulture)));
 		}
 		#endregion;
 

@@ -67,7 +67,7 @@ namespace BraviNor.Core.Common
             try
             {
                 return await GetAllTransactionsAsync(company, (transactions) =>
-                    transactions.Where(txn => txn.State == TransactionState.Pending));
+                    transactions.Where(txn => txn.State == TransactionState.PendingUpload));
             }
             catch (Exception ex)
             {

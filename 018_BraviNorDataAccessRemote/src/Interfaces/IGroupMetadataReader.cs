@@ -1,5 +1,6 @@
 using Microsoft.Graph;
 using BraviNor.DataAccess.Remote.Model;
+using RalreTia.Services.Resource.Provider.Graph;
 
 namespace BraviNor.DataAccess.Remote.Interfaces
 {

@@ -1,3 +1,4 @@
+using RalreTia.Components;
 using RalreTia.Components.ExpiringConcurrentCache;
 using RalreTia.Retry;
 using RalreTia.Services.Resource.Core;
@@ -103,6 +104,11 @@ namespace BraviNor.DataAccess.Remote.Resource
         /// </summary>
         private static readonly double _graphRetryStrategyWaitSeconds = 4;
 
+        /// <summary>
+        /// The setting that names the schema store's base URI; the schema config reads the same key.
+        /// </summary>
+        private const string _schemaBaseUriSetting = "BASE_SCHEMA_URI";
+
         #endregion Private members
 
         #region IServiceClientFactory Implementation
@@ -141,10 +147,10 @@ namespace BraviNor.DataAccess.Remote.Resource
                 }
 
                 serviceClient = RalreTia.Services.Resource.Interop.ServiceClientFactory.InitializeServiceClient(
-                    new GraphRetryStrategy(strategy: BackOffStrategy.Linear,
+                    new HttpRetryStrategy(strategy: BackOffStrategy.Linear,
                                            retryCount: _graphRetryAttemptCount,
                                            waitSeconds: _graphRetryStrategyWaitSeconds),
-                    new OverdriveSchemaConfig() { BaseUri = new Uri("https://schemas.ledgerhost.example"), DefaultSchema = "sage-50-gb-accounts" },
+                    new OverdriveSchemaConfig() { BaseUri = new Uri(ConfigurationValueResolver.ResolveConfigurationValue(_schemaBaseUriSetting, "https://schemas.ledgerhost.example")), DefaultSchema = "sage-50-gb-accounts" },
                     TimeSpan.FromMinutes(10));
                 // The delegate reads the auth context captured when the client was built, so a
                 // cached client keeps sending that first token until its entry expires.

@@ -24,6 +24,6 @@ namespace BraviNor.Model.Authentication
 
         public string Token { get; private set; }
         public string UserEmail { get; private set; }
-        public string ClientId => "YOUR_CLIENT_ID";
+        public string ClientId => BraviNor.Common.Constants.Authentication.CaptureClientId;
     }
 }
