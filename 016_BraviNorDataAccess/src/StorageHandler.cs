@@ -33,6 +33,12 @@ namespace BraviNor.DataAccess
 		private byte[] _salt;
 
 		/// <summary>
+		/// The first file writes run concurrently (a dataset sync saves its lists together), so the
+		/// password and salt are looked up or created under one lock, or each writer makes its own.
+		/// </summary>
+		private static readonly object _keyLock = new object();
+
+		/// <summary>
 		/// Created once on first use and saved under service "BraviNor", whatever appName the callers
 		/// use; if the stored value is ever lost, a new GUID is made and files written before can
 		/// no longer be decrypted.
@@ -41,7 +47,7 @@ namespace BraviNor.DataAccess
 		{
 			get
 			{
-				if (_pass == null)
+				lock (_keyLock) if (_pass == null)
 				{
 					var pass = RetrieveSecureValue("BraviNor", ENCRYPT_KEY);
 					if (string.IsNullOrEmpty(pass))
@@ -63,7 +69,7 @@ namespace BraviNor.DataAccess
 		{
 			get
 			{
-				if (_salt == null)
+				lock (_keyLock) if (_salt == null)
 				{
 					var saltStr = RetrieveSecureValue("BraviNor", ENCRYPT_SALT);
 					if (string.IsNullOrEmpty(saltStr))

@@ -147,7 +147,7 @@ namespace BraviNor.DataAccess.Remote.Resource
                 }
 
                 serviceClient = RalreTia.Services.Resource.Interop.ServiceClientFactory.InitializeServiceClient(
-                    new HttpRetryStrategy(strategy: BackOffStrategy.Linear,
+                    new GraphRetryStrategy(strategy: BackOffStrategy.Linear,
                                            retryCount: _graphRetryAttemptCount,
                                            waitSeconds: _graphRetryStrategyWaitSeconds),
                     new OverdriveSchemaConfig() { BaseUri = new Uri(ConfigurationValueResolver.ResolveConfigurationValue(_schemaBaseUriSetting, "https://schemas.ledgerhost.example")), DefaultSchema = "sage-50-gb-accounts" },

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using Xunit;
 
 namespace BraviNor.Tests.Part016
 {
@@ -25,5 +26,14 @@ namespace BraviNor.Tests.Part016
             if (Directory.Exists(DataFolder))
                 Directory.Delete(DataFolder, true);
         }
+    }
+
+    /// <summary>
+    /// The tests that switch the app data folder (and the Graph tenant folder, 015/018) run one at a
+    /// time, after the tests run in parallel, since both are settings of the whole process.
+    /// </summary>
+    [CollectionDefinition("Local storage", DisableParallelization = true)]
+    public class LocalStorageCollection
+    {
     }
 }
