@@ -485,7 +485,7 @@ namespace AppHost
             {
                 Thread.Sleep(10);
                 var now = ThreadPool.CompletedWorkItemCount;
-                if (now != done || ThreadPool.PendingWorkItemCount > 0 || !_context.Idle)
+                if (now != done || ThreadPool.PendingWorkItemCount > 0 || !_context.Idle || Busy(PageNavigationService.GetCurrentPage()))
                 {
                     done = now;
                     quiet.Restart();
@@ -494,6 +494,11 @@ namespace AppHost
                     return;
             }
         }
+
+        /// <summary>True while the page shows it is working: a running busy indicator or a list refreshing.</summary>
+        private static bool Busy(Element element) =>
+            element is ActivityIndicator busy && busy.IsVisible && busy.IsRunning || element is ListView list && list.IsRefreshing
+            || element != null && !(element is VisualElement hidden && !hidden.IsVisible) && ((IElementController)element).LogicalChildren.ToList().Any(Busy);
 
         private static int Index(int number, int count) =>
             number >= 1 && number <= count ? number - 1 : throw new ScreenException($"choose 1 to {count}");
