@@ -1,3 +1,5 @@
+using System.Collections;
+using System.Linq;
 using Xamarin.Forms;
 
 namespace BraviNor.UI.Core.Extensions.Controls
@@ -7,5 +9,16 @@ namespace BraviNor.UI.Core.Extensions.Controls
     /// </summary>
     public class ThemedBindablePicker : Picker
     {
+        /// <summary>
+        /// The items: any sequence (view models offer theirs as IEnumerable), listed for the picker as they are bound.
+        /// </summary>
+        public static new readonly BindableProperty ItemsSourceProperty = BindableProperty.Create(nameof(ItemsSource), typeof(IEnumerable), typeof(ThemedBindablePicker),
+            propertyChanged: (bindable, oldValue, newValue) => bindable.SetValue(Picker.ItemsSourceProperty, (newValue as IEnumerable)?.Cast<object>().ToList()));
+
+        public new IEnumerable ItemsSource
+        {
+            get { return (IEnumerable)GetValue(ItemsSourceProperty); }
+            set { SetValue(ItemsSourceProperty, value); }
+        }
     }
 }
