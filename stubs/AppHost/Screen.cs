@@ -473,7 +473,7 @@ namespace AppHost
         }
 
         /// <summary>
-        /// Waits until no callback is queued, the thread pool has done nothing for <see cref="Quiet"/> (or, while an
+        /// Waits until no callback is queued, the thread pool has done no more than one item per poll for <see cref="Quiet"/> (or, while an
         /// async command still runs and no alert waits for an answer, <see cref="QuietWhileRunning"/>), or MaxWait.
         /// </summary>
         private void Settle()
@@ -484,12 +484,12 @@ namespace AppHost
             while (total.Elapsed < MaxWait)
             {
                 Thread.Sleep(10);
+                // A single work item in a poll is a background poller's (a test host checks on its parent every 100 ms), not the app's.
                 var now = ThreadPool.CompletedWorkItemCount;
-                if (now != done || ThreadPool.PendingWorkItemCount > 0 || !_context.Idle || Busy(PageNavigationService.GetCurrentPage()))
-                {
-                    done = now;
+                var worked = now - done > 1;
+                done = now;
+                if (worked || ThreadPool.PendingWorkItemCount > 0 || !_context.Idle || Busy(PageNavigationService.GetCurrentPage()))
                     quiet.Restart();
-                }
                 else if (quiet.Elapsed >= (_context.Running && OpenDialog() == null ? QuietWhileRunning : Quiet))
                     return;
             }
