@@ -70,8 +70,10 @@ namespace Prism.Navigation
                     return Failed("Going back failed", new InvalidOperationException("There is no page to go back to."));
 
                 var backParameters = SegmentParameters(null, parameters, NavigationMode.Back);
+                var to = GetCurrentPage();
+                Notify(to, aware => aware.OnNavigatingTo(backParameters));
                 Notify(from, aware => aware.OnNavigatedFrom(backParameters));
-                Notify(GetCurrentPage(), aware => aware.OnNavigatedTo(backParameters));
+                Notify(to, aware => aware.OnNavigatedTo(backParameters));
                 return new NavigationResult { Success = true };
             }
             catch (Exception ex)
