@@ -310,7 +310,7 @@ namespace AppHost
                     WriteList(list, text, indent, enabled);
                     return;
                 case Button button:
-                    Add(text, indent, button, "Button", Quote(button.Text), enabled, tap: button.SendClicked);
+                    Add(text, indent, button, button.ImageSource == null ? "Button" : $"Button({Source(button.ImageSource)})", Quote(button.Text), enabled, tap: button.SendClicked);
                     break;
                 case ImageButton imageButton:
                     Add(text, indent, imageButton, "ImageButton", Source(imageButton.Source), enabled, tap: imageButton.SendClicked);
