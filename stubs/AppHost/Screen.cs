@@ -484,12 +484,12 @@ namespace AppHost
             while (total.Elapsed < MaxWait)
             {
                 Thread.Sleep(10);
+                // A lone work item in a tick is taken for the host's own background work (a test runner's), not the app's.
                 var now = ThreadPool.CompletedWorkItemCount;
-                if (now != done || ThreadPool.PendingWorkItemCount > 0 || !_context.Idle || Busy(PageNavigationService.GetCurrentPage()))
-                {
-                    done = now;
+                var working = now - done > 1;
+                done = now;
+                if (working || ThreadPool.PendingWorkItemCount > 0 || !_context.Idle || Busy(PageNavigationService.GetCurrentPage()))
                     quiet.Restart();
-                }
                 else if (quiet.Elapsed >= (_context.Running && OpenDialog() == null ? QuietWhileRunning : Quiet))
                     return;
             }
