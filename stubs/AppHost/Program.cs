@@ -18,7 +18,7 @@ namespace AppHost
                 LoadApplication(ref screen);
                 if (screen == null)
                 {
-                    Console.Error.WriteLine("This build has no app to load: build it with the app (UICore=true in AppHost.csproj).");
+                    Console.Error.WriteLine("There is no app to load.");
                     return 1;
                 }
                 using (screen)
