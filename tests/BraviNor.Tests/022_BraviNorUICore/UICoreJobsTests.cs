@@ -17,7 +17,7 @@ namespace BraviNor.Tests.Part022
     /// Forms, DependencyService and MessagingCenter are process-wide, so these run in the non-parallel collection.
     /// </summary>
     [Collection("Local storage")]
-    public class UICoreJobsTests : RemoteTest
+    public class UICoreJobsTests : RemoteTest, IDisposable
     {
         private Screen _screen;
 
