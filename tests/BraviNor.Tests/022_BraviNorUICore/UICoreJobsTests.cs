@@ -16,60 +16,11 @@ namespace BraviNor.Tests.Part022
     /// Xamarin.Forms platform stand-ins, driven through AppHost's Screen, on a company in a Graph tenant of its own.
     /// Forms, DependencyService and MessagingCenter are process-wide, so these run in the non-parallel collection.
     /// </summary>
-    [Collection("Local storage")]
-    public class UICoreJobsTests : RemoteTest, IDisposable
+    public class UICoreJobsTests : AppTest
     {
-        private Screen _screen;
-
-        private readonly Xunit.Abstractions.ITestOutputHelper _log;
-
-        public UICoreJobsTests(Xunit.Abstractions.ITestOutputHelper log)
+        public UICoreJobsTests(Xunit.Abstractions.ITestOutputHelper log) : base(log)
         {
-            _log = log;
-            Environment.SetEnvironmentVariable("SIGNIN_USER", "user@example.com");
-            Environment.SetEnvironmentVariable("CONNECTIVITY_PROBE_URL", Environment.GetEnvironmentVariable("BASE_SCHEMA_URI"));
-            var image = Path.Combine(DataFolder, "receipt.jpg");
-            Directory.CreateDirectory(DataFolder);
-            File.WriteAllBytes(image, Receipt());
-            Environment.SetEnvironmentVariable("CAMERA_IMAGE", image);
             AddCompany("Acme Ltd");
-        }
-
-        public new void Dispose()
-        {
-            _screen?.Dispose();
-            base.Dispose();
-        }
-
-        /// <summary>Starts the app as the device does (a screen at a time).</summary>
-        private string Start()
-        {
-            _screen?.Dispose();
-            _screen = MainActivity.Start();
-            var shown = _screen.Show();
-            _log.WriteLine(shown);
-            return shown;
-        }
-
-        /// <summary>Runs the commands in turn and gives the screen after the last.</summary>
-        private string Do(params string[] commands)
-        {
-            var screen = "";
-            foreach (var command in commands)
-            {
-                var watch = System.Diagnostics.Stopwatch.StartNew();
-                screen = _screen.Do(command);
-                _log.WriteLine($"> {command} ({watch.ElapsedMilliseconds} ms){Environment.NewLine}{screen}");
-            }
-            return screen;
-        }
-
-        private string Passcode(string digits) => Do(digits.Select(d => "tap passCode" + d).ToArray());
-
-        private string SignIn()
-        {
-            Assert.Contains("(PreReqPage)", Start());
-            return Do("tap OkButton", "tap AcceptTerms", "tap SignIn");
         }
 
         private string Capture() => Do("pick CompanyName 1", "tap CameraTakePhoto", "tap CameraConfirm");
