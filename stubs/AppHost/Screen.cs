@@ -140,6 +140,8 @@ namespace AppHost
                     if (element is Page owner)
                         foreach (var item in owner.ToolbarItems)
                             Add(text, "", item, "Toolbar", Quote(item.Text), item.IsEnabled, tap: () => ((IMenuItemController)item).Activate());
+                if (DrawerToggle(page) is MasterDetailPage drawer)
+                    Add(text, "", drawer, "Toolbar", Quote("menu"), true, tap: () => drawer.IsPresented = true);
                 if (Menu(page) is MasterDetailPage menu && menu.Master != null)
                 {
                     text.AppendLine("-- menu --");
@@ -270,6 +272,14 @@ namespace AppHost
                     return masterDetail;
             return null;
         }
+
+        /// <summary>
+        /// The navigation bar's menu button (Android's drawer toggle): shown for the first page of the side menu's
+        /// navigation page when it has a navigation bar and the menu is closed.
+        /// </summary>
+        private static MasterDetailPage DrawerToggle(Page page) =>
+            page?.Parent is NavigationPage navigation && navigation.RootPage == page && NavigationPage.GetHasNavigationBar(page)
+            && navigation.Parent is MasterDetailPage masterDetail && masterDetail.Detail == navigation && !masterDetail.IsPresented ? masterDetail : null;
 
         private object OpenDialog()
         {
