@@ -57,7 +57,17 @@ namespace AppHost
         public TimeSpan MaxWait { get; set; } = TimeSpan.FromSeconds(60);
 
         /// <summary>Creates the application on this screen (as LoadApplication does) and waits until it settles.</summary>
-        public void Load(Func<Application> create) => Invoke(() => Attach(create()));
+        public void Load(Func<Application> create)
+        {
+            Background = MeasureBackground();
+            Invoke(() => Attach(create()));
+        }
+
+        /// <summary>
+        /// The work items the process completes on its own in a <see cref="Quiet"/> period (its host's timers, such as
+        /// a test host's), measured before the app is loaded; settling allows that much.
+        /// </summary>
+        public int Background { get; private set; }
 
         /// <summary>Runs an action as the main thread would and waits until the work it started settles.</summary>
         public void Invoke(Action action)
@@ -483,7 +493,8 @@ namespace AppHost
         }
 
         /// <summary>
-        /// Waits until no callback is queued, the thread pool has done nothing for <see cref="Quiet"/> (or, while an
+        /// Waits until no callback is queued, the thread pool has done no more than its <see cref="Background"/> for
+        /// <see cref="Quiet"/> (or, while an
         /// async command still runs and no alert waits for an answer, <see cref="QuietWhileRunning"/>), or MaxWait.
         /// </summary>
         private void Settle()
@@ -495,7 +506,7 @@ namespace AppHost
             {
                 Thread.Sleep(10);
                 var now = ThreadPool.CompletedWorkItemCount;
-                if (now != done || ThreadPool.PendingWorkItemCount > 0 || !_context.Idle || Busy(PageNavigationService.GetCurrentPage()))
+                if (now - done > Background * (1 + quiet.Elapsed.Ticks / Quiet.Ticks) || ThreadPool.PendingWorkItemCount > 0 || !_context.Idle || Busy(PageNavigationService.GetCurrentPage()))
                 {
                     done = now;
                     quiet.Restart();
@@ -503,6 +514,18 @@ namespace AppHost
                 else if (quiet.Elapsed >= (_context.Running && OpenDialog() == null ? QuietWhileRunning : Quiet))
                     return;
             }
+        }
+
+        private int MeasureBackground()
+        {
+            var most = 0L;
+            for (var i = 0; i < 5; i++)
+            {
+                var before = ThreadPool.CompletedWorkItemCount;
+                Thread.Sleep(Quiet);
+                most = Math.Max(most, ThreadPool.CompletedWorkItemCount - before);
+            }
+            return (int)most;
         }
 
         /// <summary>True while the page shows it is working: a running busy indicator or a list refreshing.</summary>
