@@ -140,6 +140,8 @@ namespace AppHost
                     if (element is Page owner)
                         foreach (var item in owner.ToolbarItems)
                             Add(text, "", item, "Toolbar", Quote(item.Text), item.IsEnabled, tap: () => ((IMenuItemController)item).Activate());
+                if (DrawerToggle(page) is MasterDetailPage drawer)
+                    Add(text, "", drawer, "Toolbar", Quote("menu"), true, tap: () => drawer.IsPresented = true);
                 if (Menu(page) is MasterDetailPage menu && menu.Master != null)
                 {
                     text.AppendLine("-- menu --");
@@ -271,6 +273,14 @@ namespace AppHost
             return null;
         }
 
+        /// <summary>
+        /// The navigation bar's menu button (Android's drawer toggle): shown for the first page of the side menu's
+        /// navigation page when it has a navigation bar and the menu is closed.
+        /// </summary>
+        private static MasterDetailPage DrawerToggle(Page page) =>
+            page?.Parent is NavigationPage navigation && navigation.RootPage == page && NavigationPage.GetHasNavigationBar(page)
+            && navigation.Parent is MasterDetailPage masterDetail && masterDetail.Detail == navigation && !masterDetail.IsPresented ? masterDetail : null;
+
         private object OpenDialog()
         {
             lock (_dialogs)
@@ -310,7 +320,7 @@ namespace AppHost
                     WriteList(list, text, indent, enabled);
                     return;
                 case Button button:
-                    Add(text, indent, button, "Button", Quote(button.Text), enabled, tap: button.SendClicked);
+                    Add(text, indent, button, button.ImageSource == null ? "Button" : $"Button({Source(button.ImageSource)})", Quote(button.Text), enabled, tap: button.SendClicked);
                     break;
                 case ImageButton imageButton:
                     Add(text, indent, imageButton, "ImageButton", Source(imageButton.Source), enabled, tap: imageButton.SendClicked);
@@ -473,7 +483,7 @@ namespace AppHost
         }
 
         /// <summary>
-        /// Waits until no callback is queued, the thread pool has done nothing for <see cref="Quiet"/> (or, while an
+        /// Waits until no callback is queued, the thread pool has done no more than one item per poll for <see cref="Quiet"/> (or, while an
         /// async command still runs and no alert waits for an answer, <see cref="QuietWhileRunning"/>), or MaxWait.
         /// </summary>
         private void Settle()
@@ -484,12 +494,12 @@ namespace AppHost
             while (total.Elapsed < MaxWait)
             {
                 Thread.Sleep(10);
+                // A single work item in a poll is a background poller's (a test host checks on its parent every 100 ms), not the app's.
                 var now = ThreadPool.CompletedWorkItemCount;
-                if (now != done || ThreadPool.PendingWorkItemCount > 0 || !_context.Idle || Busy(PageNavigationService.GetCurrentPage()))
-                {
-                    done = now;
+                var worked = now - done > 1;
+                done = now;
+                if (worked || ThreadPool.PendingWorkItemCount > 0 || !_context.Idle || Busy(PageNavigationService.GetCurrentPage()))
                     quiet.Restart();
-                }
                 else if (quiet.Elapsed >= (_context.Running && OpenDialog() == null ? QuietWhileRunning : Quiet))
                     return;
             }
