@@ -19,6 +19,6 @@ namespace RalreTia.Services.Resource.Model
 
 		public string MobilePhone { get; set; }
 
-		public Address Address { get; set; } = new Address();
+		public RalreTia.Contract.Address Address { get; set; } = new RalreTia.Contract.Address();
 	}
 }
