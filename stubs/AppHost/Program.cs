@@ -46,7 +46,7 @@ namespace AppHost
         /// GRAPH_TENANT_DIR: a fresh copy of the sample tenant in a temporary folder (a named folder that does not
         /// exist yet is made a copy); BRAVINOR_DATA: a fresh temporary folder; SIGNIN_USER: user@example.com;
         /// SCHEMA_DIR: the tenant's schemas folder, served by the returned, started schema store on 127.0.0.1;
-        /// BASE_SCHEMA_URI and CONNECTIVITY_PROBE_URL: that store; CAMERA_IMAGE and LIBRARY_IMAGE: the sample receipt.
+        /// BASE_SCHEMA_URI and CONNECTIVITY_PROBE_URL: that store; CAMERA_IMAGE and LIBRARY_IMAGE: the sample receipt (LIBRARY_IMAGE only when absent: set but empty, every pick is cancelled).
         /// </summary>
         public static SchemaStore Apply()
         {
@@ -60,7 +60,8 @@ namespace AppHost
             Default("BASE_SCHEMA_URI", () => baseUri);
             Default("CONNECTIVITY_PROBE_URL", () => baseUri);
             Default("CAMERA_IMAGE", () => Path.Combine(Sample, "receipt.jpg"));
-            Default("LIBRARY_IMAGE", () => Path.Combine(Sample, "receipt.jpg"));
+            if (Get("LIBRARY_IMAGE") == null) // set but empty is a cancelled pick
+                Environment.SetEnvironmentVariable("LIBRARY_IMAGE", Path.Combine(Sample, "receipt.jpg"));
             return store;
         }
 

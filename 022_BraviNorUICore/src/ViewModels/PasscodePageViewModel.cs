@@ -230,12 +230,13 @@ namespace BraviNor.UI.Core.ViewModels
 
                     if (GeneratePasscodeHash(attempt) == _expectedPasscodeHash)
                     {
+                        _secureDataRepo.SetPasscodeAttemptCount(0);
                         NavigateToCompanySelectionScreen();
                     }
                     else
                     {
                         // The attempt count is stored, so it carries over between visits to this
-                        // page. Nothing here resets it after a correct entry.
+                        // page.
                         var currentCount = _secureDataRepo.RetrievePasscodeAttemptCount();
                         currentCount += 1;
                         _secureDataRepo.SetPasscodeAttemptCount(currentCount);

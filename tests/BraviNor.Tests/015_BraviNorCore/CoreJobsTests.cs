@@ -81,7 +81,7 @@ namespace BraviNor.Tests.Part015
             Assert.True(expense.IsValid());
             var state = new ApplicationStateService();
             Assert.Equal(Schema, state.CurrentSchema);
-            Assert.Equal(4, (await state.GetMenuStateAsync()).Count(m => m.Visible));
+            Assert.Equal(7, (await state.GetMenuStateAsync()).Count(m => m.Visible));
             Assert.Equal(7, (await new TransactionService().GetSupportedTransactionTypesAsync()).Count());
         }
 

@@ -61,10 +61,15 @@ namespace BraviNor.Tests.Part021
                 switch (field)
                 {
                     case TransactionFieldName.Account: ledger.Account = new Account { Id = "acc-1", Code = "4000" }; break;
-                    case TransactionFieldName.BankAccount: transaction.BankAccount = new BankAccount { Id = "bank-1", Code = "1200" }; break;
+                    case TransactionFieldName.BankAccount:
+                        // An invoice takes its bank account only when it is paid.
+                        if (!(transaction is CustomerInvoiceTransaction || transaction is SupplierInvoiceTransaction))
+                            transaction.BankAccount = new BankAccount { Id = "bank-1", Code = "1200" };
+                        break;
                     case TransactionFieldName.Customer: transaction.Customer = new Customer { Id = "cus-1", Code = "C1" }; break;
                     case TransactionFieldName.Supplier: transaction.Supplier = new Supplier { Id = "sup-1", Code = "S1" }; break;
                     case TransactionFieldName.Net: ledger.Net = 100f; break;
+                    case TransactionFieldName.Ref: ledger.Ref = "R1"; break;
                 }
             }
 

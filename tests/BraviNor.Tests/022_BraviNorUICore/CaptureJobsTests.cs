@@ -72,6 +72,7 @@ namespace BraviNor.Tests.Part022
             var screen = Do("tap CameraConfirm");
 
             Assert.Contains("(TransactionsPage)", screen);
+            Assert.Contains("Image (image)", screen);
             Assert.Contains("1. Expense", screen);
             Assert.Contains("Toolbar [ToolbarNext] \"Next\" (disabled)", screen);
         }

@@ -52,27 +52,45 @@ namespace BraviNor.Tests.Part022
                 Assert.Contains("(ListViewPage)", Do($"tap {prefix}{pick[0]}"));
                 Assert.Contains($"Entry [{prefix}{pick[0]}] = \"{pick[1]}\"", Do($"tap {pick[1]}"));
             }
-            screen = Do($"type {prefix}Reference R-{type}", $"type {prefix}Net 10");
+            screen = Do($"type {prefix}Reference R-{type}", $"type {prefix}Net 45.60", $"type {prefix}Date 2026-11-30");
             var taxed = picks.Contains("T1 Standard");
             if (taxed)
             {
                 Assert.Contains("\"VAT (T1 Standard)\"", screen);
-                screen = Do($"type {prefix}TaxAmt1 2");
+                screen = Do($"type {prefix}TaxAmt1 9.12");
             }
             Assert.Equal("Button [Post] \"Post\"", Post(screen));
 
             screen = Do("tap Post");
             Assert.Contains("(ActivityPage)", screen);
-            Assert.Contains($"£{(taxed ? "12.00" : "10.00")} | R-{type} |", screen);
+            Assert.Contains($"£{(taxed ? "54.72" : "45.60")} | R-{type} |", screen);
             var request = Assert.Single(Rows(_groupId, "_verbs", "verbRequest"));
             Assert.Equal("posttransaction", (string)request["verb"]);
             var payload = JObject.Parse((string)request["payload"]);
             Assert.Equal(postedType, (string)payload["Type"]);
             Assert.Equal($"R-{type}", (string)payload["Reference"]);
-            Assert.Equal(10f, (float)payload["NetAmount"]);
+            Assert.Equal(45.6, (double)payload["NetAmount"]);
+            if (taxed)
+                Assert.Equal(9.12, (double)payload["TaxAmounts"][0]["Amount"]);
             Assert.EndsWith($" R-{type}.jpg", Assert.Single(Directory.GetFiles(DrivePath(_groupId, "sageArtefacts"), "*.jpg", SearchOption.AllDirectories)));
             var posted = Assert.Single(DependencyService.Get<ITransactionService>().GetAllTransactionsAsync().Result);
             Assert.Equal(TransactionState.Uploaded, posted.State);
+            Assert.Contains($"DatePicker [{prefix}Date] = 2026-11-30 (disabled)", Do("tap ActivityList 1"));
+        }
+
+        [Fact]
+        public void PaidInvoice_NeedsItsBankAccount_AndPostsThePaymentOfTheGross()
+        {
+            LedgerPage(3);
+            Do("tap CustomerInvoiceCustomer", "tap ACME Acme Stores", "tap CustomerInvoiceNominal", "tap 4000 Sales", "tap CustomerInvoiceTaxCode", "tap T1 Standard");
+            var screen = Do("type CustomerInvoiceReference R-3", "type CustomerInvoiceNet 45.60", "type CustomerInvoiceTaxAmt1 9.12");
+            Assert.Equal("Button [Post] \"Post\"", Post(screen));
+            Assert.Equal("Button [Post] \"Post\" (disabled)", Post(Do("tap CustomerInvoicePaid")));
+            Assert.Equal("Button [Post] \"Post\"", Post(Do("tap CustomerInvoiceBankAccount", "tap 1200 Current account")));
+
+            Do("tap Post");
+            var payment = Rows(_groupId, "_verbs", "verbRequest").Select(r => JObject.Parse((string)r["payload"])).Single(p => (string)p["Type"] == "SalesReceipt");
+            Assert.Equal(54.72, (double)payment["NetAmount"]);
         }
 
         [Fact]
@@ -85,7 +103,8 @@ namespace BraviNor.Tests.Part022
             Assert.Equal("Button [Post] \"Post\" (disabled)", Post(screen));
             Assert.Contains("error: 'Post' is disabled", Do("tap Post"));
 
-            Assert.Equal("Button [Post] \"Post\"", Post(Do("tap ExpenseNominal", "tap 7400 Travel")));
+            Assert.Equal("Button [Post] \"Post\" (disabled)", Post(Do("tap ExpenseNominal", "tap 7400 Travel")));
+            Assert.Equal("Button [Post] \"Post\"", Post(Do("type ExpenseReference R-1")));
             Assert.Empty(Rows(_groupId, "_verbs", "verbRequest"));
         }
     }

@@ -36,6 +36,7 @@ namespace BraviNor.Tests.Part022
             screen = Do("tap OkButton");
             Assert.Contains("(SignInPage)", screen);
             Assert.Contains("Button [SignIn] \"Sign in\" (disabled)", screen);
+            Assert.Contains("(opened https://example.com/terms)", Do("tap Terms and conditions"));
         }
 
         [Fact]
@@ -102,6 +103,7 @@ namespace BraviNor.Tests.Part022
             Assert.Contains("\"user@example.com\"", menu);
             Assert.Contains("1. Capture *", menu);
 
+            Assert.Contains("(opened https://example.com/help)", Do("pick MenuList 5"));
             Assert.Contains("(ActivityPage)", Do("pick MenuList 2"));
             Assert.Contains("(CameraPage)", Do("back"));
             Assert.Contains("(RefreshDataPage)", Do("tap BurgerMenuButton", "pick MenuList 3"));

@@ -57,21 +57,25 @@ namespace BraviNor.Tests.Part022
         }
 
         [Fact]
-        public void Passcode_AtTheNextStart_OpensWithTheRightEntry_AndLocksOutOnTheFifthWrongOne()
+        public void Passcode_AtTheNextStart_OpensWithTheRightEntry_AndLocksOutOnTheFifthWrongOneInARow()
         {
             SignIn();
             Passcode("1234");
             Passcode("1234");
+            void FourWrongEntries()
+            {
+                Assert.Contains("(PasscodePage)", Start());
+                for (var attempt = 1; attempt < 5; attempt++)
+                {
+                    Assert.Contains("!! alert", Passcode("9999"));
+                    Assert.Contains("(PasscodePage)", Do("tap OK"));
+                }
+            }
 
-            Assert.Contains("(PasscodePage)", Start());
+            FourWrongEntries();
             Assert.Contains("(CompanySelectPage)", Passcode("1234"));
 
-            Assert.Contains("(PasscodePage)", Start());
-            for (var attempt = 1; attempt < 5; attempt++)
-            {
-                Assert.Contains("!! alert", Passcode("9999"));
-                Assert.Contains("(PasscodePage)", Do("tap OK"));
-            }
+            FourWrongEntries();
             Assert.Contains("!! alert", Passcode("9999"));
             Assert.Contains("(SignInPage)", Do("tap OK"));
             Assert.Null(Secure(SecureDataKey.passcodehash));

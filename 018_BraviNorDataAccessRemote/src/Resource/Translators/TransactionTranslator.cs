@@ -91,10 +91,11 @@ namespace BraviNor.DataAccess.Remote.Resource.Translators
             payload.SupplierId = transaction.Supplier?.Id;
             payload.Reference = transaction.CompoundReference;
             payload.Description = transaction.Details;
-            payload.NetAmount = transaction.Net;
+            // The float amounts go through decimal, so the payload carries them as typed (45.6, not 45.59999847).
+            payload.NetAmount = (double?)(decimal?)transaction.Net;
             payload.TaxAmounts = transaction.TaxAmounts?
                 .Where(amount => amount != null)
-                .Select(amount => new RalreTia.Services.Resource.Model.TaxAmount { Amount = amount.Amount, Code = amount.Code?.Code })
+                .Select(amount => new RalreTia.Services.Resource.Model.TaxAmount { Amount = (double)(decimal)amount.Amount, Code = amount.Code?.Code })
                 .ToList();
 
             if (!string.IsNullOrWhiteSpace(transaction.ChequeNo))
@@ -117,7 +118,7 @@ namespace BraviNor.DataAccess.Remote.Resource.Translators
             payload.AccountId = transaction.BankAccount?.Id;
             payload.Reference = transaction.PayRef;
             payload.Description = transaction.Details;
-            payload.NetAmount = transaction.Gross;
+            payload.NetAmount = (double)(decimal)transaction.Gross;
 
             return payload;
         }
