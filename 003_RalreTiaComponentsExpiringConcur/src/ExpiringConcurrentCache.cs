@@ -71,8 +71,8 @@ namespace RalreTia.Components.ExpiringConcurrentCache
         }
 
         /// <summary>
-        /// Returned by ConfigTransformer when the environment variable holds no usable JSON, so
-        /// settings then fall back to the config defaults.
+        /// Returned by ConfigTransformer when neither the environment variable nor the base config
+        /// holds usable settings, so settings then fall back to the config defaults.
         /// </summary>
         private readonly ExpiringConcurrentCacheConfig _defaultConfig = new ExpiringConcurrentCacheConfig();
 
@@ -360,11 +360,24 @@ namespace RalreTia.Components.ExpiringConcurrentCache
         private ExpiringConcurrentCacheConfig ConfigTransformer(JObject baseConfig)
         {
             // When the variable is unset, string.Empty is passed on, so TryParseJsonConfig fails
-            // and the defaults are used.
+            // and the base config is used.
             var jsonEnvironmentString = ConfigurationValueResolver.ResolveConfigurationValue(ConfigEnvironmentVariable, string.Empty);
             if (TryParseJsonConfig(jsonEnvironmentString, out ExpiringConcurrentCacheConfig config))
             {
                 return config;
+            }
+
+            if (baseConfig != null)
+            {
+                var baseSettings = new JsonSerializerSettings
+                {
+                    ContractResolver = new PrivateSetterContractResolver()
+                };
+                var fromBase = baseConfig.ToObject<ExpiringConcurrentCacheConfig>(JsonSerializer.Create(baseSettings));
+                if (fromBase != null)
+                {
+                    return fromBase;
+                }
             }
 
             return _defaultConfig;

@@ -103,7 +103,7 @@ namespace BraviNor.Tests.Part003
     public class ExpiringConcurrentCacheInitialiseTests
     {
         /// <summary>
-        /// Hands the transform an empty section, as the cache's and services' transformers ignore it.
+        /// Hands the transform an empty section, so only the environment variable supplies settings.
         /// </summary>
         private sealed class TransformingProvider : IConfigurationProvider
         {
