@@ -59,17 +59,18 @@ namespace RalreTia.Services
 
                     // ConfigTransformer is passed so the provider can replace the section's JSON
                     // with the environment-variable override.
-                    _config = configProvider.GetConfig<T>(_configSection, ConfigTransformer);
+                    var config = configProvider.GetConfig<T>(_configSection, ConfigTransformer);
 
-                    if(_config == null)
+                    if(config == null)
                     {
                         throw new ArgumentNullException(nameof(_config));
                     }
 
-                    // Validate runs before _configProvider is stored and before OnInitialise, so a
-                    // config that fails leaves the service uninitialised and the old provider in
-                    // place.
-                    _config.Validate();
+                    // Validate runs before _config and _configProvider are stored and before
+                    // OnInitialise, so a config that fails leaves the old config, the initialised
+                    // state and the old provider in place.
+                    config.Validate();
+                    _config = config;
                     _configProvider = configProvider;
                     OnInitialise();
                     // Set last, so an exception from OnInitialise leaves the service marked as not
@@ -89,21 +90,22 @@ namespace RalreTia.Services
                     throw new ArgumentNullException(nameof(jsonConfig));
                 }
 
-                // Deserialization writes straight into _config, so a parse that fails still sets
-                // _config to null before the FormatException is thrown.
-                if(!TryParseJsonConfig(jsonConfig, out _config))
+                // Deserialization writes into a local, so a parse or validation that fails leaves
+                // the old config in place.
+                if(!TryParseJsonConfig(jsonConfig, out var config))
                 {
                     throw new FormatException(ErrorConstants.ErrorProvidedConfigIncorrectlyFormatted);
                 }
 
                 // The JSON literal "null" parses without error but yields null, which is caught
                 // here.
-                if(_config == null)
+                if(config == null)
                 {
                     throw new ArgumentNullException(nameof(_config));
                 }   
 
-                _config.Validate();
+                config.Validate();
+                _config = config;
                 OnInitialise();
                 _isInitialised = true;
             }
