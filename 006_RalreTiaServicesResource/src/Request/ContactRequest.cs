@@ -17,27 +17,26 @@ namespace RalreTia.Services.Resource.Request
         }
 
         /// <summary>
-        /// Each Select overload hides the base one, forwards to it, and casts the result with "as",
-        /// which gives null when the type does not match.
+        /// Each Select overload hides the base one, forwards to it, and casts the result with "as".
         /// </summary>
-        public new ICustomerRequest Select(Expression<Func<Contact, Contact>> selectExpression)
+        public new IContactRequest Select(Expression<Func<Contact, Contact>> selectExpression)
         {
-            return base.Select(selectExpression) as ICustomerRequest;
+            return base.Select(selectExpression) as IContactRequest;
         }
 
-        public new ICustomerRequest Select(params string[] field)
+        public new IContactRequest Select(params string[] field)
         {
-            return base.Select(field) as ICustomerRequest;
+            return base.Select(field) as IContactRequest;
         }
 
-        public new ICustomerRequest Select(string fields)
+        public new IContactRequest Select(string fields)
         {
-            return base.Select(fields) as ICustomerRequest;
+            return base.Select(fields) as IContactRequest;
         }
 
-        public new ICustomerRequest Select(IEnumerable<string> fields)
+        public new IContactRequest Select(IEnumerable<string> fields)
         {
-            return base.Select(fields) as ICustomerRequest;
+            return base.Select(fields) as IContactRequest;
         }
     }
 }

@@ -16,29 +16,29 @@ namespace RalreTia.Services.Resource.Request
         /// Sets the Select clause for the request.
         /// </summary>
         /// <param name="selectExpression">The Select expression to set.</param>
-        /// <returns>The updated ICustomerRequest.</returns>
-        new ICustomerRequest Select(Expression<Func<Contact, Contact>> selectExpression);
+        /// <returns>The updated IContactRequest.</returns>
+        new IContactRequest Select(Expression<Func<Contact, Contact>> selectExpression);
 
         /// <summary>
         /// Sets the Select clause for the request.
         /// </summary>
         /// <param name="fields">The list of fields to select.</param>
-        /// <returns>The updated ICustomerRequest.</returns>
-        new ICustomerRequest Select(params string[] field);
+        /// <returns>The updated IContactRequest.</returns>
+        new IContactRequest Select(params string[] field);
 
         /// <summary>
         /// Sets the Select clause for the request.
         /// </summary>
         /// <param name="fields">The list of fields to select.</param>
-        /// <returns>The updated ICustomerRequest.</returns>
-        new ICustomerRequest Select(IEnumerable<string> fields);
+        /// <returns>The updated IContactRequest.</returns>
+        new IContactRequest Select(IEnumerable<string> fields);
 
         /// <summary>
         /// Sets the Select clause for the request.
         /// </summary>
         /// <param name="fields">The comma separated list of fields to select.</param>
-        /// <returns>The updated ICustomerRequest.</returns>
-        new ICustomerRequest Select(string fields);
+        /// <returns>The updated IContactRequest.</returns>
+        new IContactRequest Select(string fields);
     }
 
     /// <summary>
