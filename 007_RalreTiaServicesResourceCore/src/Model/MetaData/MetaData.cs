@@ -7,6 +7,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace RalreTia.Services.Resource.Core.Model.MetaData
@@ -25,6 +26,7 @@ namespace RalreTia.Services.Resource.Core.Model.MetaData
         private static readonly string MAX_ITEMS = "maxItems";
         private static readonly string MIN_ITEMS = "minItems";
         private static readonly string ENUM = "enum";
+        private static readonly AsyncLocal<HashSet<Type>> ComplexTypesInPath = new AsyncLocal<HashSet<Type>>();
 
         /// <summary>
         /// T must have a model class of the same name in the ".Model" namespace of T's own
@@ -123,7 +125,7 @@ namespace RalreTia.Services.Resource.Core.Model.MetaData
             {
                 // The element reuses the collection's own schema key, so element rules come from
                 // the same schema entry as the collection.
-                MetaProperty subProp = await CreateCollectionSubProperty(schema, type.GenericTypeArguments[0], schemaKey);
+                MetaProperty subProp = await CreateCollectionSubProperty(schema, type.IsArray ? type.GetElementType() : type.GenericTypeArguments[0], schemaKey);
 
                 return new CollectionMetaProperty()
                 {
@@ -148,7 +150,8 @@ namespace RalreTia.Services.Resource.Core.Model.MetaData
 
         /// <summary>
         /// Unlike primitives and collections, a complex type always yields an object, with defaults
-        /// when its key is missing, so its children are still walked.
+        /// when its key is missing, so its children are still walked unless the type already
+        /// appears higher in the same path.
         /// </summary>
         private static async Task<ComplexMetaProperty> CreateComplexTypeMetaProperty(IDictionary<string, JToken> schema, Type type, string schemaKey)
         {
@@ -164,6 +167,13 @@ namespace RalreTia.Services.Resource.Core.Model.MetaData
                 Supported = token.GetValueWithDefault(X_SUPPORTED, true),
                 Description = token.GetValueWithDefault(DESCRIPTION, (string)null)
             };
+
+            HashSet<Type> path = ComplexTypesInPath.Value;
+            if (path != null && path.Contains(type))
+            {
+                return mProp;
+            }
+            ComplexTypesInPath.Value = new HashSet<Type>(path ?? Enumerable.Empty<Type>()) { type };
 
             PropertyInfo[] childProps = type.GetProperties(BindingFlags.Instance | BindingFlags.Public);
             IEnumerable<Task> tasks = childProps.Select(prop => Task.Run(async () =>
