@@ -46,9 +46,8 @@ namespace RalreTia.Services.Resource.Core
                 if (type == typeof(float?) || type == typeof(float)) return Convert.ToSingle(value);
                 if (type == typeof(int?) || type == typeof(int)) return Convert.ToInt32(value);
                 if (type == typeof(long?) || type == typeof(long)) return Convert.ToInt64(value);
-                // Only non-nullable Guid is matched here; Guid? falls through to JSON
-                // deserialisation.
-                if (type == typeof(Guid)) return Guid.Parse(value.ToString());
+                // Both Guid and Guid? are matched here.
+                if (type == typeof(Guid?) || type == typeof(Guid)) return Guid.Parse(value.ToString());
                 if (type.IsEnum) return ParseEnum(type, value);
 
                 // Any other type is read as the value's JSON text. A JsonException here ends in
