@@ -141,7 +141,7 @@ namespace RalreTia.Services.Resource.Provider.Artefacts.Providers
 
             var item = await GetDriveItemAsync(query, filename, cancellationToken);
 
-            if(extracted.TryGetValue(QueryType.Expand, out var expandValue))
+            if(extracted != null && extracted.TryGetValue(QueryType.Expand, out var expandValue))
             {
                 if(DoesExpandContainContent(expandValue))
                 {
@@ -171,6 +171,7 @@ namespace RalreTia.Services.Resource.Provider.Artefacts.Providers
 
         protected override IEnumerable<MemberExpression> UnSupportedMembers(QueryOptions options)
         {          
+            if (options == null) return Enumerable.Empty<MemberExpression>();
             var res = from o in options
                       from z in InvalidMember(o)
                       where z != null
@@ -180,8 +181,8 @@ namespace RalreTia.Services.Resource.Provider.Artefacts.Providers
         }
 
         /// <summary>
-        /// Only projection expressions built as a new anonymous object are inspected; any other
-        /// lambda body fails on the NewExpression cast.
+        /// Projection expressions built as a new anonymous object or as a single member access are
+        /// inspected.
         /// </summary>
         private IEnumerable<MemberExpression> InvalidMember(KeyValuePair<QueryType, object> option)
         {
@@ -192,10 +193,11 @@ namespace RalreTia.Services.Resource.Provider.Artefacts.Providers
                 var computeVal = option.Value as Expression<Func<Artefact, object>>;
 
                 // Each argument of the projection is expected to be a plain member access.
-                var properties = ((computeVal.Body as NewExpression).Arguments).Select(prop => prop as MemberExpression);
+                var body = computeVal.Body is UnaryExpression ? ((UnaryExpression)computeVal.Body).Operand : computeVal.Body;
+                var properties = body is NewExpression ? (body as NewExpression).Arguments.Select(prop => prop as MemberExpression) : new[] { body as MemberExpression };
                 return properties.Select(p => 
                 {
-                    if (drItem.GetProperty(p.Member.Name) == null) return p; return null;
+                    if (p != null && drItem.GetProperty(p.Member.Name) == null) return p; return null;
                 });
             }
          
@@ -208,7 +210,7 @@ namespace RalreTia.Services.Resource.Provider.Artefacts.Providers
         /// </summary>
         private bool CheckUnsupportedForSelectOptions(IEnumerable<MemberExpression> unSupportedMembers, QueryOptions options)
         {
-            if(options.TryGetValue(QueryType.Select,out var val))
+            if(options != null && options.TryGetValue(QueryType.Select,out var val))
             {
                 if (!unSupportedMembers.Any())
                     return false;
@@ -229,7 +231,7 @@ namespace RalreTia.Services.Resource.Provider.Artefacts.Providers
         {
             Artefact additional = new Artefact();
 
-            if (options.TryGetValue(QueryType.Select, out var val))
+            if (options != null && options.TryGetValue(QueryType.Select, out var val))
             {
                 if (!unSupportedMembers.Any())
                 {
@@ -265,8 +267,9 @@ namespace RalreTia.Services.Resource.Provider.Artefacts.Providers
             {
                 var computeVal = queryOption as Expression<Func<Artefact, object>>;
 
-                var properties = ((computeVal.Body as NewExpression).Arguments).Select(prop => prop as MemberExpression);
-                var correctProp = properties.Where(p => p.Member.Name.Equals("Content".ToCamelCase(), StringComparison.InvariantCultureIgnoreCase)).FirstOrDefault();
+                var body = computeVal.Body is UnaryExpression ? ((UnaryExpression)computeVal.Body).Operand : computeVal.Body;
+                var properties = body is NewExpression ? (body as NewExpression).Arguments.Select(prop => prop as MemberExpression) : new[] { body as MemberExpression };
+                var correctProp = properties.Where(p => p != null && p.Member.Name.Equals("Content".ToCamelCase(), StringComparison.InvariantCultureIgnoreCase)).FirstOrDefault();
                 if(correctProp == null)
                 {
                     return false;
@@ -325,7 +328,7 @@ namespace RalreTia.Services.Resource.Provider.Artefacts.Providers
             // Convert to OneDrive DriveItem
             var computeVal = option.Value as Expression<Func<Artefact, T>>;
             var expval = QueryableExpressionBuilder.ConvertArtefactExpression(computeVal);
-            if (option.Key == QueryType.Select) EnsureSelectContainsFileAndFolder(ref expval);
+            if (option.Key == QueryType.Select && expval != null) EnsureSelectContainsFileAndFolder(ref expval);
 
             if (expval != null)
             {
