@@ -179,7 +179,7 @@ namespace RalreTia.Services.Resource.Provider.Excel
                 var propName = $"{propNamePrefix}{Constants.DELIMINATOR}{o.Name.ToCamelCase()}";
 
                 if (typeof(IConvertible).IsAssignableFrom(propType) || typeof(IEnumerable).IsAssignableFrom(propType)
-                    || type == typeof(User))
+                    || propType == typeof(User))
                 {
                     object value;
 
