@@ -44,7 +44,7 @@ namespace RalreTia.Services.Schema.AzureBlobStorage
 
 			// A supplied handler replaces the default network stack; the client is disposed after
 			// each schema request.
-			using (var client = _handler!=null ? new HttpClient(_handler) : new HttpClient())
+			using (var client = _handler!=null ? new HttpClient(_handler, false) : new HttpClient())
 			{
 
 				var entities = await QueryBlobForEntityList(baseUri, schemaId, client);
