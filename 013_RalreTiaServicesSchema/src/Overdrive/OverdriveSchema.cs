@@ -41,6 +41,9 @@ namespace RalreTia.Services.Schema.Overdrive
 		private ISchemaProvider _provider;
 		private ICache _schemaCache;
 
+		// Definition names whose references are being expanded on the current thread.
+		[ThreadStatic] private static HashSet<string> _expandingReferences;
+
 		public OverdriveSchema(ISchemaProvider provider, ICache schemaCache): this(provider,schemaCache, null) {}
 		public OverdriveSchema(ISchemaProvider provider, ICache schemaCache, OverdriveSchemaConfig config): base("SCHEMA_CONFIG","SchemaService")
 		{
@@ -209,8 +212,13 @@ namespace RalreTia.Services.Schema.Overdrive
 				var defName = GenerateReference(reference.ToString());
 				var entityRef = name;
 
-				// Parse referenced type
-				InternalParse(definitions[defName], name, definitions, schema, requiredElements);
+				// Parse referenced type, once per reference chain
+				_expandingReferences = _expandingReferences ?? new HashSet<string>();
+				if (_expandingReferences.Add(defName))
+				{
+					try { InternalParse(definitions[defName], name, definitions, schema, requiredElements); }
+					finally { _expandingReferences.Remove(defName); }
+				}
 
 				// Handle custom properties in referenced type
 				if (def[X_PROPERTIES] is JObject props)

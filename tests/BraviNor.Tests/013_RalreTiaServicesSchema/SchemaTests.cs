@@ -101,7 +101,8 @@ namespace BraviNor.Tests.Part013
             Blob("custom", "schema.json", @"{ 'swagger': '2.0', 'definitions': {
                 'address': { 'required': ['city'], 'properties': { 'city': { 'type': 'string' } } },
                 'contact': { 'properties': { 'tags': { 'type': 'array', 'maxItems': 3, 'items': { 'type': 'string' } },
-                    'address': { '$ref': '#/definitions/address', 'x-properties': { 'floor': { 'type': 'string' }, 'hidden': { 'x-supported': false } } } } } } }");
+                    'address': { '$ref': '#/definitions/address', 'x-properties': { 'floor': { 'type': 'string' }, 'hidden': { 'x-supported': false } } } } },
+                'node': { 'properties': { 'name': { 'type': 'string' }, 'parent': { '$ref': '#/definitions/node' } } } } }");
 
             var schema = await Service("absent").GetSchemaAsync("custom");
 
@@ -111,6 +112,9 @@ namespace BraviNor.Tests.Part013
             Assert.Equal(3, (int)schema["contact.tags"]["maxItems"]);
             Assert.Equal("string", (string)schema["contact.tags"]["type"]);
             Assert.Null(schema["contact.tags"]["items"]);
+            // A definition that refers to itself is expanded once along the chain.
+            Assert.Equal("string", (string)schema["node.parent.name"]["type"]);
+            Assert.DoesNotContain("node.parent.parent.name", schema.Keys);
         }
 
         [Fact]
