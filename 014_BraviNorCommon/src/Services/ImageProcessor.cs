@@ -39,6 +39,10 @@ namespace BraviNor.Common.Services
             {
                 throw new ApplicationException("Failed to convert bitmap to jpg", e);
             }
+            finally
+            {
+                image.Dispose();
+            }
         }
 
         /// <summary>
