@@ -178,16 +178,17 @@ namespace BraviNor.Core.Common
 
                 // Anything that is not an ImageOnlyTransaction is cast to LedgerTransaction for
                 // upload.
+                bool uploaded;
                 if (transaction is ImageOnlyTransaction)
                 {
-                    await UploadImage(resourceContext, transaction as ImageOnlyTransaction);
+                    uploaded = await UploadImage(resourceContext, transaction as ImageOnlyTransaction);
                 }
                 else
                 {
-                    await UploadTransaction(resourceContext, company, transaction as LedgerTransaction);
+                    uploaded = await UploadTransaction(resourceContext, company, transaction as LedgerTransaction);
                 }
 
-                return true;
+                return uploaded;
             }
             catch (Exception)
             {
@@ -270,7 +271,7 @@ namespace BraviNor.Core.Common
             var receipt = await _resourceService.UploadCompanyTransactionAsync(authContext, transaction, company);
 
             // mark the provided transaction as uploaded
-            transaction.SetStateAsUploaded();
+            if (receipt) transaction.SetStateAsUploaded();
 
             return receipt;
         }
@@ -280,7 +281,7 @@ namespace BraviNor.Core.Common
             var receipt = await _resourceService.UploadCompanyImageAsync(authContext, transaction);
 
             // mark the provided transaction as completed
-            transaction.SetStateAsCompleted(DateTime.UtcNow);
+            if (receipt) transaction.SetStateAsCompleted(DateTime.UtcNow);
 
             return receipt;
         }
