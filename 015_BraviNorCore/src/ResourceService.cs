@@ -171,11 +171,11 @@ namespace BraviNor.Core
                 {
                     // Migration must run before the sync and upsert below, because the upsert
                     // fills the cached company list that the migration check reads as empty.
-                    await AttemptToMigrateLegacyTransactionsOnFirstLaunchSinceUpgrade();
+                    bool migrated = await AttemptToMigrateLegacyTransactionsOnFirstLaunchSinceUpgrade();
 
                     await _datasetSynchronizer.SynchronizeDatasetAsync(authContext, company);
 
-                    await UpsertCachedCompanyForOfflineUse(company);
+                    if (migrated) await UpsertCachedCompanyForOfflineUse(company);
                 }
 
                 await SetSelectedCompany(company);
@@ -429,7 +429,7 @@ namespace BraviNor.Core
             DomainEvents.Raise(new CompanySelected(company));
         }
 
-        private async Task AttemptToMigrateLegacyTransactionsOnFirstLaunchSinceUpgrade()
+        private async Task<bool> AttemptToMigrateLegacyTransactionsOnFirstLaunchSinceUpgrade()
         {
             try
             {
@@ -438,12 +438,16 @@ namespace BraviNor.Core
                 {
                     // Only an empty or missing cached company list triggers the legacy migration;
                     // once any company has been cached, later selections skip it. Any failure here
-                    // is swallowed, so selection proceeds without migration.
+                    // gives false, so selection proceeds but the company list is not cached and the
+                    // migration runs again next time.
                     await _datasetMigrator.AttemptToMigrateLegacyTransactionsAsync();
                 }
+
+                return true;
             }
             catch (Exception)
             {
+                return false;
             }
         }
     }
