@@ -108,13 +108,17 @@ namespace BraviNor.Core
                 // succeeds.
                 transactions.Remove(transaction);
 
-                // If the save reports false, the image stays and the method still returns true.
+                // If the save reports false, the image stays and the method returns false.
                 if (await _dataRepository.SaveCompanyTransactionsAsync(selectedCompany, transactions))
                 {
                     if (transaction.ImageSaved)
                     {
                         await _dataRepository.DeleteFileAsync(transaction.ImageFileName); // delete only if the list file was saved!
                     }
+                }
+                else
+                {
+                    return false;
                 }
 
                 return true;
