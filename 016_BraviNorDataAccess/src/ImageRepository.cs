@@ -27,7 +27,11 @@ namespace BraviNor.DataAccess
             try
             {
                 string fileName = Guid.NewGuid().ToString();
-                await _storageHandler.WriteBytesToFile(@"CaptureImages", fileName, imageBytes);
+                bool written = await _storageHandler.WriteBytesToFile(@"CaptureImages", fileName, imageBytes);
+                if (!written)
+                {
+                    throw new InvalidOperationException("Image bytes were not written");
+                }
                 // The GUID name is the only handle for reading or deleting the image later, so
                 // callers must keep it.
                 return new SaveImageResult(true, fileName);

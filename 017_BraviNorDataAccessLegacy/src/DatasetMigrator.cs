@@ -85,7 +85,10 @@ namespace BraviNor.DataAccess.Legacy
             var imageBytes = await _storageHandler.LoadImage(TransactionFile.FolderName, null, transaction.ImageFileName);
             if (imageBytes != null)
             {
-                await _storageHandler.WriteBytesToFile(RepositoryBase.FolderName.CaptureImages, transaction.ImageFileName, imageBytes);
+                if (!await _storageHandler.WriteBytesToFile(RepositoryBase.FolderName.CaptureImages, transaction.ImageFileName, imageBytes))
+                {
+                    throw new InvalidOperationException("Image bytes were not written");
+                }
             }
         }
     }
