@@ -139,10 +139,18 @@ namespace BraviNor.DataAccess.Remote.Resource
 
             try
             {
-                // A cached client is reused for the same group and user even if the token in this
-                // context differs.
+                // A cached client is reused for the same group and user, with its credentials taken
+                // from this context.
                 if (TryGetClientFromCache(authContext, out var serviceClient))
                 {
+                    serviceClient.AuthenticationProvider = new DelegateAuthenticationProvider(async (authDetails) =>
+                    {
+                        authDetails.AccessToken = authContext.Token;
+                        authDetails.ClientId = authContext.ClientId;
+                        authDetails.GroupId = authContext.GroupId;
+                        authDetails.UserEmail = authContext.UserEmail;
+                    });
+
                     return serviceClient;
                 }
 
@@ -152,8 +160,8 @@ namespace BraviNor.DataAccess.Remote.Resource
                                            waitSeconds: _graphRetryStrategyWaitSeconds),
                     new OverdriveSchemaConfig() { BaseUri = new Uri(ConfigurationValueResolver.ResolveConfigurationValue(_schemaBaseUriSetting, "https://schemas.ledgerhost.example")), DefaultSchema = "sage-50-gb-accounts" },
                     TimeSpan.FromMinutes(10));
-                // The delegate reads the auth context captured when the client was built, so a
-                // cached client keeps sending that first token until its entry expires.
+                // The delegate reads the auth context captured when the client was built; a later
+                // cache hit replaces it with that call's context.
                 serviceClient.AuthenticationProvider = new DelegateAuthenticationProvider(async (authDetails) =>
                 {
                     authDetails.AccessToken = authContext.Token;
