@@ -43,17 +43,10 @@ namespace BraviNor.Droid.CustomRenderers
 
             if (Control != null && Element != null)
             {
-                // This handler is added on every call where Control exists and is never removed,
-                // so a tap opens the selection once for each time it was attached.
-                Control.Touch += (object sender, Android.Views.View.TouchEventArgs et) =>
-                {
-                    // Acting only on Down means a single tap triggers one launch instead of one
-                    // per motion event.
-                    if (et.Event.Action == Android.Views.MotionEventActions.Down)
-                    {
-                        LaunchSelect();
-                    }
-                };
+                // The handler is removed before it is added, so it stays attached only once
+                // when the renderer is reused.
+                Control.Touch -= OnControlTouch;
+                Control.Touch += OnControlTouch;
 
                 // Unsubscribe to the events to avoid leaks
                 if (e.OldElement != null)
@@ -136,6 +129,16 @@ namespace BraviNor.Droid.CustomRenderers
                 isNavigating = true;
                 _entry?.Select();
                 isNavigating = false;
+            }
+        }
+
+        private void OnControlTouch(object sender, Android.Views.View.TouchEventArgs et)
+        {
+            // Acting only on Down means a single tap triggers one launch instead of one
+            // per motion event.
+            if (et.Event.Action == Android.Views.MotionEventActions.Down)
+            {
+                LaunchSelect();
             }
         }
 
