@@ -59,7 +59,7 @@ namespace BraviNor.Droid.CustomRenderers
                         {
                             // The decimal input type is set on focus so the soft keyboard offers
                             // numeric input.
-                            Control.InputType = InputTypes.NumberFlagDecimal;
+                            Control.InputType = InputTypes.ClassNumber | InputTypes.NumberFlagDecimal;
                             // DigitsKeyListener accepts only the characters in this string. Any
                             // character not listed is dropped as it is typed.
                             Control.KeyListener = Android.Text.Method.DigitsKeyListener.GetInstance("1234567890,./; '[]\\`~!@#$%^&*()_+-={}|:\"<>?");
