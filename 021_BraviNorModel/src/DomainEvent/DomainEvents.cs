@@ -61,7 +61,7 @@ namespace BraviNor.Model.DomainEvent
         {
             PerformActionWhereHandlersExistForEvent<TDomainEvent>(handlersforEvent =>
             {
-                handlersforEvent?.ForEach(handler =>
+                handlersforEvent?.ToList().ForEach(handler =>
                 {
                     try
                     {
