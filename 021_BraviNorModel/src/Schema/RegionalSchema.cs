@@ -297,7 +297,8 @@ namespace BraviNor.Model.Schema
             {
                 // The match is unanchored, so pattern "4" matches Code "1400". Use "^4" to match
                 // only codes starting with 4.
-                return Regex.IsMatch(GetPropertyInfo(PropertyName).GetValue(account).ToString(), Pattern);
+                var value = GetPropertyInfo(PropertyName).GetValue(account);
+                return value != null && Regex.IsMatch(value.ToString(), Pattern);
             }
         }
         public class BankFilter
