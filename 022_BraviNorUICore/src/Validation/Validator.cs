@@ -43,7 +43,14 @@ namespace BraviNor.UI.Core.Validation
 
                 foreach (var item in collectionProperty)
                 {
-                    ValidatePrimitiveProperty(prop, item, results);
+                    if (item == null)
+                    {
+                        ValidateIfPropertyIsRequired(prop, results);
+                    }
+                    else
+                    {
+                        ValidatePrimitiveProperty(prop, item, results);
+                    }
                 }
             }
             else
