@@ -74,9 +74,9 @@ namespace BraviNor.UI.Core.ViewModels
 
             RefreshFilterState();
 
-            // Blocks until the local load finishes, so the list is filled before the page appears;
+            // Starts the local load without blocking; the list fills when it finishes, and
             // a failed load leaves the earlier list in place.
-            Task.Run(async () => { await LoadTransactionsFromLocalStorageAsync(); }).GetAwaiter().GetResult();
+            Device.BeginInvokeOnMainThread(async () => { await LoadTransactionsFromLocalStorageAsync(); });
 
             // Clears the selection so that the same row can be tapped again after coming back to
             // this page.
