@@ -70,8 +70,8 @@ namespace BraviNor.UI.Core.ViewModels
         protected override string GetTitle()
         {
             // Uses the first non-null description, in the order bank account, customer, supplier.
-            return TransactionViewModel.BankAccount.Description ?? TransactionViewModel.Customer.Description ??
-                   TransactionViewModel.Supplier.Description;
+            return TransactionViewModel.BankAccount?.Description ?? TransactionViewModel.Customer?.Description ??
+                   TransactionViewModel.Supplier?.Description;
         }
 
         protected override string GetDescription()
