@@ -18,7 +18,10 @@ namespace BraviNor.UI.Core.ViewModels
             {
                 // Title changes only when "title" is passed; a non-string value sets it to null.
                 if (parameters.ContainsKey("title"))
+                {
                     Title = parameters["title"] as string;
+                    RaisePropertyChanged(nameof(Title));
+                }
             }
         }
 
