@@ -599,16 +599,21 @@ namespace BraviNor.UI.Core.ViewModels
 
         /// <summary>
         /// This is a best-effort single-entry guard. The check and the set are two separate locked
-        /// steps, so they are not atomic together. If taskToRun throws, IsRunning stays true and
-        /// every later picker tap is ignored.
+        /// steps, so they are not atomic together. IsRunning is cleared even if taskToRun throws.
         /// </summary>
         private async Task LockWrapper(Func<Task> taskToRun)
         {
             if (!IsRunning)
             {
                 IsRunning = true;
-                await taskToRun.Invoke();
-                IsRunning = false;
+                try
+                {
+                    await taskToRun.Invoke();
+                }
+                finally
+                {
+                    IsRunning = false;
+                }
             }
         }
 
