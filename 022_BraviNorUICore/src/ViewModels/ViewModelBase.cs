@@ -116,8 +116,11 @@ namespace BraviNor.UI.Core.ViewModels
         /// </summary>
         protected bool NavigateToCameraPage(INavigationService navigationService)
         {
-            // This blocks the caller until the navigation task completes.
-            return NavigateToCameraPageAsync(navigationService).GetAwaiter().GetResult();
+            // This starts the navigation without blocking the caller; the async version always reports true.
+            NavigateToCameraPageAsync(navigationService).ContinueWith(
+                t => DiagnosticsService.LogMessage("Camera navigation failed - " + t.Exception?.GetBaseException().Message),
+                TaskContinuationOptions.OnlyOnFaulted);
+            return true;
         }
 
         /// <summary>
