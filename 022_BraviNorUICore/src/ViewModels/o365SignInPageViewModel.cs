@@ -33,6 +33,8 @@ namespace BraviNor.UI.Core.ViewModels
 
             EnsureNavigationActionIsInvokedOnlyOnce(async () =>
             {
+              try
+              {
                 
                 // Without a connection, sign-in is not attempted and an unavailable page is shown
                 // modally instead.
@@ -44,6 +46,11 @@ namespace BraviNor.UI.Core.ViewModels
 			{
 					await NavigateToPasscodeScreenAsync(parameters);
 				}
+              }
+              catch (Exception ex)
+              {
+                DiagnosticsService.LogMessage($"Sign-in navigation failed : {ex}");
+              }
             });
 		}
 
