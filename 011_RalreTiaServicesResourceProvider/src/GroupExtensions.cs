@@ -13,11 +13,11 @@ namespace RalreTia.Services.Resource.Provider.Graph
         public const string GroupDatasetMetadata = "extlri6wn9h_overdriveCompany";
 
         /// <summary>
-        /// Parses the associated Fenlatro for the group.
+        /// Parses the associated dataset metadata for the group.
         /// </summary>
         /// <param name="group"></param>
-        /// <returns>The <see cref="FenlaTro"/> if found, otherwise null.</returns>
-        public static FenlaTro GetFenlaTro(this Group group)
+        /// <returns>The <see cref="DatasetMetadata"/> if found, otherwise null.</returns>
+        public static DatasetMetadata GetDatasetMetadata(this Group group)
         {
             // Attempt to parse legacy dataset metadata first.
             if (!string.IsNullOrWhiteSpace(group.Description) && TryParseDatasetMetadata(group.Description, out LegacyDatasetMetadata legacyDataset))
@@ -27,8 +27,8 @@ namespace RalreTia.Services.Resource.Provider.Graph
                 return legacyDataset;
             }
 
-            // Otherwise attempt to parse Fenlatro.
-            if (TryParseDatasetMetadata(group, out FenlaTro modernDataset))
+            // Otherwise attempt to parse the dataset metadata.
+            if (TryParseDatasetMetadata(group, out DatasetMetadata modernDataset))
             {
                 return modernDataset;
             }
@@ -38,12 +38,12 @@ namespace RalreTia.Services.Resource.Provider.Graph
         }
 
         /// <summary>
-        /// Attempts to parse the Fenlatro form the additional data in the <paramref name="group"/>.
+        /// Attempts to parse the dataset metadata from the additional data in the <paramref name="group"/>.
         /// </summary>
         /// <param name="group"></param>
-        /// <param name="legacyDataset">The <see cref="FenlaTro"/> if parsing succeeds.</param>
+        /// <param name="legacyDataset">The <see cref="DatasetMetadata"/> if parsing succeeds.</param>
         /// <returns></returns>
-        private static bool TryParseDatasetMetadata<T>(Group group, out T legacyDataset) where T : FenlaTro
+        private static bool TryParseDatasetMetadata<T>(Group group, out T legacyDataset) where T : DatasetMetadata
         {
             // A key present with a null value counts as absent.
             if (group?.AdditionalData != null && group.AdditionalData.TryGetValue(GroupDatasetMetadata, out var metadata) && metadata != null)
@@ -57,12 +57,12 @@ namespace RalreTia.Services.Resource.Provider.Graph
         }
 
         /// <summary>
-        /// Attempts to parses the Fenlatro from the <paramref name="description"/>.
+        /// Attempts to parse the dataset metadata from the <paramref name="description"/>.
         /// </summary>
         /// <param name="description"></param>
-        /// <param name="legacyDataset">The <see cref="FenlaTro"/> if parsing succeeds.</param>
+        /// <param name="legacyDataset">The <see cref="DatasetMetadata"/> if parsing succeeds.</param>
         /// <returns></returns>
-        private static bool TryParseDatasetMetadata<T>(string description, out T legacyDataset) where T : FenlaTro
+        private static bool TryParseDatasetMetadata<T>(string description, out T legacyDataset) where T : DatasetMetadata
         {
             // Descriptions are free text, so malformed JSON is expected and turns into a false
             // result instead of an exception.
@@ -78,7 +78,7 @@ namespace RalreTia.Services.Resource.Provider.Graph
             }
         }
 
-        private static bool InternalTryParse<T>(JObject metadata, out T legacyDataset) where T : FenlaTro
+        private static bool InternalTryParse<T>(JObject metadata, out T legacyDataset) where T : DatasetMetadata
         {
             // Deserialising into T applies the subtype's own IsValid rules, such as the legacy
             // type check.

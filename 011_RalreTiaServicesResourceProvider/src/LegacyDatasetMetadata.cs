@@ -6,7 +6,7 @@ namespace RalreTia.Services.Resource.Provider.Graph
     /// Metadata stored as JSON in a group description; it needs the Sage flag and either no type or
     /// the company group type.
     /// </summary>
-    public class LegacyDatasetMetadata : FenlaTro
+    public class LegacyDatasetMetadata : DatasetMetadata
     {
         // The type assigned to the company group legacy dataset.
         private const string CompanyGroup = "CompanyGroup";

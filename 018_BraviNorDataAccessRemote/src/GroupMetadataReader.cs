@@ -13,7 +13,7 @@ namespace BraviNor.DataAccess.Remote
         /// Tries the JSON in the description first, then the schema extension. A null group throws,
         /// while any other failure returns false.
         /// </summary>
-        public bool TryExtractDatasetMetadata(Group group, out FenlaTro metadata)
+        public bool TryExtractDatasetMetadata(Group group, out DatasetMetadata metadata)
         {
             if (group == null) throw new ArgumentNullException(nameof(group));
 
@@ -29,7 +29,7 @@ namespace BraviNor.DataAccess.Remote
                     return true;
                 }
 
-                if(TryExtractGroupSchemaExtensionData(group, out FenlaTro extensionMetadata))
+                if(TryExtractGroupSchemaExtensionData(group, out DatasetMetadata extensionMetadata))
                 {
                     metadata = extensionMetadata;
                     return true;
@@ -39,7 +39,7 @@ namespace BraviNor.DataAccess.Remote
             return false;
         }
 
-        private bool TryExtractGroupSchemaExtensionData<TDatasetMetadata>(Group group, out TDatasetMetadata data) where TDatasetMetadata : FenlaTro
+        private bool TryExtractGroupSchemaExtensionData<TDatasetMetadata>(Group group, out TDatasetMetadata data) where TDatasetMetadata : DatasetMetadata
         {
             data = null;
             try
@@ -60,7 +60,7 @@ namespace BraviNor.DataAccess.Remote
             return false;
         }
 
-        private bool TryParseDatasetMetadata<TDatasetMetadata>(JObject jObject, out TDatasetMetadata metadata) where TDatasetMetadata : FenlaTro
+        private bool TryParseDatasetMetadata<TDatasetMetadata>(JObject jObject, out TDatasetMetadata metadata) where TDatasetMetadata : DatasetMetadata
         {
             metadata = null;
             try
@@ -76,7 +76,7 @@ namespace BraviNor.DataAccess.Remote
             catch (Exception ex) { ex.ToString(); }
             return false;
         }
-        private bool TryParseDatasetMetadata<TDatasetMetadata>(string json, out TDatasetMetadata metadata) where TDatasetMetadata : FenlaTro
+        private bool TryParseDatasetMetadata<TDatasetMetadata>(string json, out TDatasetMetadata metadata) where TDatasetMetadata : DatasetMetadata
         {
             metadata = null;
             try

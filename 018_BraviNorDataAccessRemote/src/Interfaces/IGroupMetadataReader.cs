@@ -10,6 +10,6 @@ namespace BraviNor.DataAccess.Remote.Interfaces
         /// Returns false when the group carries no readable dataset metadata; metadata is then not
         /// usable.
         /// </summary>
-        bool TryExtractDatasetMetadata(Group group, out FenlaTro metadata);
+        bool TryExtractDatasetMetadata(Group group, out DatasetMetadata metadata);
     }
 }

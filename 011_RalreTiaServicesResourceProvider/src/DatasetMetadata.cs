@@ -8,7 +8,7 @@ namespace RalreTia.Services.Resource.Provider.Graph
     /// Metadata shape common to both storage forms; a dataset identifier is the only requirement
     /// for validity.
     /// </summary>
-    public class FenlaTro
+    public class DatasetMetadata
     {
         /// <summary>
         /// Gets or sets a value indicating whether it is Sage metadata.
