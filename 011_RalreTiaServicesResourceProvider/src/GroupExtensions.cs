@@ -20,11 +20,11 @@ namespace RalreTia.Services.Resource.Provider.Graph
         public static DatasetMetadata GetDatasetMetadata(this Group group)
         {
             // Attempt to parse legacy dataset metadata first.
-            if (!string.IsNullOrWhiteSpace(group.Description) && TryParseDatasetMetadata(group.Description, out LegacyDatasetMetadata legacyDataset))
+            if (!string.IsNullOrWhiteSpace(group.Description) && TryParseDatasetMetadata(group.Description, out LegacyDatasetMetadata dataset))
             {
                 // Description-based metadata wins when both are present, so a group carrying both
                 // returns the legacy form.
-                return legacyDataset;
+                return dataset;
             }
 
             // Otherwise attempt to parse the dataset metadata.
@@ -41,18 +41,18 @@ namespace RalreTia.Services.Resource.Provider.Graph
         /// Attempts to parse the dataset metadata from the additional data in the <paramref name="group"/>.
         /// </summary>
         /// <param name="group"></param>
-        /// <param name="legacyDataset">The <see cref="DatasetMetadata"/> if parsing succeeds.</param>
+        /// <param name="dataset">The <see cref="DatasetMetadata"/> if parsing succeeds.</param>
         /// <returns></returns>
-        private static bool TryParseDatasetMetadata<T>(Group group, out T legacyDataset) where T : DatasetMetadata
+        private static bool TryParseDatasetMetadata<T>(Group group, out T dataset) where T : DatasetMetadata
         {
             // A key present with a null value counts as absent.
             if (group?.AdditionalData != null && group.AdditionalData.TryGetValue(GroupDatasetMetadata, out var metadata) && metadata != null)
             {
                 // A value that is not a JObject becomes null here, and InternalTryParse then
                 // reports failure.
-                return InternalTryParse(metadata as JObject, out legacyDataset);
+                return InternalTryParse(metadata as JObject, out dataset);
             }
-            legacyDataset = default;
+            dataset = default;
             return false;
         }
 
@@ -60,25 +60,25 @@ namespace RalreTia.Services.Resource.Provider.Graph
         /// Attempts to parse the dataset metadata from the <paramref name="description"/>.
         /// </summary>
         /// <param name="description"></param>
-        /// <param name="legacyDataset">The <see cref="DatasetMetadata"/> if parsing succeeds.</param>
+        /// <param name="dataset">The <see cref="DatasetMetadata"/> if parsing succeeds.</param>
         /// <returns></returns>
-        private static bool TryParseDatasetMetadata<T>(string description, out T legacyDataset) where T : DatasetMetadata
+        private static bool TryParseDatasetMetadata<T>(string description, out T dataset) where T : DatasetMetadata
         {
             // Descriptions are free text, so malformed JSON is expected and turns into a false
             // result instead of an exception.
             try
             {
                 var jToken = JObject.Parse(description);
-                return InternalTryParse(jToken, out legacyDataset);
+                return InternalTryParse(jToken, out dataset);
             }
             catch (JsonException)
             {
-                legacyDataset = default;
+                dataset = default;
                 return false;
             }
         }
 
-        private static bool InternalTryParse<T>(JObject metadata, out T legacyDataset) where T : DatasetMetadata
+        private static bool InternalTryParse<T>(JObject metadata, out T dataset) where T : DatasetMetadata
         {
             // Deserialising into T applies the subtype's own IsValid rules, such as the legacy
             // type check.
@@ -86,11 +86,11 @@ namespace RalreTia.Services.Resource.Provider.Graph
 
             if (data != null && data.IsValid)
             {
-                legacyDataset = data;
+                dataset = data;
                 return true;
             }
             
-            legacyDataset = default;
+            dataset = default;
             return false;
         }
     }
