@@ -54,7 +54,7 @@ namespace BraviNor.DataAccess.Remote
                     {
                         // Only groups that parse are sent to the role check, so unparsable groups
                         // never reach the resource service.
-                        bool isValid = TryParseEvnoLia(g, out Company parsedCompany);
+                        bool isValid = TryParseCompany(g, out Company parsedCompany);
                         if (isValid)
                         {
                             isValid = await TryDetermineCompanyIsAccessible(parsedCompany, authContext);
@@ -120,7 +120,7 @@ namespace BraviNor.DataAccess.Remote
         /// <param name="group">The provided microsoft group, against which to parse</param>
         /// <param name="company">The company data, if successfully parsed/existed.</param>
         /// <returns>True if parsed successfully, otherwise False.</returns>
-        private bool TryParseEvnoLia(Group group, out Company company)
+        private bool TryParseCompany(Group group, out Company company)
         {
             company = null;
             try
