@@ -63,9 +63,9 @@ namespace BraviNor.UI.Core.Validation
 
         private void ValidateCollectionCount(PropertyDetails details, int count, ValidationResults results)
         {
-            if (_schema.TryGetValue(details.SchemaName, out JToken defInitSubCards))
+            if (_schema.TryGetValue(details.SchemaName, out JToken definition))
             {
-                if (!IsPropertyWithinRange(defInitSubCards, count))
+                if (!IsPropertyWithinRange(definition, count))
                 {
                     results.AddResult(
                         new ValidationResult(
@@ -82,9 +82,9 @@ namespace BraviNor.UI.Core.Validation
         /// </summary>
         private bool ValidateIfPropertyIsRequired(PropertyDetails details, ValidationResults results)
         {
-            if (_schema.TryGetValue(details.SchemaName, out JToken defInitSubCards))
+            if (_schema.TryGetValue(details.SchemaName, out JToken definition))
             {
-                if(IsPropertyTrue(defInitSubCards, "isRequired"))
+                if(IsPropertyTrue(definition, "isRequired"))
                 {
                     results.AddResult(
                         new ValidationResult(
