@@ -303,13 +303,13 @@ namespace RalreTia.Components.Validation.DynamicSchema
         /// <param name="result">The <see cref="ValidationResult"/> instance to record validation results within.</param>
         private void ValidateString<T>(PropertyDetails details, T value, JToken definition, ValidationResult result) where T : IConvertible
         {
-            var value2 = value.ToString();
+            var stringValue = value.ToString();
             var pattern = definition.TryGetValue("pattern", string.Empty);
             var maxLength = definition.TryGetValue("maxLength", -1);
             var format = definition.TryGetValue("format", string.Empty);
 
             // Skip further validation if value is empty
-            if (string.IsNullOrEmpty(value2) && ValidateIfPropertyIsRequired(details, result))
+            if (string.IsNullOrEmpty(stringValue) && ValidateIfPropertyIsRequired(details, result))
                 return;
 
             // A "date" or "date-time" format replaces the length and pattern checks rather than
@@ -320,11 +320,11 @@ namespace RalreTia.Components.Validation.DynamicSchema
                 case "date-time":
                     // TryParse uses the current culture, so whether a value parses can depend on
                     // the thread's culture settings.
-                    ValidateDateTimeConversion(details.PocoPropertyName, value2, result);
+                    ValidateDateTimeConversion(details.PocoPropertyName, stringValue, result);
                     break;
                 default:
-                    ValidateStringLength(details.PocoPropertyName, value2, maxLength, result);
-                    ValidatePatternMatch(details.PocoPropertyName, value2, pattern, result); // custom pattern matching   
+                    ValidateStringLength(details.PocoPropertyName, stringValue, maxLength, result);
+                    ValidatePatternMatch(details.PocoPropertyName, stringValue, pattern, result); // custom pattern matching   
                     break;
             }
         }
