@@ -442,10 +442,10 @@ namespace BraviNor.UI.Core.ViewModels
         /// </summary>
         private string GetErrorMessage()
         {
-            var errorCheck = GetBoundTransaction() as LedgerTransaction;
-            string msg = errorCheck?.Messages?.FirstOrDefault()?.Message;
+            var ledgerTransaction = GetBoundTransaction() as LedgerTransaction;
+            string msg = ledgerTransaction?.Messages?.FirstOrDefault()?.Message;
             if (string.IsNullOrWhiteSpace(msg) ||
-                errorCheck.State != TransactionState.Rejected)
+                ledgerTransaction.State != TransactionState.Rejected)
             {
                 return null;
             }
