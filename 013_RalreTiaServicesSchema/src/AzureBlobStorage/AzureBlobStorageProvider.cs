@@ -113,7 +113,7 @@ namespace RalreTia.Services.Schema.AzureBlobStorage
 				if (resp.IsSuccessStatusCode)
 				{
 					var apiResult = await resp.Content.ReadAsStringAsync();
-					if (apiResult.TryToJObject(out var res3)) return res3;
+					if (apiResult.TryToJObject(out var schemaPart)) return schemaPart;
 				}
 
 				return null;
