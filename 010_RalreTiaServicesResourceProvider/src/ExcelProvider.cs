@@ -384,9 +384,9 @@ namespace RalreTia.Services.Resource.Provider.Excel
 
             // If it's already in the cache, return it
             var key = $"{details.GroupId}.{Constants.SETTINGS}";
-            if (Cache.TryGet(key, out JObject contractId))
+            if (Cache.TryGet(key, out JObject cachedContract))
             {
-                return await Task.FromResult(contractId);
+                return await Task.FromResult(cachedContract);
             }
             var settings = await OnGetAsync<Setting>(graph, details, null, null, cancellationToken);
             // The setting name is matched ignoring case. If several match, the first one is used.

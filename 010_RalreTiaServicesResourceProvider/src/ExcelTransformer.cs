@@ -136,8 +136,8 @@ namespace RalreTia.Services.Resource.Provider.Excel
             {
                 // The id column, if present, names the failing row in the message; otherwise "NO
                 // ID" is used.
-                var formattedExMessage = GetEntityId(row, headers);
-                throw new EntityTransformationException(string.Format(Graph.Constants.ErrorEntityFormatInvalid, $"{typeof(T).Name}", !string.IsNullOrWhiteSpace(formattedExMessage) ? formattedExMessage : "NO ID"), entity, exceptions.AsEnumerable());
+                var entityId = GetEntityId(row, headers);
+                throw new EntityTransformationException(string.Format(Graph.Constants.ErrorEntityFormatInvalid, $"{typeof(T).Name}", !string.IsNullOrWhiteSpace(entityId) ? entityId : "NO ID"), entity, exceptions.AsEnumerable());
             }
 
             return entity;
