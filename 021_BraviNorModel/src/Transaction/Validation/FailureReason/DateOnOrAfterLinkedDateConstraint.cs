@@ -9,10 +9,10 @@ namespace BraviNor.Model.Transaction.Validation.FailureReason
 	[Serializable]
     public class DateOnOrAfterLinkedDateConstraint : FailureReasonBase
     {
-		private const string _PatternMatchReason = "Date value was NOT on or after the associated linked date";
+		private const string _Reason = "Date value was NOT on or after the associated linked date";
 
 		public DateOnOrAfterLinkedDateConstraint( TransactionFieldName boundField, TransactionFieldName linkedDate )
-			: base( boundField, _PatternMatchReason )
+			: base( boundField, _Reason )
 		{
 			LinkedDate = linkedDate;
 		}
