@@ -3,7 +3,7 @@ namespace RalreTia.Services.Resource.Provider.Artefacts
     internal class ArtefactConstants
     {
         public static readonly char DelimiterForwardSlash = '/';
-        public static readonly char DelimiterForwardBackslash = '\\';
+        public static readonly char DelimiterBackslash = '\\';
         public static readonly string NoFileNameFound = "Unable to retrieve filename";
         /// <summary>
         /// Format string with one placeholder, {0}, which callers fill with the requested filename.

@@ -489,7 +489,7 @@ namespace RalreTia.Services.Resource.Provider.Artefacts.Providers
                 {
                     currentPath = currentPath + folderName;
                 }
-                else currentPath = currentPath + ArtefactConstants.DelimiterForwardBackslash.ToString() + folderName;
+                else currentPath = currentPath + ArtefactConstants.DelimiterBackslash.ToString() + folderName;
 
                 // A last segment containing a dot is skipped and never probed or created as a
                 // folder.
