@@ -19,12 +19,12 @@ namespace RalreTia.Services.Resource.Provider.Artefacts.Providers
     /// Public entry points validate arguments, authenticate and build a client, then delegate to
     /// the On* hooks that subclasses implement.
     /// </summary>
-    public abstract class BaseArtefactProvider<IClientFactory> : IArtefactProvider, IDisposable where IClientFactory : IGraphServiceClientFactory
+    public abstract class BaseArtefactProvider<TFactory> : IArtefactProvider, IDisposable where TFactory : IGraphServiceClientFactory
     {
-        protected readonly IClientFactory _artefactGraphServiceFactory;
+        protected readonly TFactory _artefactGraphServiceFactory;
         protected readonly HttpMessageHandler _httpMessageHandler;
 
-        public BaseArtefactProvider(IClientFactory artefactGraphServiceFactory, HttpMessageHandler httpMessageHandler)
+        public BaseArtefactProvider(TFactory artefactGraphServiceFactory, HttpMessageHandler httpMessageHandler)
         {
             if (artefactGraphServiceFactory is null)
             {
