@@ -13,10 +13,10 @@ namespace RalreTia.Services.Resource.Request
         /// <summary>
         /// Initializes a new instance of the <see cref="AccountRequest" /> class.
         /// </summary>
-        /// <param name="entityRequest">The entity request identifier.</param>
+        /// <param name="identifier">The entity request identifier.</param>
         /// <param name="client">The Service client.</param> 
         /// <param name="options">Query options to apply to the request.</param>
-        public AccountRequest(string entityRequest, IEntityClient client, QueryOptions options) : base(entityRequest, client, options) {}
+        public AccountRequest(string identifier, IEntityClient client, QueryOptions options) : base(identifier, client, options) {}
         
         /// <summary>
         ///     Add a list of fields by constructing an expression  e.g. `x =&gt; new { x.Id, x.Name }`

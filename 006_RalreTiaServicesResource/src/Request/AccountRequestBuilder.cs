@@ -10,9 +10,9 @@ namespace RalreTia.Services.Resource.Request
         /// <summary>
         ///     Constructs a new <see cref="AccountRequestBuilder"/>.
         /// </summary>
-        /// <param name="entityRequest">The identifier for the entity.</param>
+        /// <param name="identifier">The identifier for the entity.</param>
         /// <param name="client">The <see cref="IEntityClient"/> for handling requests.</param>
-        public AccountRequestBuilder(string entityRequest, IEntityClient client) : base(entityRequest, client){}
+        public AccountRequestBuilder(string identifier, IEntityClient client) : base(identifier, client){}
 
         /// <summary>
         /// The hard cast throws InvalidCastException when the client lacks IArtefactClient; a new
