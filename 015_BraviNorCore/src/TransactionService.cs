@@ -160,7 +160,7 @@ namespace BraviNor.Core
                 var schema = await _schemaProvider.GetSchemaAsync(selectedCompany);
                 // The returned query is deferred, so it is evaluated again by Any and by each
                 // later enumeration.
-                var transactionTypes = GetSupportedTransactionTypesAsync(schema);
+                var transactionTypes = GetSupportedTransactionTypes(schema);
 
                 // Thrown inside the try, so it ends up as the inner exception of the outer
                 // ApplicationException.
@@ -238,7 +238,7 @@ namespace BraviNor.Core
         /// </summary>
         private Company GetSelectedCompany() => _stateProvider.SelectedCompany ?? throw new NoCompanySelectedException();
 
-        private IEnumerable<TransactionType> GetSupportedTransactionTypesAsync(RegionalSchema schema)
+        private IEnumerable<TransactionType> GetSupportedTransactionTypes(RegionalSchema schema)
         {
             // Hidden schema entries are left out; duplicate types are not removed.
             return schema.Transactions.Where(txn => txn.Visible).Select(txn => txn.Type);

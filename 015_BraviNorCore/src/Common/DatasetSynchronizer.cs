@@ -392,8 +392,8 @@ namespace BraviNor.Core.Common
             {
                 // get all transaction at the uploaded state (non-responses)
                 var transactions = await _dataRepository.SelectCompanyTransactionsAsync(company);
-                var states = GetAllTransactionsAtUploadedState(transactions);
-                if (states == null || !states.Any())
+                var uploadedTransactions = GetAllTransactionsAtUploadedState(transactions);
+                if (uploadedTransactions == null || !uploadedTransactions.Any())
                 {
                     // if the state is lost and the transaction cache is cleared, verbResponse resources will grow infinitely
                     return verbResponseSyncState == null ? null : ResourceMetadata.FromResource<VerbResponse>(verbResponseSyncState);
@@ -407,7 +407,7 @@ namespace BraviNor.Core.Common
                     // Each uploaded transaction is changed in place, so saving the full
                     // transaction list afterwards persists the new states together with every
                     // untouched transaction.
-                    states.ForEach(uploadedTransaction =>
+                    uploadedTransactions.ForEach(uploadedTransaction =>
                     {
                         // find matching response to the current state
                         var matchingResponse = GetMatchingResponse(uploadedTransaction, verbResponseSet.Resources);
