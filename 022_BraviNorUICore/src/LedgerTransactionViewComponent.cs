@@ -380,11 +380,11 @@ namespace BraviNor.UI.Core
         /// returns true if the vat schema is hidden from the Regional Schema.
         /// </summary>
         private bool VatFieldsAreHidden => _transaction is var transaction && transaction is null ? true : transaction.Schema?.VAT?.Visible is var isVisible && isVisible == true ? false : true;
-        private string FetchTaxCode(string taxAmount)
+        private string FetchTaxCode(string taxAmountKey)
         {
             if (!VatFieldsAreHidden)
             {
-                var taxCode = GetTaxCode(taxAmount);
+                var taxCode = GetTaxCode(taxAmountKey);
                 var code = taxCode?.DisplayValue;
                 // A label appears only for a taxable code that has a display value, for example
                 // "<translated TaxPercentage> (code)".
