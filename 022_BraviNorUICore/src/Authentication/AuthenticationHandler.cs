@@ -9,7 +9,7 @@ using BraviNor.UI.Core.Interfaces;
 using BraviNor.UI.Core.Services;
 using ADALAuthenticationContext = Microsoft.IdentityModel.Clients.ActiveDirectory.AuthenticationContext;
 using ADALPlatformParameters = Microsoft.IdentityModel.Clients.ActiveDirectory.IPlatformParameters;
-using UIXamarin = Xamarin.Forms.DependencyService;
+using DependencyService = Xamarin.Forms.DependencyService;
 using AccountStore = Xamarin.Auth.AccountStore;
 
 namespace BraviNor.UI.Core.Authentication
@@ -85,7 +85,7 @@ namespace BraviNor.UI.Core.Authentication
             // Clears the cache shared by every context built on this authority, so GetToken must
             // then fail until Authenticate runs again.
             authContext.TokenCache.Clear();
-            UIXamarin.Get<IClearCookies>().Clear();
+            DependencyService.Get<IClearCookies>().Clear();
         }
 
         public async Task<IAuthenticationResult> Authenticate(IPlatformParameters pp)
@@ -104,7 +104,7 @@ namespace BraviNor.UI.Core.Authentication
 
             // The cookie store may not be registered on every platform, so a null result skips the
             // cookie deletion.
-            var platformCookieStore = UIXamarin.Get<IPlatformCookieStore>();
+            var platformCookieStore = DependencyService.Get<IPlatformCookieStore>();
             platformCookieStore?.DeleteAllCookiesForSite(_authoritycookieurl);
 
             return new AuthenticationResult
@@ -126,7 +126,7 @@ namespace BraviNor.UI.Core.Authentication
             // the call throws and the exception goes to the caller.
             var authResult = await authContext.AcquireTokenSilentAsync(_graphResourceUri, ClientId);
 
-            var platformCookieStore = UIXamarin.Get<IPlatformCookieStore>();
+            var platformCookieStore = DependencyService.Get<IPlatformCookieStore>();
             platformCookieStore?.DeleteAllCookiesForSite(_authoritycookieurl);
 
             return new AuthenticationResult
