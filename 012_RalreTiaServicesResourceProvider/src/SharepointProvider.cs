@@ -217,7 +217,7 @@ namespace RalreTia.Services.Resource.Provider.Sharepoint
                 .Select(li => Task.Run(() => TransformRecord(() => _graphServiceClientFactory.Transformer.Transform<T>(li), parseErrors))).ToArray();
             T[] transformedItems = await Task.WhenAll(tasks);
 
-            // This line fixes an already enumerated transfrom issue
+            // The transformed array is enumerated from here on, so the transforms run only once
             IEnumerable<T> entities = transformedItems.AsEnumerable();
 
             // Queries run on the main items before the merge, so filtering cannot see fields that

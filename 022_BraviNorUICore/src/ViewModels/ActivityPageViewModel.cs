@@ -426,7 +426,7 @@ namespace BraviNor.UI.Core.ViewModels
         #endregion
 
         #region selectedtransaction
-        //This is a work-around for bug in XamarinForms Listview: https://bugzilla.xamarin.com/show_bug.cgi?id=34562
+        //This is a work-around for a bug in the Xamarin.Forms ListView
 
         public TransactionSummaryViewComponent SelectedTransaction
         {

@@ -141,7 +141,7 @@ namespace BraviNor.UI.Core.ViewModels
         }
 
         /// <summary>
-        /// Ensures the navigation calls don't get invoked more than once for Multi-clicks in NDP 4.0 issue only on Android
+        /// Ensures the navigation calls don't get invoked more than once for Multi-clicks, only on Android
         /// </summary>
         /// <param name="navigationAction"></param>
         protected virtual void EnsureNavigationActionIsInvokedOnlyOnce(Action navigationAction)

@@ -181,9 +181,9 @@ namespace BraviNor.UI.Core.Extensions.Behaviors
                 // valid to false, so hidden fields never block.
                 if (inputBox != null  && inputBox.IsVisible ) 
                 {
-                    if (!(v is ContentView) || (v as ContentView).IsVisible ) // RS-1921 added to prevent hidden controls with no value to block mandatory validation
+                    if (!(v is ContentView) || (v as ContentView).IsVisible ) // added to prevent hidden controls with no value to block mandatory validation
                     {
-                        //RS-2402 ValidateMandatory only should use the available attributes, like validators and mandatory
+                        //ValidateMandatory only should use the available attributes, like validators and mandatory
                         if (force)
                         {
                             inputBox.ValidateMandatoryValue( true ); // Validate value only if visible and enabled to be able to set HasMandatoryValue correctly
@@ -285,8 +285,7 @@ namespace BraviNor.UI.Core.Extensions.Behaviors
                 }
                 else
                 {
-                    /* RS-2283 Issue found:
-                     * when we filter against any custom fields: eg. Cost Code, Product Name
+                    /* When we filter against any custom fields: eg. Cost Code, Product Name
                      * if the return list is empty the suggestion box hides in a ContentView which will consume the whole page and 
                      * causes all the fields being skipped and not validated against.
                      * to prevent this form the ContentView prevents us from validating until it's visible again.*/
