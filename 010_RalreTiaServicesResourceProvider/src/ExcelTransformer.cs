@@ -168,7 +168,7 @@ namespace RalreTia.Services.Resource.Provider.Excel
         {
             var type = prop.PropertyType;
             // Requires a public parameterless constructor on the nested type.
-            var instance = Activator.CreateInstance(type); ;
+            var instance = Activator.CreateInstance(type);
 
             var objProps = GetProperties(type);
             foreach (var o in objProps)

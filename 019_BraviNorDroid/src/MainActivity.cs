@@ -159,13 +159,11 @@ namespace BraviNor.Droid
 
                 onPermissionGrantedCallback.Invoke();
             }
-            catch (Java.Lang.Exception jlException)
+            catch (Java.Lang.Exception)
             {
-                string message = jlException.Message;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                string message = ex.Message;
             }
         }
 

@@ -30,7 +30,7 @@ namespace RalreTia.Async
         public void Start()
         {
             // Forces the factory to start without awaiting the result.
-            var unused = this.instance.Value;
+            _ = this.instance.Value;
         }
     }
 }

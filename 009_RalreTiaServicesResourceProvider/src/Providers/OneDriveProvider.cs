@@ -36,7 +36,7 @@ namespace RalreTia.Services.Resource.Provider.Artefacts.Providers
         /// <param name="artefactGraphServiceFactory"></param>
         public OneDriveProvider(IArtefactGraphServiceClientFactory artefactGraphServiceFactory, IArtefactTransformer transformer, HttpMessageHandler httpMessageHandler) : base(artefactGraphServiceFactory, httpMessageHandler)
         {
-            _transformer= transformer ?? throw new ArgumentNullException("transformer"); ;
+            _transformer= transformer ?? throw new ArgumentNullException("transformer");
         }
 
         /// <summary>

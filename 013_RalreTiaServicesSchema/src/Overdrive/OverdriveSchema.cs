@@ -210,7 +210,6 @@ namespace RalreTia.Services.Schema.Overdrive
 				// Only the last path segment is used, so "#/definitions/Address" looks up
 				// "Address" in this same document.
 				var defName = GenerateReference(reference.ToString());
-				var entityRef = name;
 
 				// Parse referenced type, once per reference chain
 				_expandingReferences = _expandingReferences ?? new HashSet<string>();

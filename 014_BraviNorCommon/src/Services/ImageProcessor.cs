@@ -140,7 +140,6 @@ namespace BraviNor.Common.Services
 
                 // Loads any format ImageSharp can detect, not only BMP.
                 var image = Image.Load<Rgba32>(bitmapBytes);
-                var metadata = image.Metadata;
 
                 return image;
             }

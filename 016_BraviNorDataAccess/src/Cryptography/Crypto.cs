@@ -1,6 +1,5 @@
 using System.Text;
 using PCLCrypto;
-using System.Diagnostics;
 
 namespace BraviNor.DataAccess.Cryptography
 {
@@ -35,8 +34,6 @@ namespace BraviNor.DataAccess.Cryptography
 		/// <returns>Encrypted value as byte array.</returns>
 		public static byte[] EncryptAes(byte[] data, string password, byte[] salt)
 		{
-			Stopwatch stopWatch = Stopwatch.StartNew();
-
 			// Create the encryption key
 			var key = CreateDerivedKey(password, salt);
 
@@ -48,10 +45,6 @@ namespace BraviNor.DataAccess.Cryptography
 
 			//Encrypt!
 			var encData = WinRTCrypto.CryptographicEngine.Encrypt(cryptoKey, data);
-
-			stopWatch.Stop();
-
-			var elapsed = stopWatch.ElapsedMilliseconds;
 
 			return encData;
 		}
@@ -65,8 +58,6 @@ namespace BraviNor.DataAccess.Cryptography
 		/// <returns>Decrypted value.</returns>
 		public static byte[] DecryptAes(byte[] data, string password, byte[] salt)
 		{
-			Stopwatch stopWatch = Stopwatch.StartNew();
-
 			// Create the decryption key
 			var key = CreateDerivedKey(password, salt);
 
@@ -77,10 +68,6 @@ namespace BraviNor.DataAccess.Cryptography
 
 			//Decrypt it!
 			var decData = WinRTCrypto.CryptographicEngine.Decrypt(cryptoKey, data);
-
-			stopWatch.Stop();
-
-			var elapsed = stopWatch.ElapsedMilliseconds;
 
 			return decData;
 		}

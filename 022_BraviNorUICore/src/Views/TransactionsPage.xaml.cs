@@ -28,7 +28,6 @@ namespace BraviNor.UI.Core.Views
             }
             catch(Exception ex) 
             {
-                string message = ex.Message;
                 throw ex;
             }
         }

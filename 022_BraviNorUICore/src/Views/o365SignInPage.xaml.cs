@@ -24,9 +24,8 @@ namespace BraviNor.UI.Core.Views
             {
                 InitializeComponent();               
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                string message = e.Message;
             }
         }
     }
