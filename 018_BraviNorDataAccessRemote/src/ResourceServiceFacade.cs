@@ -152,9 +152,7 @@ namespace BraviNor.DataAccess.Remote
 
                 var remoteSettings = await _requestBuilder.BuildSettingsRequest(serviceClient).GetAsync();
 
-                // The remote result is cast to the sequence type the translator expects. A value
-                // of another shape fails here and is wrapped as a settings read failure.
-                return await _resourceTranslator.TranslateToModel((IEnumerable<RalreTia.Services.Resource.Core.Model.Setting>)remoteSettings);
+                return await _resourceTranslator.TranslateToModel(remoteSettings);
             }
             catch (Exception e)
             {

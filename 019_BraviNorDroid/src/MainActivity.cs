@@ -219,11 +219,10 @@ namespace BraviNor.Droid
         {
             try
             {               
-                // A null page counts as closed; a page of another type makes the cast throw, which
-                // the catch logs.
-                if (((Xamarin.Forms.MasterDetailPage)MasterDetail.ThisPage)?.IsPresented ?? false)
+                // A null page counts as closed.
+                if (MasterDetail.ThisPage?.IsPresented ?? false)
                 {
-                    ((Xamarin.Forms.MasterDetailPage)MasterDetail.ThisPage).IsPresented = false;
+                    MasterDetail.ThisPage.IsPresented = false;
                     return true;
                 }
 

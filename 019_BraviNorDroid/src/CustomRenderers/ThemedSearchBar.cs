@@ -35,7 +35,7 @@ namespace BraviNor.Droid.CustomRenderers
                 //For version 24 and higher SetPadding(0,0,0,0) displays a smaller field but the style is not altered. 
                 if (e.NewElement != null)
                 {
-                    var element = (Xamarin.Forms.SearchBar)e.NewElement;
+                    var element = e.NewElement;
                     // This changes the Forms element's HeightRequest, not the native control, so
                     // it also reaches the shared layout.
                     element.HeightRequest = 25;

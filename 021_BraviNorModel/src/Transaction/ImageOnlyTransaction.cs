@@ -106,7 +106,7 @@ namespace BraviNor.Model.Transaction
 		{
 			// Choosing any one of bank account, supplier or customer clears the other two;
 			// assigning null clears nothing, which also stops the handlers from chaining back.
-			if ((this.BankAccount as CodedResourceBase) != null)
+			if (this.BankAccount != null)
 			{
 				this.Customer = null;
 				this.Supplier = null;
@@ -114,7 +114,7 @@ namespace BraviNor.Model.Transaction
 		}
 		protected override void OnSupplierChanged()
 		{
-			if ((this.Supplier as CodedResourceBase) != null)
+			if (this.Supplier != null)
 			{
 				this.Customer = null;
 				this.BankAccount = null;
@@ -122,7 +122,7 @@ namespace BraviNor.Model.Transaction
 		}
 		protected override void OnCustomerChanged()
 		{
-			if ((this.Customer as CodedResourceBase) != null)
+			if (this.Customer != null)
 			{
 				this.Supplier = null;
 				this.BankAccount = null;

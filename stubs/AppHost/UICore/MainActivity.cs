@@ -55,9 +55,9 @@ namespace AppHost
         {
             try
             {
-                if (((MasterDetailPage)MasterDetail.ThisPage)?.IsPresented ?? false)
+                if (MasterDetail.ThisPage?.IsPresented ?? false)
                 {
-                    ((MasterDetailPage)MasterDetail.ThisPage).IsPresented = false;
+                    MasterDetail.ThisPage.IsPresented = false;
                     return true;
                 }
 
