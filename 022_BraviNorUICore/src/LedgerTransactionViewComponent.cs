@@ -245,7 +245,7 @@ namespace BraviNor.UI.Core
                         IEnumerable<TaxCode> childTaxCodes = await GetChildrenTaxCodes(TaxCode);
                         if (childTaxCodes.Any())
                         {
-                            SetTaxCodesAndFields(0, childTaxCodes);
+                            SetTaxCodesAndFields(DEFAULT_VALUE, childTaxCodes);
                         }
                         else
                         {
@@ -311,7 +311,7 @@ namespace BraviNor.UI.Core
         {
             _taxAmounts.Clear();
             // Runs after Clear, so no slot exists yet and SetTaxAmount changes no amount.
-            fieldNames.ForEach(fieldName => SetTaxAmount(fieldName, 0f));
+            fieldNames.ForEach(fieldName => SetTaxAmount(fieldName, DEFAULT_VALUE));
         }
 
 

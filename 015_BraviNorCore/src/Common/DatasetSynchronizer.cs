@@ -72,7 +72,7 @@ namespace BraviNor.Core.Common
                     IEnumerable<ResourceMetadata> updatedMetadata = null;
                     // The throttle is disposed only after every task using it has finished,
                     // because the WhenAll call is inside this block.
-                    using (var throttlingSemaphore = new SemaphoreSlim(3))
+                    using (var throttlingSemaphore = new SemaphoreSlim(Constants.DataSynchronization.MaxConcurrentResourceSyncOperations))
                     {
                         var syncTasks = new List<Task<ResourceMetadata>>()
                         {
