@@ -18,7 +18,7 @@ namespace RalreTia.Services.Resource.Provider.Artefacts
 
             // Conflict behavior "replace" makes an upload over an existing name overwrite that
             // item instead of failing or renaming.
-            var driveItem = new DriveItem
+            return new DriveItem
             {
                 Name = artefact.Name,
                 Content = artefact.Content == null ? null : new MemoryStream(artefact.Content),
@@ -28,8 +28,6 @@ namespace RalreTia.Services.Resource.Provider.Artefacts
                     { "@microsoft.graph.conflictBehavior", "replace" }
                 }
             };
-
-            return driveItem;
         }
 
         /// <summary>
@@ -43,7 +41,7 @@ namespace RalreTia.Services.Resource.Provider.Artefacts
                 throw new ArgumentNullException(nameof(driveItem));
             }
 
-            var artefact = new Artefact
+            return new Artefact
             {
                 Id = driveItem.Id,
                 Name = driveItem.Name,
@@ -52,8 +50,6 @@ namespace RalreTia.Services.Resource.Provider.Artefacts
                 CreatedDateTime = driveItem.CreatedDateTime?.UtcDateTime,
                 LastModifiedDateTime = driveItem.LastModifiedDateTime?.UtcDateTime
             };
-
-            return artefact;
         }
 
         /// <summary>

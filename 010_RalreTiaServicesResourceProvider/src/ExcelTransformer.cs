@@ -36,9 +36,7 @@ namespace RalreTia.Services.Resource.Provider.Excel
             // extension.
             var type = typeof(T);
             var dataFolder = ConfigurationValueResolver.ResolveConfigurationValue<string>(Constants.DATA_FOLDER, Constants.EXCEL_PATH);
-            var endpoint = type.IsVerbType() ? Path.Combine(dataFolder, Constants.VERB_SHEET) : Path.Combine(dataFolder, type.Name.ToCamelCase() + $".{Constants.EXCEL_FILE_EXTENSION}");
-
-            return endpoint;
+            return type.IsVerbType() ? Path.Combine(dataFolder, Constants.VERB_SHEET) : Path.Combine(dataFolder, type.Name.ToCamelCase() + $".{Constants.EXCEL_FILE_EXTENSION}");
         }
 
         /// <summary>
@@ -78,11 +76,10 @@ namespace RalreTia.Services.Resource.Provider.Excel
             var data = entities.Select(e =>
                 props.Select(p => p == null ? string.Empty : GetPropertyValue(e, p)).ToList()).ToList();
 
-            var row = new WorkbookTableRow
+            return new WorkbookTableRow
             {
                 Values =  JToken.FromObject(data)
             };
-            return row;
         }
 
         /// <summary>

@@ -54,8 +54,7 @@ namespace RalreTia.Services.Resource.Provider.Graph
             // every further enumeration, though only blank IDs change.
             entities = entities.Select(e => ConfirmEntityHasId(e));
             var api = PrepareClient(out RequestDetails details, authProvider);
-            var result = await OnAddAsync(api, details, entities, queryOptions, cancellationToken);
-            return result;
+            return await OnAddAsync(api, details, entities, queryOptions, cancellationToken);
         }
 
         private void ValidateEntities<T>(IEnumerable<T> entities) where T : ModelBase
@@ -76,8 +75,7 @@ namespace RalreTia.Services.Resource.Provider.Graph
 
         public async Task<IEnumerable<T>> GetAllAsync<T>(IAuthenticationProvider authProvider, QueryOptions queryOptions, CancellationToken cancellationToken) where T : ModelBase, new()
         {
-            var result = await PrivateGetAsync<T>(authProvider, queryOptions, null, cancellationToken);
-            return result;
+            return await PrivateGetAsync<T>(authProvider, queryOptions, null, cancellationToken);
         }
 
         public virtual async Task<T> GetAsync<T>(IAuthenticationProvider authProvider, string id, QueryOptions queryOptions, CancellationToken cancellationToken) where T : ModelBase, new()
@@ -100,8 +98,7 @@ namespace RalreTia.Services.Resource.Provider.Graph
             // its own Id.
             Validate(id, entities);
             var api = PrepareClient(out RequestDetails details, authProvider);
-            var result = await OnUpdateAsync(api, details, entities, id, queryOptions, cancellationToken);
-            return result;
+            return await OnUpdateAsync(api, details, entities, id, queryOptions, cancellationToken);
         }
 
         /// <summary>
@@ -127,8 +124,7 @@ namespace RalreTia.Services.Resource.Provider.Graph
             // The access check runs before the action, so nothing is done for callers without
             // access.
             await IsAuthorised<T>(graph, details, cancellationToken);
-            var result = await action.Invoke();
-            return result;
+            return await action.Invoke();
         }
 
         private async Task IsAuthorised<T>(IGraphServiceClient graph, RequestDetails details, CancellationToken cancellationToken)
@@ -291,8 +287,7 @@ namespace RalreTia.Services.Resource.Provider.Graph
         private async Task<IEnumerable<T>> PrivateGetAsync<T>(IAuthenticationProvider authProvider, QueryOptions queryOptions, string id, CancellationToken cancellationToken) where T : ModelBase, new()
         {
             var api = PrepareClient(out RequestDetails details, authProvider);
-            var result = await OnGetAsync<T>(api, details, id, queryOptions, cancellationToken);
-            return result;
+            return await OnGetAsync<T>(api, details, id, queryOptions, cancellationToken);
         }
 
         /// <summary>
@@ -339,9 +334,7 @@ namespace RalreTia.Services.Resource.Provider.Graph
 
             var schemaDictionary = await GetSchema(schemaId);
 
-            var metaData = await MetaData.FromSchema<T>(schemaId, schemaDictionary, lastModified);
-
-            return metaData;
+            return await MetaData.FromSchema<T>(schemaId, schemaDictionary, lastModified);
         }
 
         private async Task<IDictionary<string, JToken>> GetSchema(string schemaId)

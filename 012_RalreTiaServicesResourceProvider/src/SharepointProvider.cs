@@ -247,8 +247,7 @@ namespace RalreTia.Services.Resource.Provider.Sharepoint
         {
             IEnumerable<Task<T>> resultsCollection = (await GetListItems<T>(client, details, id, options, isSensitive: true, cancellationToken)).Select(li => Task.Run(() => TransformRecord(() => _graphServiceClientFactory.Transformer.Transform<T>(li, isSensitive: true), parseErrors)));
 
-            T[] results = await Task.WhenAll(resultsCollection);
-            return results;
+            return await Task.WhenAll(resultsCollection);
         }
 
         private async Task<ListItem> GetListItem<T>(IGraphServiceClient client, RequestDetails details, string id, QueryOptions queryOptions, bool isSensitive, CancellationToken cancellationToken) where T : ModelBase

@@ -494,18 +494,14 @@ namespace BraviNor.DataAccess
 			}
 
 			var fileContentAsBytes = Encoding.Unicode.GetBytes(fileContent);
-			var successfullySentToFilesystem = await WriteBytesToFile(folderName, fileName, fileContentAsBytes);
-
-			return successfullySentToFilesystem;
+			return await WriteBytesToFile(folderName, fileName, fileContentAsBytes);
 		}
 
 		public async Task<string> ReadFromFile(string folderName, string fileName)
 		{
 			// The bytes are decoded as UTF-16 to match WriteToFile.
 			var fileContentAsBytes = await ReadBytesFromFile(folderName, fileName);
-			var fileContent = Encoding.Unicode.GetString(fileContentAsBytes, 0, fileContentAsBytes.Length);
-
-			return fileContent;
+			return Encoding.Unicode.GetString(fileContentAsBytes, 0, fileContentAsBytes.Length);
 		}
 
 		/// <summary>
@@ -558,9 +554,7 @@ namespace BraviNor.DataAccess
 				}
 
 				//Decrypt the bytes
-				var decrypted = Crypto.DecryptAes(fileContent, Pass, Salt);
-
-				return decrypted;
+				return Crypto.DecryptAes(fileContent, Pass, Salt);
 			}
 			catch (Exception ex)
 			{

@@ -34,8 +34,7 @@ namespace RalreTia.Components.Validation.Providers
 
         public async Task<IEnumerable<T>> AddAsync<T>(IAuthenticationProvider authProvider, IEnumerable<T> entities, QueryOptions queryOptions, CancellationToken cancellationToken) where T : ModelBase, new()
         {
-            var result = await InvokeAsync(authProvider, entities, null, AddEntitiesAsync, queryOptions, cancellationToken);
-            return result;
+            return await InvokeAsync(authProvider, entities, null, AddEntitiesAsync, queryOptions, cancellationToken);
         }
 
         public async Task DeleteAsync<T>(IAuthenticationProvider authProvider, IEnumerable<T> entities, string id, QueryOptions queryOptions, CancellationToken cancellationToken) where T : ModelBase, new()
@@ -63,8 +62,7 @@ namespace RalreTia.Components.Validation.Providers
         }
         public async Task<IEnumerable<T>> UpdateAsync<T>(IAuthenticationProvider authProvider, IEnumerable<T> entities, string id, QueryOptions queryOptions, CancellationToken cancellationToken) where T : ModelBase, new()
         {
-            var result = await InvokeAsync(authProvider, entities, id, UpdateEntitiesAsync, queryOptions, cancellationToken);
-            return result;
+            return await InvokeAsync(authProvider, entities, id, UpdateEntitiesAsync, queryOptions, cancellationToken);
         }
 
         private async Task<IEnumerable<T1>> InvokeAsync<T1>(IAuthenticationProvider authProvider, IEnumerable<T1> entities, string id, Func<IAuthenticationProvider, IEnumerable<T1>, string, QueryOptions, CancellationToken, Task<IEnumerable<T1>>> action, QueryOptions queryOptions, CancellationToken cancellationToken) where T1 : ModelBase, new()
@@ -97,14 +95,12 @@ namespace RalreTia.Components.Validation.Providers
 
         public async Task<T> GetMetaDataAsync<T>(IAuthenticationProvider authenticationProvider, QueryOptions queryOptions, CancellationToken cancellationToken) where T : BaseMetaData, new()
         {
-            var result = await _provider.GetMetaDataAsync<T>(authenticationProvider, queryOptions, cancellationToken);
-            return result;
+            return await _provider.GetMetaDataAsync<T>(authenticationProvider, queryOptions, cancellationToken);
         }
 
         public async Task<bool> IsAuthorised<T>(IAuthenticationProvider authProvider, CancellationToken cancellationToken)
         {
-            var result = await _provider.IsAuthorised<T>(authProvider, cancellationToken);
-            return result;
+            return await _provider.IsAuthorised<T>(authProvider, cancellationToken);
         }
 
         /// <summary>
@@ -112,14 +108,12 @@ namespace RalreTia.Components.Validation.Providers
         /// </summary>
         private async Task<IEnumerable<T>> AddEntitiesAsync<T>(IAuthenticationProvider authProvider, IEnumerable<T> entities, string id, QueryOptions queryOptions, CancellationToken cancellationToken) where T : ModelBase, new()
         {
-            var result = await _provider.AddAsync(authProvider, entities, queryOptions, cancellationToken);
-            return result;
+            return await _provider.AddAsync(authProvider, entities, queryOptions, cancellationToken);
         }
 
         private async Task<IEnumerable<T>> UpdateEntitiesAsync<T>(IAuthenticationProvider authProvider, IEnumerable<T> entities, string id, QueryOptions queryOptions, CancellationToken cancellationToken) where T : ModelBase, new()
         {
-            var result = await _provider.UpdateAsync(authProvider, entities, id, queryOptions, cancellationToken);
-            return result;
+            return await _provider.UpdateAsync(authProvider, entities, id, queryOptions, cancellationToken);
         }
 
         /// <summary>

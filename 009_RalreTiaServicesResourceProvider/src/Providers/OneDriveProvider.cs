@@ -172,12 +172,10 @@ namespace RalreTia.Services.Resource.Provider.Artefacts.Providers
         protected override IEnumerable<MemberExpression> UnSupportedMembers(QueryOptions options)
         {          
             if (options == null) return Enumerable.Empty<MemberExpression>();
-            var res = from o in options
+            return from o in options
                       from z in InvalidMember(o)
                       where z != null
                       select z;
-
-            return res;
         }
 
         /// <summary>

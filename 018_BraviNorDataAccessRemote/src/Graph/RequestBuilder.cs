@@ -32,13 +32,11 @@ namespace BraviNor.DataAccess.Remote.Graph
 
             // Results are capped at MaxSupportedGroupCount, and no further pages are requested
             // here.
-            var request = client.Groups
+            return client.Groups
                                 .Request()
                                 .Filter("groupTypes/any(c:c eq 'Unified')")
                                 .Select(selectPropertyNames)
                                 .Top(Constants.Graph.Group.MaxSupportedGroupCount);
-
-            return request;
         }
     }
 }

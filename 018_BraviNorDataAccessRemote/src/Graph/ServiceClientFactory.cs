@@ -22,14 +22,12 @@ namespace BraviNor.DataAccess.Remote.Graph
 
             // The token is read on each request, so a later change to authContext.Token is picked
             // up by this client.
-            var serviceClient = new GraphServiceClient(new DelegateAuthenticationProvider(httpRequest =>
+            return new GraphServiceClient(new DelegateAuthenticationProvider(httpRequest =>
             {
                 httpRequest.Headers.Authorization = new AuthenticationHeaderValue("bearer", authContext.Token);
                 // No async work is done, so the task is already complete.
                 return Task.FromResult(0);
             }), null);
-
-            return serviceClient;
         }
     }
 }

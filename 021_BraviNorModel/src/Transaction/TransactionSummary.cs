@@ -22,9 +22,7 @@ namespace BraviNor.Model.Transaction
         /// </summary>
         public static TransactionSummary FromImageOnlyTransaction(Company company, ImageOnlyTransaction transaction)
         {
-            TransactionSummary summary = CreateSummaryForBaseTransaction(company, transaction);
-
-            return summary;
+            return CreateSummaryForBaseTransaction(company, transaction);
         }
 
         /// <summary>
@@ -54,7 +52,7 @@ namespace BraviNor.Model.Transaction
             if (company == null)
                 throw new ArgumentNullException(nameof(company));
 
-            TransactionSummary summary = new TransactionSummary
+            return new TransactionSummary
             {
                 Created = transaction.Created,
                 CompanyName = company.Resource?.Name,
@@ -65,8 +63,6 @@ namespace BraviNor.Model.Transaction
                 IsDeletable = transaction.CanBeDeleted(),
                 Posted = transaction.Posted
             };
-
-            return summary;
         }
         #endregion
 

@@ -144,8 +144,7 @@ namespace BraviNor.UI.Core.Authentication
             // prompt.
             var adalAuthResult = await this.GetToken();
             var endPoint = secureRepo.RetrieveValue(SecureDataKey.emailaddress);
-            AuthenticationContext authContext = new AuthenticationContext(adalAuthResult.AccessToken, endPoint);
-            return authContext;
+            return new AuthenticationContext(adalAuthResult.AccessToken, endPoint);
         }
 
         /// <summary>

@@ -16,7 +16,7 @@ namespace BraviNor.DataAccess.Legacy.Transaction.Translator
         {
             // A new GUID is made on every call, so translating the same activity item twice gives
             // two transactions with different IDs.
-            var result = new IncomeTransaction(
+            return new IncomeTransaction(
                 Guid.NewGuid().ToString(),
                 ResolveCorrellationId(activityItem),
                 ResolveCreatedDate(activityItem),
@@ -39,8 +39,6 @@ namespace BraviNor.DataAccess.Legacy.Transaction.Translator
                 TaxCode = ResolveTaxCodeResource(activityItem?.Payload?.TaxCode),
                 TaxAmounts = ResolveTaxAmounts(activityItem?.Payload)
             };
-
-            return result;
         }
 
         /// <summary>

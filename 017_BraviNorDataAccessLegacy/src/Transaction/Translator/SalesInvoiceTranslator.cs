@@ -16,7 +16,7 @@ namespace BraviNor.DataAccess.Legacy.Transaction.Translator
         {
             // A new GUID is made on every call. The payment fields IsPaid, DatePaid, BankAccount
             // and PayRef are filled only when the invoice is marked paid.
-            var result = new CustomerInvoiceTransaction(
+            return new CustomerInvoiceTransaction(
                 Guid.NewGuid().ToString(),
                 ResolveCorrellationId(activityItem),
                 ResolveCreatedDate(activityItem),
@@ -44,8 +44,6 @@ namespace BraviNor.DataAccess.Legacy.Transaction.Translator
                 BankAccount = ResolveBankAccount(activityItem?.Payload),
                 PayRef = ResolvePayRef(activityItem?.Payload)
             };
-
-            return result;
         }
 
         /// <summary>

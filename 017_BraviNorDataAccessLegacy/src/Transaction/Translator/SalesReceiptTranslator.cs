@@ -15,7 +15,7 @@ namespace BraviNor.DataAccess.Legacy.Transaction.Translator
         protected override CustomerReceiptTransaction PerformActivityItemTranslation(ActivityItem<SalesReceipt> activityItem)
         {
             // A new GUID is made on every call, so repeat translations never share an ID.
-            var result = new CustomerReceiptTransaction(
+            return new CustomerReceiptTransaction(
                 Guid.NewGuid().ToString(),
                 ResolveCorrellationId(activityItem),
                 ResolveCreatedDate(activityItem),
@@ -38,8 +38,6 @@ namespace BraviNor.DataAccess.Legacy.Transaction.Translator
                 TaxCode = ResolveTaxCodeResource(activityItem?.Payload?.TaxCode),
                 TaxAmounts = ResolveTaxAmounts(activityItem?.Payload)
             };
-
-            return result;
         }
 
         /// <summary>
