@@ -191,8 +191,7 @@ namespace RalreTia.Services.Resource.Provider.Artefacts.Providers
                 var computeVal = option.Value as Expression<Func<Artefact, object>>;
 
                 // Each argument of the projection is expected to be a plain member access.
-                var body = computeVal.Body is UnaryExpression ? ((UnaryExpression)computeVal.Body).Operand : computeVal.Body;
-                var properties = body is NewExpression ? (body as NewExpression).Arguments.Select(prop => prop as MemberExpression) : new[] { body as MemberExpression };
+                var properties = ProjectedMembers(computeVal);
                 return properties.Select(p => 
                 {
                     if (p != null && drItem.GetProperty(p.Member.Name) == null) return p; return null;
@@ -219,6 +218,16 @@ namespace RalreTia.Services.Resource.Provider.Artefacts.Providers
             }
 
             return true;
+        }
+
+        /// <summary>
+        /// The members a projection names: the arguments of a new anonymous object, or the single
+        /// member it accesses; an entry that is not a plain member access is null.
+        /// </summary>
+        private static IEnumerable<MemberExpression> ProjectedMembers(Expression<Func<Artefact, object>> projection)
+        {
+            var body = projection.Body is UnaryExpression ? ((UnaryExpression)projection.Body).Operand : projection.Body;
+            return body is NewExpression ? (body as NewExpression).Arguments.Select(prop => prop as MemberExpression) : new[] { body as MemberExpression };
         }
 
         /// <summary>
@@ -265,8 +274,7 @@ namespace RalreTia.Services.Resource.Provider.Artefacts.Providers
             {
                 var computeVal = queryOption as Expression<Func<Artefact, object>>;
 
-                var body = computeVal.Body is UnaryExpression ? ((UnaryExpression)computeVal.Body).Operand : computeVal.Body;
-                var properties = body is NewExpression ? (body as NewExpression).Arguments.Select(prop => prop as MemberExpression) : new[] { body as MemberExpression };
+                var properties = ProjectedMembers(computeVal);
                 var correctProp = properties.Where(p => p != null && p.Member.Name.Equals("Content".ToCamelCase(), StringComparison.InvariantCultureIgnoreCase)).FirstOrDefault();
                 if(correctProp == null)
                 {
