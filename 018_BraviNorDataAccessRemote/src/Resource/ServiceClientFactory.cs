@@ -143,13 +143,7 @@ namespace BraviNor.DataAccess.Remote.Resource
                 // from this context.
                 if (TryGetClientFromCache(authContext, out var serviceClient))
                 {
-                    serviceClient.AuthenticationProvider = new DelegateAuthenticationProvider(async (authDetails) =>
-                    {
-                        authDetails.AccessToken = authContext.Token;
-                        authDetails.ClientId = authContext.ClientId;
-                        authDetails.GroupId = authContext.GroupId;
-                        authDetails.UserEmail = authContext.UserEmail;
-                    });
+                    serviceClient.AuthenticationProvider = CreateAuthenticationProvider(authContext);
 
                     return serviceClient;
                 }
@@ -162,13 +156,7 @@ namespace BraviNor.DataAccess.Remote.Resource
                     TimeSpan.FromMinutes(10));
                 // The delegate reads the auth context captured when the client was built; a later
                 // cache hit replaces it with that call's context.
-                serviceClient.AuthenticationProvider = new DelegateAuthenticationProvider(async (authDetails) =>
-                {
-                    authDetails.AccessToken = authContext.Token;
-                    authDetails.ClientId = authContext.ClientId;
-                    authDetails.GroupId = authContext.GroupId;
-                    authDetails.UserEmail = authContext.UserEmail;
-                });
+                serviceClient.AuthenticationProvider = CreateAuthenticationProvider(authContext);
 
                 // Cache failures are ignored here, so a client is still returned even when it
                 // could not be cached.
@@ -182,6 +170,20 @@ namespace BraviNor.DataAccess.Remote.Resource
                 // exception type.
                 throw new ApplicationException("Failed to build service client", e);
             }
+        }
+
+        /// <summary>
+        /// The credentials a client sends are read from the given context.
+        /// </summary>
+        private static DelegateAuthenticationProvider CreateAuthenticationProvider(ResourceAuthenticationContext authContext)
+        {
+            return new DelegateAuthenticationProvider(async (authDetails) =>
+            {
+                authDetails.AccessToken = authContext.Token;
+                authDetails.ClientId = authContext.ClientId;
+                authDetails.GroupId = authContext.GroupId;
+                authDetails.UserEmail = authContext.UserEmail;
+            });
         }
 
         /// <summary>
