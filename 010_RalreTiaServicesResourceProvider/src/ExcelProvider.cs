@@ -291,7 +291,7 @@ namespace RalreTia.Services.Resource.Provider.Excel
             }
 
             // Each id takes the first row whose cell holds exactly that text. Ids with no match
-            // become -1 and are dropped. Repeated ids yield the same index more than once.
+            // become -1 and are dropped. Repeated ids yield one index, so no row is deleted twice.
             return ids.Select(id => rows.FirstOrDefault(r =>
             {
                 // Only the first line of each row's values is compared.
@@ -303,7 +303,7 @@ namespace RalreTia.Services.Resource.Provider.Excel
 
                 var str = v.ToString();
                 return !string.IsNullOrWhiteSpace(str) && str == id;
-            })).Select(el => el != null && el.Index.HasValue ? el.Index.Value : -1).Where(i => i > -1).OrderByDescending(i => i);
+            })).Select(el => el != null && el.Index.HasValue ? el.Index.Value : -1).Where(i => i > -1).Distinct().OrderByDescending(i => i);
         }
 
         private async Task<IWorkbookTableRowsCollectionRequest> BuildRequestObject<T>(IGraphServiceClient graph, string groupId, QueryOptions queryOptions, CancellationToken token, string sessionId = null)

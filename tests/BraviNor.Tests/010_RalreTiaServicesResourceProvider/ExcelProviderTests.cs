@@ -9,6 +9,7 @@ using BraviNor.Tests.Part008;
 using BraviNor.Tests.Part011;
 using RalreTia.Components.ExpiringConcurrentCache;
 using RalreTia.Services.Resource.Core;
+using RalreTia.Services.Resource.Core.Model;
 using RalreTia.Services.Resource.Model;
 using RalreTia.Services.Resource.Provider.Excel;
 using RalreTia.Services.Schema.AzureBlobStorage;
@@ -82,6 +83,18 @@ namespace BraviNor.Tests.Part010
             Assert.NotNull(add.Session);
             Assert.Equal(add.Session, close.Session);
             Assert.Equal(new[] { "postcustomer", "postcustomer" }, company.Stored("verbRequest").Select(v => v["verb"]));
+        }
+
+        [Fact]
+        public async Task BatchDelete_WithAnIdGivenTwice_DeletesOnlyThatRow()
+        {
+            var company = new TestCompany(inLists: false).Records("verbRequest", TestCompany.VerbColumns,
+                new object[] { "v1", null, null, "postcustomer", "client-1", "a@example.org", "{}" },
+                new object[] { "v2", null, null, "postcustomer", "client-1", "a@example.org", "{}" });
+
+            await _provider.DeleteAsync(TestTenant.Auth(company.Group), new[] { new VerbRequest { Id = "v1" }, new VerbRequest { Id = "v1" } }, null, null, CancellationToken.None);
+
+            Assert.Equal(new[] { "v2" }, company.Stored("verbRequest").Select(v => v["id"]));
         }
     }
 }
