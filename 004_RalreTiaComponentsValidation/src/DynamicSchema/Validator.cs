@@ -248,9 +248,10 @@ namespace RalreTia.Components.Validation.DynamicSchema
                         ValidateString(details, value, definition, result);
                         break;
                     case "number":
-                        // The value passes only if its runtime type is exactly Single; an int,
-                        // double or decimal property fails the "number" check.
-                        ValidateIsType<T, Single>(details.PocoPropertyName, value, result);
+                        // Any integral or floating-point value passes: the type codes from SByte
+                        // through Decimal.
+                        if (value.GetTypeCode() < TypeCode.SByte || value.GetTypeCode() > TypeCode.Decimal)
+                            result.AddResult(new FieldValidationResult(string.Format(ResourceConstants.ErrorValidationFieldTypeIncorrect, details.PocoPropertyName), value, details.PocoPropertyName));
                         break;
                     case "boolean":
                         ValidateIsType<T, Boolean>(details.PocoPropertyName, value, result);

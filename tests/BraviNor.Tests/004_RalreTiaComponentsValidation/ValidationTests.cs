@@ -30,6 +30,7 @@ namespace BraviNor.Tests.Part004
         public List<string> Tags { get; set; }
         public Money Amount { get; set; }
         public Guid? ExternalId { get; set; }
+        public object Total { get; set; }
     }
 
     /// <summary>Inner store of the validating provider: keeps what it is given, serves a contract setting.</summary>
@@ -82,7 +83,8 @@ namespace BraviNor.Tests.Part004
             ["expense.date"] = JObject.Parse("{ 'type': 'string', 'format': 'date' }"),
             ["expense.tags"] = JObject.Parse("{ 'type': 'string', 'minItems': 1, 'maxItems': 2, 'maxLength': 5 }"),
             ["expense.amount.currency"] = JObject.Parse("{ 'type': 'string', 'isRequired': true, 'pattern': '^[A-Z]{3}$' }"),
-            ["expense.schema"] = JObject.Parse("{ 'type': 'string' }")
+            ["expense.schema"] = JObject.Parse("{ 'type': 'string' }"),
+            ["expense.total"] = JObject.Parse("{ 'type': 'number' }")
         };
 
         private static Expense Valid() => new Expense
@@ -93,7 +95,8 @@ namespace BraviNor.Tests.Part004
             Date = "2024-03-01",
             Tags = new List<string> { "fuel" },
             Amount = new Money { Currency = "GBP" },
-            ExternalId = Guid.NewGuid()
+            ExternalId = Guid.NewGuid(),
+            Total = 12.5
         };
 
         // --- jobs ---
@@ -134,6 +137,7 @@ namespace BraviNor.Tests.Part004
         [InlineData("reference", "INV-12345", "Reference")]   // maxLength
         [InlineData("reference", "inv 1", "Reference")]       // pattern
         [InlineData("paid", "yes", "Paid")]                   // type
+        [InlineData("total", "12.5", "Total")]                // number type
         [InlineData("date", "the first", "Date")]             // date format
         [InlineData("tags", "", "Tags")]                      // too few items
         [InlineData("tags", "a,b,c", "Tags")]                 // too many items
@@ -147,6 +151,7 @@ namespace BraviNor.Tests.Part004
             {
                 case "reference": entity.Reference = value; break;
                 case "paid": entity.Paid = value; break;
+                case "total": entity.Total = value; break;
                 case "date": entity.Date = value; break;
                 case "tags": entity.Tags = value.Split(',', StringSplitOptions.RemoveEmptyEntries).ToList(); break;
                 case "currency": entity.Amount.Currency = value; break;
